@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; Start is empty.
+/// </summary>
+public class ArrangementThemeItem : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// login address
+/// </summary>
+public static class CustomData
+{
+    /// <summary>
+    /// 登录服务器地址
+    /// </summary>
+    public static string LoginServer = "203.0.113.10";
+    /// <summary>
+    /// Plain static fields, so GlobalData and other code can overwrite them at run time.
+    /// </summary>
+    public static int LoginPort = 39998;
+
+    /// <summary>
+    /// 玩家数据
+    /// </summary>
+    public static string UserName = "abc123";//用户唯一表示
+    public static string Token = "YOUR_TOKEN";
+}

@@ -1,0 +1,6 @@
+public class InteractiveItem
+{
+    public string viewType;
+
+    public int catId;
+}
