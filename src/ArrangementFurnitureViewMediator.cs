@@ -3,11 +3,9 @@ using PureMVC.Patterns;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Common.Constant;
 using System;
 using Platform.Net;
 using UnityEngine.UI;
-using Game;
 
 /// <summary>
 /// Mediator for the furniture arrangement screen: lists owned furniture of one category at a time

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Common.Manager;
-using Common.Constant;
 using Platform.Utils;
 
 /// <summary>

@@ -4,7 +4,6 @@ using Platform.Net;
 using System.Collections.Generic;
 using Utils;
 using Platform.Utils;
-using Platform.Model;
 
 /// <summary>
 /// Detail panel for one active cat. Shows its stats, levels it up with fish, starts cleaning,
@@ -161,7 +160,7 @@ public class CatDetailView : UIView
             (UIManager.Instance.ShowUI(UIViewID.TIP_VIEW) as TipView).TipStr = "猫咪已达到最高等级！";
             return;
         }
-        LevelUpCatConsume skill = ResourcesMgr.Instance.GetUpgradeMessage(catMessage.catid,catMessage.catlevel);
+        UpgradeMessage skill = ResourcesMgr.Instance.GetUpgradeMessage(catMessage.catid,catMessage.catlevel);
         // The upgrade cost comes as a string in the config and is parsed as double, because fish
         // totals can exceed int range. A malformed string throws here.
         double needFishCountTotal = double.Parse(skill.upconsumecount);

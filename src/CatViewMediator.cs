@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Platform.Net;
 using Platform.Utils;
+using Utils;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;

@@ -84,7 +84,7 @@ public class FeedBackViewMediator : Mediator, IMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> notificationList = new List<string>();
-        notificationList.Add(MediatorEvent.MEDI_PERSONMSG_QUESTIONADVICCE);
+        notificationList.Add(NotificationConstant.MEDI_PERSONMSG_QUESTIONADVICCE);
         return notificationList;
     }
 
@@ -99,7 +99,7 @@ public class FeedBackViewMediator : Mediator, IMediator
         string viewEvent = notification.Name;
         switch (viewEvent)
         {
-            case MediatorEvent.MEDI_PERSONMSG_QUESTIONADVICCE:
+            case NotificationConstant.MEDI_PERSONMSG_QUESTIONADVICCE:
                 SignMsgS2C msg = notification.Body as SignMsgS2C;
                 // A status of 1 means the feedback was accepted; every other value is shown as a
                 // failure.

@@ -29,13 +29,13 @@ public class FriendViewMediator : Mediator, IMediator
         View.ButtonAddListening(View.AbountMoreBtn,OnAbountMoreBtnClick);
         // The proxy is fetched once here, and its friendMsgList is read each time the list is
         // drawn.
-        hallProxy = ApplicationFacade.Instance.RetrieveProxy(ProxyEvent.HALL_PROXY) as HallProxy;
+        hallProxy = ApplicationFacade.Instance.RetrieveProxy(Proxys.HALL_PROXY) as HallProxy;
     }
 
     public override IList<string> ListNotificationInterests()
     {
         List<string> notificationList = new List<string>();
-        notificationList.Add(MediatorEvent.MEDI_FRIENDLIST_VIEW);
+        notificationList.Add(NotificationConstant.MEDI_FRIENDLIST_VIEW);
         return notificationList;
     }
 
@@ -44,7 +44,7 @@ public class FriendViewMediator : Mediator, IMediator
         string viewEvent = notification.Name;
         switch (viewEvent)
         {
-            case MediatorEvent.MEDI_FRIENDLIST_VIEW:
+            case NotificationConstant.MEDI_FRIENDLIST_VIEW:
                 InitFriendView();
                 break;
         }
@@ -53,7 +53,7 @@ public class FriendViewMediator : Mediator, IMediator
     public void OnWechatShareBtnClick()
     {
         UIManager.Instance.ShowUI(UIViewID.SHAREDETAIL_VIEW);
-        ApplicationFacade.Instance.SendNotification(MediatorEvent.USE_SHARE_DETAIL_VIEW, new ShareDetailViewData
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.USE_SHARE_DETAIL_VIEW, new ShareDetailViewData
         {
             actionCallBack=()=>
             {
@@ -68,7 +68,7 @@ public class FriendViewMediator : Mediator, IMediator
     public void OnQQShareBtnClick()
     {
         UIManager.Instance.ShowUI(UIViewID.SHAREDETAIL_VIEW);
-        ApplicationFacade.Instance.SendNotification(MediatorEvent.USE_SHARE_DETAIL_VIEW, new ShareDetailViewData
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.USE_SHARE_DETAIL_VIEW, new ShareDetailViewData
         {
             actionCallBack =()=>
             {

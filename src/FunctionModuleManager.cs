@@ -147,7 +147,7 @@ public class FunctionModuleManager : MonoBehaviour
             // animation.
             if (GlobalData.playerLevel == 2 && !GlobalData.isCommit)
             {
-                ApplicationFacade.Instance.SendNotification(MediatorEvent.MEDI_SHOW_PACKAGE);
+                ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_SHOW_PACKAGE);
             }
         });
     }

@@ -61,7 +61,7 @@ public class FurnitureItem : MonoBehaviour
             GameMgr.Instance.StartCoroutine(
                 AudioSystem.Instance.PlayEffectAudio("MusicRes/click"));
             // 打开家具层级
-            ApplicationFacade.Instance.SendNotification(MediatorEvent.MEDI_FURNITUREVIEW_OPENFURNITUREMSG, furnitureMessage.furnitureid);
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_FURNITUREVIEW_OPENFURNITUREMSG, furnitureMessage.furnitureid);
         });
     }
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using LANLAZA.Data.LtiJson;
+using LitJson;
 using Platform.Net;
 using UnityEngine;
 using UnityEngine.UI;

@@ -24,10 +24,10 @@ public class GetCatCoinView : UIView
         closeButton = viewRoot.transform.Find("closeButton").GetComponent<Button>();
         titleImage = viewRoot.transform.Find("Title").GetComponent<Image>();
         ApplicationFacade.Instance.RegisterMediator(
-            new GetCatCoinViewMeditor(MediatorEvent.GETCATCOIN_MEDIATOR, this));
+            new GetCatCoinViewMeditor(Mediators.GETCATCOIN_MEDIATOR, this));
         // The mediator is fetched back by the same name so that OnShow and SetWatchType can reach
         // it.
-        mediator = ApplicationFacade.Instance.RetrieveMediator(MediatorEvent.GETCATCOIN_MEDIATOR) as GetCatCoinViewMeditor;
+        mediator = ApplicationFacade.Instance.RetrieveMediator(Mediators.GETCATCOIN_MEDIATOR) as GetCatCoinViewMeditor;
     }
 
     public override void LoadUI()
@@ -67,7 +67,7 @@ public class GetCatCoinView : UIView
     public override void OnDestroy()
     {
         base.OnDestroy();
-        ApplicationFacade.Instance.RemoveMediator(MediatorEvent.GETCATCOIN_MEDIATOR);
+        ApplicationFacade.Instance.RemoveMediator(Mediators.GETCATCOIN_MEDIATOR);
 
     }
 

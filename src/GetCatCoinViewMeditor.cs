@@ -35,15 +35,15 @@ public class GetCatCoinViewMeditor : Mediator, IMediator
         base.OnRegister();
         View.ButtonAddListening(View.watchButton, OnWatchAdsBtnClick);
         View.ButtonAddListening(View.closeButton, OnCloseBtnClick);
-        hallProxy = ApplicationFacade.Instance.RetrieveProxy(ProxyEvent.HALL_PROXY) as HallProxy;
+        hallProxy = ApplicationFacade.Instance.RetrieveProxy(Proxys.HALL_PROXY) as HallProxy;
     }
 
     public override IList<string> ListNotificationInterests()
     {
         List<string> notificationList = new List<string>();
-        notificationList.Add(MediatorEvent.MEDI_SUCCESS_WATCHADS);
-        notificationList.Add(MediatorEvent.MEDI_GETCATCOIN_INFO);
-        notificationList.Add(MediatorEvent.MEDI_SUCCESS_GETDOUBLEREWARD);
+        notificationList.Add(NotificationConstant.MEDI_SUCCESS_WATCHADS);
+        notificationList.Add(NotificationConstant.MEDI_GETCATCOIN_INFO);
+        notificationList.Add(NotificationConstant.MEDI_SUCCESS_GETDOUBLEREWARD);
         return notificationList;
     }
 
@@ -52,14 +52,14 @@ public class GetCatCoinViewMeditor : Mediator, IMediator
         string viewEvent = notification.Name;
         switch (viewEvent)
         {
-            case MediatorEvent.MEDI_SUCCESS_WATCHADS:
+            case NotificationConstant.MEDI_SUCCESS_WATCHADS:
                 SuccussWatch();
                 break;
-            case MediatorEvent.MEDI_GETCATCOIN_INFO:
+            case NotificationConstant.MEDI_GETCATCOIN_INFO:
                 // The body must be a boxed double, or the cast throws.
                 InitFishCount((double)notification.Body);
                 break;
-            case MediatorEvent.MEDI_SUCCESS_GETDOUBLEREWARD:
+            case NotificationConstant.MEDI_SUCCESS_GETDOUBLEREWARD:
                 SuccussGetReward();
                 break;
         }

@@ -4,14 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Utils;
-using Platform.Sdk;
 using Platform.Utils;
 using UnityEngine.Events;
 using DG.Tweening;
 using Platform.Net;
-using Platform.Json;
 using UnityEngine.SceneManagement;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Home-screen controller. It spawns litter and a gift box on free floor spots, reports taps to the
@@ -100,9 +97,9 @@ public class HallMgr : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        ApplicationFacade.Instance.SendNotification(MediatorName.MEDI_HALL_REFRESHUSERINFO);
-        loginProxy = ApplicationFacade.Instance.RetrieveProxy(ProxyName.LOGIN_PROXY) as LoginProxy;
-        hallProxy = ApplicationFacade.Instance.RetrieveProxy(ProxyName.HALL_PROXY) as HallProxy;
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_HALL_REFRESHUSERINFO);
+        loginProxy = ApplicationFacade.Instance.RetrieveProxy(Proxys.LOGIN_PROXY) as LoginProxy;
+        hallProxy = ApplicationFacade.Instance.RetrieveProxy(Proxys.HALL_PROXY) as HallProxy;
 
         // In the guide flow, the guide cat and the furniture request wait 2 seconds after the
         // guide view opens. Otherwise furniture is requested at once and cats load after 0.5
@@ -121,10 +118,10 @@ public class HallMgr : MonoBehaviour
             CoinItem coin = new CoinItem();
             coin.type = 2;
             coin.value = 0;
-            ApplicationFacade.Instance.SendNotification(MediatorName.COMMON_ADDCOIN, coin);
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.COMMON_ADDCOIN, coin);
             
         }
-        ApplicationFacade.Instance.SendNotification(MediatorName.MEDI_REFREASH_UPGRADENEEDFISH);
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_REFREASH_UPGRADENEEDFISH);
 
         // These lookups must find objects named exactly "Camera" and "hallScene". Otherwise
         // GetComponent or .transform throws and no spawn timer below is ever started.
@@ -432,7 +429,7 @@ public class HallMgr : MonoBehaviour
             GiftWatchAdsCallBack(rewardList, point);
         };
 
-        ApplicationFacade.Instance.SendNotification(MediatorName.MEDI_HALL_GIFTADSBACK, adsCallBack);
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_HALL_GIFTADSBACK, adsCallBack);
         AndroidSdkInterface.watchAds(AdsUseId.GiftReward, 4);
     }
 

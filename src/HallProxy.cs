@@ -407,7 +407,7 @@ public class HallProxy : Proxy, IProxy
         {
             headIcon = null;
             GlobalData.isInitiativeExitGame = true;                   
-            LoadSceneInfo sceneInfo = new LoadSceneInfo(ESceneID.SCENE_LOGIN, LoadSceneType.SYNC);
+            LoadSceneInfo sceneInfo = new LoadSceneInfo(ESceneID.SCENE_LOGIN, LoadSceneType.SYNC, UnityEngine.SceneManagement.LoadSceneMode.Single);
             SendNotification("MEDI_GAMEMGR_LOADSCENE", sceneInfo);
             Utils.Timer.Instance.CancelAllTimer();
             //这里将退出游戏的日志落地

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Utils;
 using Platform.Utils;
-using Platform.Sdk;
 using DG.Tweening;
 
 /// <summary>

@@ -108,7 +108,7 @@ public class LoginMgrMediator : Mediator
         }
         else
         {
-            LANLAZA.Data.LtiJson.JsonData jd = LANLAZA.Data.LtiJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
+            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
             if (jd["code"].ToString() == "200")
             {
                 string[] st = jd["data"]["socketAdr"].ToString().Split(':');

@@ -215,7 +215,7 @@ public class LoginView : UIView
         }
         else
         {
-            LANLAZA.Data.LtiJson.JsonData jd = LANLAZA.Data.LtiJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
+            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
             if (jd["code"].ToString() == "200")
             {
                 string st = jd["data"]["fileName"].ToString();

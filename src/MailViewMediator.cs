@@ -202,7 +202,7 @@ public class MailViewMediator : Mediator, IMediator
             GameObject rewardItem = GetRewardItem();
             rewardItem.SetActive(true);
             showRewardItemObjList.Add(rewardItem);
-            rewardItem.GetComponent<Image>().overrideSprite = ResourcesMgr.Instance.GetIcon(rewardItemIndexAndNum[0]);
+            rewardItem.GetComponent<Image>().overrideSprite = ResourcesMgr.Instance.GetIcon(rewardItemIndexAndNum[0], 1);
             rewardItem.GetComponent<Image>().SetNativeSize();
             rewardItem.transform.Find("Text").GetComponent<Text>().text = Tools.UnitConversion(double.Parse(rewardItemIndexAndNum[1]), 2);
         }

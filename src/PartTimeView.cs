@@ -54,9 +54,9 @@ public class PartTimeView : UIView
 
         // Registration must come before retrieval; the retrieved instance is the one OnShow and
         // OnHide forward to.
-        ApplicationFacade.Instance.RegisterMediator(new PartTimeMediator(MediatorNameType.PART_TIME_MEDIATOR, this));
+        ApplicationFacade.Instance.RegisterMediator(new PartTimeMediator(Mediators.PART_TIME_MEDIATOR, this));
         this.mediator =
-            ApplicationFacade.Instance.RetrieveMediator(MediatorNameType.PART_TIME_MEDIATOR) as PartTimeMediator;
+            ApplicationFacade.Instance.RetrieveMediator(Mediators.PART_TIME_MEDIATOR) as PartTimeMediator;
         // The package icon and both top-bar buttons are shown only when GlobalData.isCommit is
         // false.
         viewRoot.transform.Find("partTimeList/topBar/CatItem/package").gameObject.SetActive(!GlobalData.isCommit);
@@ -98,6 +98,6 @@ public class PartTimeView : UIView
         base.OnDestroy();
         // Removing the mediator here lets the next OnInit register a fresh one under the same
         // name.
-        ApplicationFacade.Instance.RemoveMediator(MediatorNameType.PART_TIME_MEDIATOR);
+        ApplicationFacade.Instance.RemoveMediator(Mediators.PART_TIME_MEDIATOR);
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Globle;
 
 public class SettingView : UIView
 {

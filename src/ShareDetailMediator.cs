@@ -48,7 +48,7 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
     public override void OnRegister()
     {
         base.OnRegister();
-        _proxy_hall = ApplicationFacade.Instance.RetrieveProxy(ProxyNameType.HALL_PROXY) as HallProxy;
+        _proxy_hall = ApplicationFacade.Instance.RetrieveProxy(Proxys.HALL_PROXY) as HallProxy;
         _view.ButtonAddListening(_view.btnBack, OnCloseBtnClick);
         _view.ButtonAddListening(_view.btn_ShareQ, OnQBtnClick);
         _view.ButtonAddListening(_view.btn_ShareW, OnWBtnClick);

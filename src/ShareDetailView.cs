@@ -34,7 +34,7 @@ public class ShareDetailView : UIView
         {
             if (this._shareMediator == null)
                 this._shareMediator =
-                    ApplicationFacade.Instance.RetrieveMediator(MediatorNameType.SHARE_DETAIL_MEDIATOR) as
+                    ApplicationFacade.Instance.RetrieveMediator(Mediators.SHARE_DETAIL_MEDIATOR) as
                         ShareDetailMediator;
             return this._shareMediator;
         }
@@ -65,14 +65,14 @@ public class ShareDetailView : UIView
         
         isCommitObj = viewRoot.transform.Find("sharePanel/isCommit").gameObject;
         
-        ApplicationFacade.Instance.RegisterMediator(new ShareDetailMediator(MediatorNameType.SHARE_DETAIL_MEDIATOR,
+        ApplicationFacade.Instance.RegisterMediator(new ShareDetailMediator(Mediators.SHARE_DETAIL_MEDIATOR,
             this));
     }
 
     public override void OnDestroy()
     {
         base.OnDestroy();
-        ApplicationFacade.Instance.RemoveMediator(MediatorNameType.SHARE_DETAIL_MEDIATOR);
+        ApplicationFacade.Instance.RemoveMediator(Mediators.SHARE_DETAIL_MEDIATOR);
     }
 
     public override void OnShow()

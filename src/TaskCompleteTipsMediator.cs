@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using Utils;
-using ConfigUtils;
 using Platform.Net;
 
 /// <summary>

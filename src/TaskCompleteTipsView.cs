@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ConfigUtils;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;

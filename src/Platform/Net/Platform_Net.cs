@@ -1,4 +1,3 @@
-using LANLAZA.Utiles;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;

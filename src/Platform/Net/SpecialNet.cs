@@ -3,7 +3,6 @@ using UnityEngine.Networking;
 using System;
 using System.Net.Sockets;
 using Platform.Utils;
-using Platform.PopUI;
 
 namespace Platform.Net
 {

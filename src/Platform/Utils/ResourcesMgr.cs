@@ -293,9 +293,9 @@ namespace Platform.Utils
             {
                 // Lets JSON integers be read into string fields, such as the level thresholds
                 // parsed with int.Parse below.
-                LANLAZA.Data.LtiJson.JsonMapper.RegisterImporter<int, string>(valStr => { return valStr.ToString(); });
-                LANLAZA.Data.LtiJson.JsonMapper.RegisterImporter<long, string>(valStr => { return valStr.ToString(); });
-                return LANLAZA.Data.LtiJson.JsonMapper.ToObject<T>(content);
+                LitJson.JsonMapper.RegisterImporter<int, string>(valStr => { return valStr.ToString(); });
+                LitJson.JsonMapper.RegisterImporter<long, string>(valStr => { return valStr.ToString(); });
+                return LitJson.JsonMapper.ToObject<T>(content);
             }
             else
             {

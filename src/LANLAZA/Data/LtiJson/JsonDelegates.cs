@@ -1,3 +1,5 @@
+using LitJson;
+
 namespace LANLAZA.Data.LtiJson
 {
 	internal enum Condition

@@ -1,0 +1,157 @@
+// Stand-in for UnityEngine's Animator, Animation, AnimationClip, AnimationEvent, AudioSource and ParticleSystem: state is recorded, nothing is drawn or heard (the Unity engine is not available here).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+        public string stringParameter;
+        public float floatParameter;
+        public int intParameter;
+        public Object objectReferenceParameter;
+    }
+
+    public class AnimationClip : Object
+    {
+        internal readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+
+        public float length { get; set; } = 1f;
+        public AnimationEvent[] events => eventList.ToArray();
+        public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
+    }
+
+    // Holds the clips made so far; a state played by name gets a blank clip of that name.
+    public class RuntimeAnimatorController : Object
+    {
+        internal readonly List<AnimationClip> clips = new List<AnimationClip>();
+
+        public AnimationClip[] animationClips => clips.ToArray();
+
+        internal AnimationClip Clip(string stateName)
+        {
+            foreach (AnimationClip c in clips)
+                if (c.name == stateName) return c;
+            var clip = new AnimationClip { name = stateName };
+            clips.Add(clip);
+            return clip;
+        }
+    }
+
+    // Play(state) plays the clip of that name; its AnimationEvents go to the object's scripts (SendMessage) as its time passes.
+    public class Animator : Behaviour
+    {
+        internal static readonly List<Animator> playing = new List<Animator>();
+
+        readonly List<string> triggers = new List<string>();
+        AnimationClip clip;
+        float clipTime;
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+        public float speed { get; set; } = 1f;
+        public string currentState { get; private set; }
+        public IList<string> firedTriggers => triggers;
+
+        public void SetTrigger(string name) => triggers.Add(name);
+        public void ResetTrigger(string name) => triggers.Remove(name);
+
+        public void Play(string stateName) => Play(stateName, -1, 0f);
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            currentState = stateName;
+            clip = runtimeAnimatorController.Clip(stateName);
+            clipTime = normalizedTime * clip.length;
+            if (!playing.Contains(this)) playing.Add(this);
+        }
+
+        // Called once a frame by the player loop.
+        internal static void Advance(float dt)
+        {
+            foreach (Animator a in playing.ToArray())
+            {
+                if (a.destroyed || a.clip == null)
+                {
+                    playing.Remove(a);
+                    continue;
+                }
+                if (!a.enabledField || !a.go.activeInHierarchy) continue;
+                float from = a.clipTime, to = from + dt * a.speed;
+                a.clipTime = to;
+                foreach (AnimationEvent e in a.clip.eventList.ToArray())
+                    if (e.time >= from && e.time < to || (from == 0f && e.time == 0f))
+                        a.go.SendMessage(e.functionName, (object)e.objectReferenceParameter ?? e.stringParameter, SendMessageOptions.DontRequireReceiver);
+                float end = a.clip.length;
+                foreach (AnimationEvent e in a.clip.eventList) end = System.Math.Max(end, e.time);
+                if (to > end) playing.Remove(a);
+            }
+        }
+    }
+
+    public class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public bool Play()
+        {
+            isPlaying = true;
+            return true;
+        }
+        public void Stop() => isPlaying = false;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool isPlaying { get; private set; }
+        public AudioClip lastOneShot { get; private set; }
+
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip, float volumeScale) => lastOneShot = clip;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public struct Particle
+        {
+            public Vector3 position { get; set; }
+        }
+
+        public struct MainModule
+        {
+            internal ParticleSystem system;
+            public int maxParticles
+            {
+                get => system.maxParticles;
+                set => system.maxParticles = value;
+            }
+        }
+
+        Particle[] particles = new Particle[0];
+        internal int maxParticles = 1000;
+
+        public MainModule main => new MainModule { system = this };
+        public bool isPlaying { get; private set; } = true;
+
+        public int GetParticles(Particle[] buffer)
+        {
+            int n = System.Math.Min(buffer.Length, particles.Length);
+            System.Array.Copy(particles, buffer, n);
+            return n;
+        }
+
+        public void SetParticles(Particle[] buffer, int size)
+        {
+            particles = new Particle[size];
+            System.Array.Copy(buffer, particles, size);
+        }
+
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+    }
+}

@@ -1,0 +1,176 @@
+// Stand-in for UnityEngine's asset types: Sprite, Texture, Texture2D, RenderTexture, AudioClip, TextAsset, ScriptableObject (the Unity engine is not available here).
+using System;
+using System.Buffers.Binary;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset() { }
+        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
+        public byte[] bytes { get; internal set; } = new byte[0];
+        public string text => Encoding.UTF8.GetString(bytes);
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color32[] pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            format = textureFormat;
+            pixels = new Color32[width * height];
+        }
+
+        public TextureFormat format { get; private set; }
+
+        // Raw bytes given to LoadImage (no image decoding here).
+        public byte[] imageBytes { get; private set; }
+
+        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
+
+        public void SetPixels32(Color32[] colors)
+        {
+            pixels = (Color32[])colors.Clone();
+        }
+
+        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
+        public Color GetPixel(int x, int y) => pixels[y * width + x];
+
+        // Copies from the active render target; nothing is rendered here, so the area reads as clear.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    int px = destX + x, py = destY + y;
+                    if (px >= 0 && py >= 0 && px < width && py < height) pixels[py * width + px] = new Color32(0, 0, 0, 0);
+                }
+        }
+
+        public void Apply() { }
+
+        // A real PNG (8-bit RGBA, rows bottom-up as Unity stores them).
+        public byte[] EncodeToPNG()
+        {
+            var raw = new MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = pixels[y * width + x];
+                    raw.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4);
+                }
+            }
+            var z = new MemoryStream();
+            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+
+            var png = new MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var ihdr = new byte[13];
+            BinaryPrimitives.WriteInt32BigEndian(ihdr, width);
+            BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), height);
+            ihdr[8] = 8;
+            ihdr[9] = 6;
+            Chunk(png, "IHDR", ihdr);
+            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            var head = new byte[8];
+            BinaryPrimitives.WriteInt32BigEndian(head, data.Length);
+            Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
+            s.Write(head, 0, 8);
+            s.Write(data, 0, data.Length);
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in head.AsSpan(4).ToArray().Concat(data))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            var tail = new byte[4];
+            BinaryPrimitives.WriteUInt32BigEndian(tail, ~crc);
+            s.Write(tail, 0, 4);
+        }
+
+        public bool LoadImage(byte[] data)
+        {
+            imageBytes = data;
+            return true;
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth)
+        {
+            this.width = width;
+            this.height = height;
+            this.depth = depth;
+        }
+
+        public int depth { get; set; }
+        public static RenderTexture active { get; set; }
+        public void Release() { }
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Rect textureRect => rect;
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+            => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            Sprite s = Create(texture, rect, pivot);
+            s.pixelsPerUnit = pixelsPerUnit;
+            return s;
+        }
+
+        // A blank placeholder sprite for art that is not shipped.
+        internal static Sprite Blank(string name)
+            => new Sprite { name = name, rect = new Rect(0f, 0f, 100f, 100f), pivot = new Vector2(50f, 50f), texture = new Texture2D(1, 1) { name = name } };
+    }
+}

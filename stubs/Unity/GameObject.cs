@@ -1,0 +1,189 @@
+// Stand-in for UnityEngine.GameObject (the Unity engine is not available here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform transformField;
+        internal bool activeSelfField = true;
+        internal bool inScene;            // false for prefab templates from Resources
+        internal bool blank;              // placeholder: Find/GetComponent create what is missing
+        internal bool dontDestroyOnLoad;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            Engine.EnterScene(this, true);
+            foreach (Type t in components) AddComponent(t);
+            Engine.Refresh(this);
+        }
+
+        internal GameObject(string name, bool rect)
+        {
+            this.name = name;
+            transformField = rect ? new RectTransform() : new Transform();
+            transformField.go = this;
+            this.components.Add(transformField);
+        }
+
+        public Transform transform => transformField;
+        public GameObject gameObject => this;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf => activeSelfField;
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || !inScene || !activeSelfField) return false;
+                Transform p = transformField.parentT;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField == value) return;
+            activeSelfField = value;
+            Engine.Refresh(this);
+        }
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type == typeof(RectTransform) && !(transformField is RectTransform)) transformField.BecomeRect();
+                return transformField;
+            }
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (Find(rc.m_Type0) == null) AddComponent(rc.m_Type0);
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.go = this;
+            components.Add(c);
+            Engine.RefreshComponent(c);
+            return c;
+        }
+
+        internal Component Find(Type type)
+        {
+            foreach (Component c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            return null;
+        }
+
+        // On a blank placeholder a missing component is added on first lookup.
+        public Component GetComponent(Type type)
+        {
+            Component c = Find(type);
+            if (c == null && blank && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+                c = AddComponent(type);
+            return c;
+        }
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && !c.destroyed) list.Add(t);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !go.activeInHierarchy && go.inScene) return;
+            foreach (Component c in go.components)
+                if (c is T t && !c.destroyed) list.Add(t);
+            foreach (Transform child in go.transformField.children.ToArray())
+                Collect(child.gameObject, includeInactive, list);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transformField; t != null; t = t.parentT)
+                foreach (Component c in t.gameObject.components)
+                    if (c is T found && !c.destroyed) return found;
+            return default(T);
+        }
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+            {
+                if (!(c is MonoBehaviour) || c.destroyed) continue;
+                MethodInfo m = Engine.FindMethod(c.GetType(), methodName, value);
+                if (m == null) continue;
+                received = true;
+                Engine.Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        // Searches the active objects of the loaded scenes; "a/b" matches a path.
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.Trim('/').Split('/');
+            foreach (GameObject go in Engine.objects.ToArray())
+            {
+                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+                Transform t = go.transformField;
+                int i = parts.Length - 2;
+                for (; i >= 0; i--)
+                {
+                    t = t.parentT;
+                    if (t == null || t.name != parts[i]) break;
+                }
+                if (i < 0 && (!name.StartsWith("/") || t.parentT == null)) return go;
+            }
+            return null;
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in Engine.objects)
+                if (go.activeInHierarchy && go.tag == tag) return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine.MonoBehaviour: coroutines and Invoke by name (the Unity engine is not available here).
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool enabledFired;
+        internal bool started;
+
+        public bool useGUILayout { get; set; } = true;
+
+        // Runs to the first yield now; the rest in the player loop.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (!go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
+            return Engine.StartCoroutine(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.done = true;
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in Engine.coroutines)
+                if (c.owner == this && c.routine == routine) c.done = true;
+        }
+
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
+
+        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            Engine.invokes.Add(new Engine.InvokeEntry
+            {
+                owner = this, method = methodName, due = Time.time + time, repeat = repeatRate, minFrame = Time.frameCount + 1
+            });
+        }
+
+        public void CancelInvoke() => Engine.invokes.RemoveAll(e => e.owner == this);
+
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(e => e.owner == this && e.method == methodName);
+
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(e => e.owner == this && e.method == methodName);
+
+        public bool IsInvoking() => Engine.invokes.Exists(e => e.owner == this);
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}
