@@ -11,6 +11,10 @@ public static class CustomData
     /// Plain static fields, so GlobalData and other code can overwrite them at run time.
     /// </summary>
     public static int LoginPort = 39998;
+    /// <summary>
+    /// HTTP server (host:port) of the config and address routes
+    /// </summary>
+    public static string WebServer = "203.0.113.10:8090";
 
     /// <summary>
     /// 玩家数据

@@ -68,7 +68,7 @@ public class GameMgr : MonoBehaviour
 
     IEnumerator GetSeverVersion()
     {
-        string url = "http://203.0.113.10:8090/user/update/gameConfigs";
+        string url = "http://" + CustomData.WebServer + "/user/update/gameConfigs";
         UnityWebRequest webRequest = UnityWebRequest.Get(url);
         webRequest.timeout = 3;
         yield return webRequest.SendWebRequest();
@@ -94,7 +94,7 @@ public class GameMgr : MonoBehaviour
                     }
 
                     yield return new WaitForEndOfFrame();
-                    string Zipurl = "http://203.0.113.10:8090/user/downLoadZipFile/gameConfigs?type=0";
+                    string Zipurl = "http://" + CustomData.WebServer + "/user/downLoadZipFile/gameConfigs?type=0";
                     StartCoroutine(Wait_GetRes("JsonData", Zipurl));
                 }
 

@@ -93,7 +93,7 @@ public class LoginMgrMediator : Mediator
     #region get Load server adress
     IEnumerator GetLoginAddress()
     {
-        string url = "http://203.0.113.10:8090/user/getGameIPAddress";
+        string url = "http://" + CustomData.WebServer + "/user/getGameIPAddress";
         WWWForm paras = new WWWForm();
         paras.AddField("userid", GlobalData.UserName);
         paras.AddField("channel", GlobalData.channel);

@@ -204,7 +204,7 @@ public class LoginView : UIView
 
         startGameBtn.interactable=false;
         string channelStr = channelInputField.text;
-        string url = "http://203.0.113.10:8090/user/update/gameConfigs?channel=" + channelStr;
+        string url = "http://" + CustomData.WebServer + "/user/update/gameConfigs?channel=" + channelStr;
         UnityWebRequest webRequest = UnityWebRequest.Get(url);
         webRequest.timeout = 3;
         yield return webRequest.SendWebRequest();
@@ -229,7 +229,7 @@ public class LoginView : UIView
                         Debug.LogError("删除文件夹：" + dPath);
                         DeleteDirectory(dPath);
                     }
-                    string downLoadRul = "http://203.0.113.10:8090/user/downLoadZipFile/gameConfigs?channel=" + channelStr;
+                    string downLoadRul = "http://" + CustomData.WebServer + "/user/downLoadZipFile/gameConfigs?channel=" + channelStr;
                     GameMgr.Instance.StartCoroutine(Wait_LoadDown("JsonData", downLoadRul));
                 }
                 else

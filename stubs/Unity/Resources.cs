@@ -12,6 +12,9 @@ namespace UnityEngine
         // The Resources folder beside the program (Game.csproj copies src/Resources there).
         public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
+        // What a prefab holds that its code does not look up itself (inspector references), set by the host per prefab path.
+        public static readonly Dictionary<string, Action<GameObject>> PrefabBuilders = new Dictionary<string, Action<GameObject>>();
+
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -47,6 +50,7 @@ namespace UnityEngine
             {
                 // A blank placeholder prefab: a template outside the scene.
                 var go = new GameObject(name, true) { blank = true };
+                if (PrefabBuilders.TryGetValue(path, out Action<GameObject> build)) build(go);
                 return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
             }
             if (type == typeof(Sprite)) return Sprite.Blank(name);
