@@ -45,10 +45,7 @@ public static class Program
             CustomData.WebServer = "127.0.0.1:" + server.HttpPort;
         }
         Console.WriteLine("server " + CustomData.LoginServer + " tcp=" + CustomData.LoginPort + " http=" + CustomData.WebServer);
-        Stubs.Sdk.PhoneSdk.Install();
-        RegisterScenes();
-        RegisterPrefabs();
-        SceneManager.LoadScene(SceneName.START);
+        Boot();
         new Thread(ReadInput) { IsBackground = true }.Start();
         bool running = true;
         while (running)
@@ -66,6 +63,15 @@ public static class Program
             server.Stop();
         }
         return 0;
+    }
+
+    // What Unity does on a phone: the SDK is there, and the first scene loads.
+    public static void Boot()
+    {
+        Stubs.Sdk.PhoneSdk.Install();
+        RegisterScenes();
+        RegisterPrefabs();
+        SceneManager.LoadScene(SceneName.START);
     }
 
     static void ReadInput()

@@ -73,8 +73,6 @@ namespace UnityEngine
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -84,8 +82,6 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-
-        public void Translate(Vector3 translation) => localPos += translation;
 
         public int childCount => children.Count;
 
@@ -139,16 +135,6 @@ namespace UnityEngine
             List<Transform> list = parentT.children;
             list.Remove(this);
             list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentT)
-                if (t == p) return true;
-            return false;
         }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();

@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Platform.Net;
+using Platform.Utils;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The project's core, run in the game that Game starts.
+[Collection("game")]
+public class CoreTests
+{
+    class Listener : Mediator
+    {
+        public readonly List<string> Heard = new List<string>();
+        readonly string interest;
+
+        public Listener(string name, string interest) : base(name, null)
+        {
+            this.interest = interest;
+        }
+
+        public override IList<string> ListNotificationInterests()
+        {
+            return new List<string> { interest };
+        }
+
+        public override void HandleNotification(INotification notification)
+        {
+            Heard.Add(notification.Name + ":" + notification.Body);
+        }
+    }
+
+    [Fact]
+    public void J1_LoginScreenFillsItsBarThenShowsStartAndTheSdkLogo()
+    {
+        LoginView login = UIManager.Instance.GetUIView(UIViewID.LOGIN_VIEW) as LoginView;
+        Assert.NotNull(login);
+        Assert.True(Game.Until(() => login.StartGameBtn.gameObject.activeInHierarchy));
+        Assert.Equal(1f, login.viewRoot.transform.Find("loadingMask/loading/jdt").GetComponent<UnityEngine.UI.Image>().fillAmount);
+        Assert.True(Game.Until(() => login.LoginTitleImage.overrideSprite != null));
+    }
+
+    [Fact]
+    public void ShippedTablesAreReadByResourcesMgr()
+    {
+        // Levels need 100, 300, 600... in all: 160 is 60 of the 200 between levels 1 and 2.
+        Assert.Equal(0.3f, ResourcesMgr.Instance.GetCurrentPlayerLevelProgress(160), 3);
+        Assert.Equal("60/200", ResourcesMgr.Instance.GetCurrentPlayerLevelProgressString(160));
+        Assert.Equal("", ResourcesMgr.Instance.GetCurrentPlayerLevelProgressString(99999));
+        Assert.Equal("橘子", ResourcesMgr.Instance.GetCatNameMessage(10001).catname);
+        Assert.Null(ResourcesMgr.Instance.GetCatNameMessage(1));
+        Assert.Equal("温馨小屋", ResourcesMgr.Instance.GetFurnitureMessage(21001).name);
+    }
+
+    [Fact]
+    public void NotificationReachesOnlyTheMediatorsThatListIt()
+    {
+        Listener wants = new Listener("TEST_WANTS", "TEST_PING");
+        Listener other = new Listener("TEST_OTHER", "TEST_PONG");
+        ApplicationFacade.Instance.RegisterMediator(wants);
+        ApplicationFacade.Instance.RegisterMediator(other);
+        ApplicationFacade.Instance.SendNotification("TEST_PING", 7);
+        ApplicationFacade.Instance.RemoveMediator("TEST_WANTS");
+        ApplicationFacade.Instance.SendNotification("TEST_PING", 8);
+        ApplicationFacade.Instance.RemoveMediator("TEST_OTHER");
+        Assert.Equal(new[] { "TEST_PING:7" }, wants.Heard);
+        Assert.Empty(other.Heard);
+    }
+
+    [Fact]
+    public void LoadSceneNotificationLoadsTheSceneAndDropsTheViewsLeft()
+    {
+        Assert.True(Game.Until(() => GameObject.Find("LoginMgr") != null));
+        GameObject loginMgr = GameObject.Find("LoginMgr");
+        UIView loginView = UIManager.Instance.GetUIView(UIViewID.LOGIN_VIEW);
+        ApplicationFacade.Instance.SendNotification("MEDI_GAMEMGR_LOADSCENE",
+            new LoadSceneInfo(ESceneID.SCENE_LOGIN, LoadSceneType.SYNC, LoadSceneMode.Single));
+        Game.Frames(2);
+        Assert.Equal(SceneName.LOGIN, SceneManager.GetActiveScene().name);
+        Assert.NotSame(loginMgr, GameObject.Find("LoginMgr"));
+        Assert.NotNull(GameObject.Find("GameMgr"));
+        Assert.NotSame(loginView, UIManager.Instance.GetUIView(UIViewID.LOGIN_VIEW));
+    }
+
+    [Fact]
+    public void ShowUiCreatesAViewOnceAndHideUiHidesIt()
+    {
+        UIView shown = UIManager.Instance.ShowUI(UIViewID.ABOUTAPP_VIEW);
+        UIManager.Instance.HideUI(UIViewID.ABOUTAPP_VIEW);
+        Assert.False(shown.viewRoot.activeSelf);
+        Assert.False(shown.isShow);
+        Assert.Same(shown, UIManager.Instance.ShowUI(UIViewID.ABOUTAPP_VIEW));
+        Assert.True(shown.viewRoot.activeSelf);
+        Assert.Equal(UIViewID.ABOUTAPP_VIEW, UIManager.Instance.CurrentOpenUIViewID);
+        UIManager.Instance.HideUI(UIViewID.ABOUTAPP_VIEW);
+        Assert.NotEqual(UIViewID.ABOUTAPP_VIEW, UIManager.Instance.CurrentOpenUIViewID);
+    }
+
+    [Fact]
+    public void NetMgrSendsOneFrameAndHandsEachReceivedFrameToItsHandler()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        bool connected = false;
+        NetMgr.Instance.CreateConnect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, () => connected = true);
+        TcpClient peer = listener.AcceptTcpClient();
+        Assert.True(Game.Until(() => connected));
+
+        NetMgr.Instance.SendBuff(MsgNoC2S.C2S_PERSONMSG.GetHashCode(), new PersonMsgC2S { userid = "u1" });
+        Game.Frames(1);
+        byte[] head = Read(peer, 7);
+        int length = head[0] << 24 | head[1] << 16 | head[2] << 8 | head[3];
+        Assert.Equal((int)MsgNoC2S.C2S_PERSONMSG, head[4] << 8 | head[5]);
+        Assert.Equal(0, head[6]);
+        Assert.Equal("u1", (string)JObject.Parse(Encoding.UTF8.GetString(Read(peer, length - 3)))["userid"]);
+
+        List<string> heartbeat = new List<string>();
+        List<string> other = new List<string>();
+        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_HEARTBEAT, bytes => heartbeat.Add(Encoding.UTF8.GetString(bytes)));
+        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_FRIEND, bytes => other.Add(Encoding.UTF8.GetString(bytes)));
+        byte[] body = Encoding.UTF8.GetBytes("{\"code\":0}");
+        int no = (int)MsgNoS2C.S2C_HEARTBEAT;
+        byte[] frame = new byte[7 + body.Length];
+        frame[3] = (byte)(body.Length + 3);
+        frame[4] = (byte)(no >> 8);
+        frame[5] = (byte)no;
+        body.CopyTo(frame, 7);
+        peer.GetStream().Write(frame, 0, frame.Length);
+        Assert.True(Game.Until(() => heartbeat.Count > 0));
+        NetMgr.Instance.StopTcpConnection();
+        listener.Stop();
+        Assert.Equal(new[] { "{\"code\":0}" }, heartbeat);
+        Assert.Empty(other);
+    }
+
+    static byte[] Read(TcpClient peer, int count)
+    {
+        byte[] data = new byte[count];
+        int done = 0;
+        while (done < count)
+        {
+            done += peer.GetStream().Read(data, done, count - done);
+        }
+        return data;
+    }
+}
