@@ -30,7 +30,7 @@ public static class Program
                 case "--server":
                     // host:tcpPort:httpPort of a server stand-in started on its own
                     string[] address = args[++i].Split(':');
-                    CustomData.LoginServer = address[0];
+                    CustomData.DefaultLoginServer = CustomData.LoginServer = address[0];
                     CustomData.LoginPort = int.Parse(address[1]);
                     CustomData.WebServer = address[0] + ":" + address[2];
                     break;
@@ -40,7 +40,7 @@ public static class Program
         {
             server = new Server.GameServer();
             server.Start();
-            CustomData.LoginServer = "127.0.0.1";
+            CustomData.DefaultLoginServer = CustomData.LoginServer = "127.0.0.1";
             CustomData.LoginPort = server.TcpPort;
             CustomData.WebServer = "127.0.0.1:" + server.HttpPort;
         }

@@ -4,9 +4,13 @@
 public static class CustomData
 {
     /// <summary>
+    /// 默认登录服务器地址 (the debug panel's default-ip toggle)
+    /// </summary>
+    public static string DefaultLoginServer = "203.0.113.10";
+    /// <summary>
     /// 登录服务器地址
     /// </summary>
-    public static string LoginServer = "203.0.113.10";
+    public static string LoginServer = DefaultLoginServer;
     /// <summary>
     /// Plain static fields, so GlobalData and other code can overwrite them at run time.
     /// </summary>

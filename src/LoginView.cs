@@ -158,7 +158,7 @@ public class LoginView : UIView
         {
             GlobalData.isPakage = isOn;
         });
-        if (ip.text == "203.0.113.10")
+        if (ip.text == CustomData.DefaultLoginServer)
         {
             defaultLoginPortToggle.isOn = true;
         }
@@ -170,7 +170,7 @@ public class LoginView : UIView
         {
             if (isOn)
             {
-                CustomData.LoginServer = "203.0.113.10";
+                CustomData.LoginServer = CustomData.DefaultLoginServer;
                 ip.text = CustomData.LoginServer;
             }
             else
@@ -180,7 +180,7 @@ public class LoginView : UIView
         });
         ip.onValueChanged.AddListener(str =>
         {
-            if (str != "203.0.113.10")
+            if (str != CustomData.DefaultLoginServer)
             {
                 defaultLoginPortToggle.isOn = false;
             }

@@ -49,12 +49,11 @@ namespace UnityEngine
         float clipTime;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
-        public float speed { get; set; } = 1f;
+        // Recorded: the state last played and the triggers set.
         public string currentState { get; private set; }
         public IList<string> firedTriggers => triggers;
 
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
 
         public void Play(string stateName) => Play(stateName, -1, 0f);
 
@@ -77,7 +76,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (!a.enabledField || !a.go.activeInHierarchy) continue;
-                float from = a.clipTime, to = from + dt * a.speed;
+                float from = a.clipTime, to = from + dt;
                 a.clipTime = to;
                 foreach (AnimationEvent e in a.clip.eventList.ToArray())
                     if (e.time >= from && e.time < to || (from == 0f && e.time == 0f))
@@ -92,12 +91,12 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public bool isPlaying { get; private set; }
+
         public bool Play()
         {
             isPlaying = true;
             return true;
         }
-        public void Stop() => isPlaying = false;
     }
 
     public class AudioSource : Behaviour
@@ -105,14 +104,12 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
 
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
-        public void PlayOneShot(AudioClip clip, float volumeScale) => lastOneShot = clip;
     }
 
     public class ParticleSystem : Component
@@ -150,8 +147,5 @@ namespace UnityEngine
             particles = new Particle[size];
             System.Array.Copy(buffer, particles, size);
         }
-
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 }

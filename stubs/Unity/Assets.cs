@@ -10,26 +10,20 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() { }
-        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
         public byte[] bytes { get; internal set; } = new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
     }
 
     public class AudioClip : Object
     {
-        public float length { get; internal set; }
     }
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
         RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5
@@ -51,11 +45,8 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
             pixels = new Color32[width * height];
         }
-
-        public TextureFormat format { get; private set; }
 
         // Raw bytes given to LoadImage (no image decoding here).
         public byte[] imageBytes { get; private set; }
@@ -66,9 +57,6 @@ namespace UnityEngine
         {
             pixels = (Color32[])colors.Clone();
         }
-
-        public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
 
         // Copies from the active render target; nothing is rendered here, so the area reads as clear.
         public void ReadPixels(Rect source, int destX, int destY)
@@ -148,7 +136,6 @@ namespace UnityEngine
 
         public int depth { get; set; }
         public static RenderTexture active { get; set; }
-        public void Release() { }
     }
 
     public class Sprite : Object
@@ -156,21 +143,12 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect => rect;
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-        {
-            Sprite s = Create(texture, rect, pivot);
-            s.pixelsPerUnit = pixelsPerUnit;
-            return s;
-        }
+            => new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
 
         // A blank placeholder sprite for art that is not shipped.
         internal static Sprite Blank(string name)
-            => new Sprite { name = name, rect = new Rect(0f, 0f, 100f, 100f), pivot = new Vector2(50f, 50f), texture = new Texture2D(1, 1) { name = name } };
+            => new Sprite { name = name, rect = new Rect(0f, 0f, 100f, 100f), texture = new Texture2D(1, 1) { name = name } };
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);

@@ -21,7 +21,5 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error", message);
         public static void LogException(Exception exception) => Write("Exception", exception);
         public static void LogFormat(string format, params object[] args) => Write("Log", string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning", string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error", string.Format(format, args));
     }
 }

@@ -125,14 +125,6 @@ namespace UnityEngine
                 Collect(child.gameObject, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transformField; t != null; t = t.parentT)
-                foreach (Component c in t.gameObject.components)
-                    if (c is T found && !c.destroyed) return found;
-            return default(T);
-        }
-
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
@@ -177,8 +169,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 
     public enum SendMessageOptions

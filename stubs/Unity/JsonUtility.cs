@@ -16,7 +16,6 @@ namespace UnityEngine
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
 
         public static string ToJson(object obj) => obj == null ? "" : JsonConvert.SerializeObject(obj, settings);
-        public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
     }
 }

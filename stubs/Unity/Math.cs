@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's math and value types: Vector2/3/4, Quaternion, Mathf, Color, Color32, Rect, Random (the Unity engine is not available here).
+// Stand-in for UnityEngine's math and value types: Vector2/3, Quaternion, Mathf, Color, Color32, Rect, Random (the Unity engine is not available here).
 using System;
 
 namespace UnityEngine

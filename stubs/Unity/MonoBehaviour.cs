@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool enabledFired;
         internal bool started;
 
-        public bool useGUILayout { get; set; } = true;
-
         // Runs to the first yield now; the rest in the player loop.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -35,24 +33,13 @@ namespace UnityEngine
 
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add(new Engine.InvokeEntry
-            {
-                owner = this, method = methodName, due = Time.time + time, repeat = repeatRate, minFrame = Time.frameCount + 1
-            });
+            Engine.invokes.Add(new Engine.InvokeEntry { owner = this, method = methodName, due = Time.time + time, minFrame = Time.frameCount + 1 });
         }
 
         public void CancelInvoke() => Engine.invokes.RemoveAll(e => e.owner == this);
 
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(e => e.owner == this && e.method == methodName);
-
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(e => e.owner == this && e.method == methodName);
-
-        public bool IsInvoking() => Engine.invokes.Exists(e => e.owner == this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

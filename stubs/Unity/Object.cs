@@ -23,7 +23,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+        public override bool Equals(object other) => other == null ? destroyed : ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -31,12 +31,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
             => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Clone(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
             => (T)Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
 
         // Deferred to the end of the frame, as in Unity.
         public static void Destroy(Object obj)
@@ -66,7 +62,7 @@ namespace UnityEngine
                 return copy;
             }
 
-            var map = new Dictionary<Object, Object>();
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(srcGo, map);
             root.name = srcGo.name + "(Clone)";
             foreach (var pair in map)

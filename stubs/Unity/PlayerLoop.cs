@@ -72,7 +72,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
     }
 
     public class YieldInstruction
@@ -89,37 +88,12 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-        public override bool keepWaiting => Time.unscaledTime < until;
-    }
-
-    public class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     // A coroutine waiting on it resumes once isDone is true.
@@ -129,15 +103,8 @@ namespace UnityEngine
 
         public virtual bool isDone => done;
         public virtual float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
-        protected internal void SetDone()
-        {
-            done = true;
-            completed?.Invoke(this);
-        }
+        internal void SetDone() => done = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -166,7 +133,6 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal string method;
             internal float due;
-            internal float repeat;
             internal int minFrame;
         }
 
@@ -349,8 +315,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (Time.frameCount < e.minFrame || Time.time < e.due || !invokes.Contains(e)) continue;
-                if (e.repeat > 0f) e.due += e.repeat;
-                else invokes.Remove(e);
+                invokes.Remove(e);
                 MethodInfo m = FindMethod(e.owner.GetType(), e.method, null);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
                 else Invoke(e.owner, m, null);

@@ -52,17 +52,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "")
             => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         internal static void ClearCache() => values = null;
     }
 }

@@ -5,9 +5,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
         public RenderTexture targetTexture { get; set; }
-        public Color backgroundColor { get; set; }
 
         // The first enabled camera tagged MainCamera.
         public static Camera main
@@ -46,32 +44,20 @@ namespace UnityEngine
         public void Render() { }
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay,
-        ScreenSpaceCamera,
-        WorldSpace
-    }
-
     public class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public RenderMode renderMode { get; set; }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public class SpriteRenderer : Renderer
@@ -79,6 +65,5 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 }

@@ -153,48 +153,23 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
+        // Pivot in the middle.
+        public Rect rect => new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y);
 
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-
-        // Anchors are not laid out here: offsets are read against the anchored rect.
+        // Anchors are not laid out here: the upper-right corner relative to the parent; the lower-left one stays put.
         public Vector2 offsetMax
         {
-            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
+            get => new Vector2(localPos.x + sizeDelta.x / 2f, localPos.y + sizeDelta.y / 2f);
             set
             {
-                Vector2 min = offsetMin;
+                Vector2 min = new Vector2(localPos.x - sizeDelta.x / 2f, localPos.y - sizeDelta.y / 2f);
                 sizeDelta = value - min;
-                anchoredPosition = min + Vector2.Scale(sizeDelta, pivot);
+                localPos = new Vector3(min.x + sizeDelta.x / 2f, min.y + sizeDelta.y / 2f, localPos.z);
             }
         }
 
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
-            set
-            {
-                Vector2 max = offsetMax;
-                sizeDelta = max - value;
-                anchoredPosition = value + Vector2.Scale(sizeDelta, pivot);
-            }
-        }
-
-        internal void CopyRect(RectTransform o)
-        {
-            anchorMin = o.anchorMin;
-            anchorMax = o.anchorMax;
-            pivot = o.pivot;
-            sizeDelta = o.sizeDelta;
-        }
+        internal void CopyRect(RectTransform o) => sizeDelta = o.sizeDelta;
     }
 }
