@@ -139,6 +139,51 @@ public class CoreTests
         Assert.Empty(other);
     }
 
+    [Fact]
+    public void TimerWaitsItsFirstDelayThenRepeatsByItsPeriodAndStopsWhenPausedOrCancelled()
+    {
+        int every = 0, once = 0;
+        int id = Utils.Timer.Instance.AddTimer(1f, 0, 5f, () => every++);
+        Utils.Timer.Instance.AddDeltaTimer(0f, 1, 0.5f, () => once++);
+        Game.Frames(25);
+        Assert.Equal(0, every);
+        Assert.Equal(1, once);
+        Game.Frames(10);
+        Assert.Equal(1, every);
+        Game.Frames(140);
+        Assert.Equal(1, every);
+        Game.Frames(10);
+        Assert.Equal(2, every);
+        Utils.Timer.Instance.PauseTimer(id);
+        Game.Frames(200);
+        Assert.Equal(2, every);
+        Utils.Timer.Instance.RecoverTimer(id);
+        Game.Frames(150);
+        Assert.Equal(3, every);
+        Utils.Timer.Instance.CancelTimer(id);
+        Game.Frames(200);
+        Assert.Equal(3, every);
+        Assert.Equal(1, once);
+    }
+
+    [Fact]
+    public void DialogRunsTheCallbackOfThePressedButtonAndClosesItself()
+    {
+        List<string> pressed = new List<string>();
+        GameMgr.Instance.ShowMsgDialogView(DialogType.ALERT, "t", "alert", () => pressed.Add("ok"), () => pressed.Add("cancel"));
+        DialogView dialog = (DialogView)UIManager.Instance.GetUIView(UIViewID.DIALOG_VIEW);
+        Assert.False(dialog.viewRoot.transform.Find("background/cancelBtn").gameObject.activeSelf);
+        dialog.CloseBtn.Press();
+        Assert.False(dialog.isShow);
+        GameMgr.Instance.ShowMsgDialogView(DialogType.CONFIRM, "t", "confirm", () => pressed.Add("ok"), () => pressed.Add("cancel"));
+        dialog.viewRoot.transform.Find("background/cancelBtn").GetComponent<UnityEngine.UI.Button>().Press();
+        GameMgr.Instance.ShowMsgDialogView(DialogType.CONFIRM, "t", "confirm", () => pressed.Add("ok"));
+        Assert.Equal("confirm", dialog.viewRoot.transform.Find("background/content").GetComponent<UnityEngine.UI.Text>().text);
+        dialog.viewRoot.transform.Find("background/sureBtn").GetComponent<UnityEngine.UI.Button>().Press();
+        Assert.False(dialog.isShow);
+        Assert.Equal(new[] { "cancel", "ok" }, pressed);
+    }
+
     static byte[] Read(TcpClient peer, int count)
     {
         byte[] data = new byte[count];
