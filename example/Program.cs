@@ -2,6 +2,7 @@
 // game server stand-in (unless --server names a running one), runs the player loop and reads typed commands.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Text;
@@ -55,7 +56,15 @@ public static class Program
             string line;
             if (clock.Elapsed.TotalSeconds >= waitUntil && input.TryTake(out line))
             {
-                running = Execute(line);
+                try
+                {
+                    running = Execute(line);
+                }
+                catch (Exception e)
+                {
+                    // As in Unity, a failing handler is logged and the game goes on.
+                    UnityEngine.Debug.LogException(e);
+                }
             }
         }
         if (server != null)
@@ -102,17 +111,153 @@ public static class Program
             gameMgr.AddComponent<GameMgr>();
         };
         SceneManager.SceneBuilders[SceneName.LOGIN] = () => new GameObject("LoginMgr").AddComponent<LoginMgr>();
-        SceneManager.SceneBuilders[SceneName.HALL] = () =>
+        SceneManager.SceneBuilders[SceneName.HALL] = BuildHall;
+    }
+
+    // The Hall scene. Objects first, behaviours last, because Awake runs as soon as a behaviour is added
+    // (GridControl looks up hallScene/road, FurnitureMagage the Camera with its CameraMove).
+    static void BuildHall()
+    {
+        Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        camera.gameObject.AddComponent<CameraMove>();
+        int wall = LayerMask.NameToLayer("Wall");
+        int grid = LayerMask.NameToLayer("Grid");
+
+        // The room: free spots for cats, litter and the gift; walls the walking cats turn at; a car on its road.
+        Transform hall = new GameObject("hallScene").transform;
+        Transform road = Node(hall, "road", 0, 0);
+        for (int i = 0; i < 20; i++)
         {
-            new GameObject("Camera").AddComponent<Camera>();
-            new GameObject("hallScene");
-            new GameObject("HallMgr").AddComponent<HallMgr>();
-        };
+            Node(road, "point" + i, -4 + 2 * (i % 5), -3 + 1.5f * (i / 5)).gameObject.AddComponent<GridItem>();
+        }
+        Box(Node(hall, "wallLeft", -6.5f, -1), 1, 9, "Untagged", wall);
+        Box(Node(hall, "wallRight", 6.5f, -1), 1, 9, "Untagged", wall);
+        Box(Node(hall, "wallTop", 0, 3.5f), 14, 1, "Untagged", wall);
+        Box(Node(hall, "wallBottom", 0, -5), 14, 1, "Untagged", wall);
+        Transform car = Node(hall, "CarItem", 0, -6);
+        Transform carRoad = Node(car, "Road", 0, 0);
+        for (int i = 0; i < 6; i++)
+        {
+            Node(carRoad, "point" + i, -8 + 3.2f * i, 0);
+        }
+        Node(car, "Car", -8, 0).gameObject.AddComponent<SpriteRenderer>();
+        Sprite[] carSprites = new Sprite[5];
+        for (int i = 0; i < carSprites.Length; i++)
+        {
+            carSprites[i] = Resources.Load<Sprite>("Texture/Hall/car_" + i);
+        }
+
+        // Three maps (themes 21001-21003), each with the points a bought cat appears at.
+        MapManager maps = new GameObject("MapManager").AddComponent<MapManager>();
+        maps.MapList = new List<GameObject>();
+        List<GameObject>[] catPoints = new List<GameObject>[3];
+        for (int m = 0; m < 3; m++)
+        {
+            GameObject map = Node(hall, "map_" + (21001 + m), 0, 0).gameObject;
+            catPoints[m] = new List<GameObject>();
+            for (int i = 0; i < 3; i++)
+            {
+                catPoints[m].Add(Node(map.transform, "catPos" + i, -3 + 3 * i, -1).gameObject);
+            }
+            map.SetActive(m == 0);
+            maps.MapList.Add(map);
+        }
+
+        // The decorating room: floor and wall grids, and one template per placeable furniture (clones of a placeholder).
+        Transform room = new GameObject("FurnitureMagage").transform;
+        Node(room, "center", 0, 0);
+        string[] sides = { "Ground", "LeftWall", "RightWall" };
+        string[] gridTypes = { "floor", "leftWall", "rightWall" };
+        for (int s = 0; s < 3; s++)
+        {
+            Transform side = Node(room, sides[s], 0, 0);
+            Node(side, "wallpaper", 0, 0).gameObject.AddComponent<SpriteRenderer>();
+            Transform cells = Node(side, "Grid", 0, 0);
+            for (int i = 0; i < 16; i++)
+            {
+                float x = s == 0 ? -1.5f + i % 4 : (s == 1 ? -5 : 2) + 0.5f * (i % 4);
+                float y = s == 0 ? -3 + 0.5f * (i / 4) : 0.5f + 0.5f * (i / 4);
+                Transform cell = Box(Node(Node(cells, "cell" + i, x, y), "item", 0, 0), 0.5f, 0.5f, gridTypes[s] + "Grid", grid);
+                cell.gameObject.AddComponent<FloorItem>().gridType = gridTypes[s];
+            }
+        }
+        Node(room, "Scene", 0, 0);
+        Node(room, "Pool", 0, 0);
+        Transform model = Node(room, "Model", 0, 0);
+        model.gameObject.SetActive(false);
+        GameObject furniture = Resources.Load<GameObject>("Prefab/Furniture/FurnitureControl");
+        foreach (FurnitureMessage message in Platform.Utils.ResourcesMgr.Instance.GetFurnitureMessages())
+        {
+            if (message.type >= 4)
+            {
+                UnityEngine.Object.Instantiate(furniture, model).name = "FurnitureControl_" + message.furnitureid;
+            }
+        }
+
+        // The models the cat panels show, in catid order from 10001 (six cats in the cat table).
+        Transform modelCamera = new GameObject("ModelCamera").transform;
+        modelCamera.gameObject.AddComponent<Camera>();
+        for (int id = 10001; id <= 10006; id++)
+        {
+            GameObject cat = Node(modelCamera, id.ToString(), 0, 0).gameObject;
+            cat.AddComponent<Animator>();
+            cat.SetActive(false);
+        }
+
+        // The coin particles of the package reward; HallMediator sets the target and shows them.
+        GameObject particles = new GameObject("CatCoinParticle");
+        particles.SetActive(false);
+        ParMove parMove = particles.AddComponent<ParMove>();
+        parMove._camera = camera;
+
+        Transform gridControl = new GameObject("GridControl").transform;
+        Node(gridControl, "grid", 0, 0).gameObject.AddComponent<PolygonCollider2D>();
+        gridControl.gameObject.AddComponent<GridControl>();
+        car.gameObject.AddComponent<CarItem>().carSpriteReaderArray = carSprites;
+        room.gameObject.AddComponent<FurnitureMagage>();
+        CatModelManager catManager = new GameObject("CatModelManager").AddComponent<CatModelManager>();
+        catManager.catItemPrefab = Resources.Load<GameObject>("Prefab/Hall/CatModelItem");
+        catManager.pos_1 = catPoints[0];
+        catManager.pos_2 = catPoints[1];
+        catManager.pos_3 = catPoints[2];
+        // The scene's own cat 10001, hidden until the cat list shows it; its model is already in place.
+        CatModelItem firstCat = UnityEngine.Object.Instantiate(catManager.catItemPrefab, catManager.transform).GetComponent<CatModelItem>();
+        firstCat.name = "CatModelItem_10001";
+        firstCat.CatModelAnimator = firstCat.transform.Find("10001").GetComponent<Animator>();
+        firstCat.gameObject.SetActive(false);
+        catManager.InitCatModelItem = firstCat;
+        new GameObject("HallMgr").AddComponent<HallMgr>().parMove = parMove;
+    }
+
+    static Transform Node(Transform parent, string name, float x, float y)
+    {
+        Transform node = new GameObject(name).transform;
+        node.SetParent(parent, false);
+        node.localPosition = new Vector3(x, y, 0);
+        return node;
+    }
+
+    static Transform Box(Transform node, float width, float height, string tag, int layer)
+    {
+        node.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        node.gameObject.tag = tag;
+        node.gameObject.layer = layer;
+        return node;
     }
 
     // What the prefabs hold beyond what their code looks up: the references set in the inspector.
     static void RegisterPrefabs()
     {
+        Resources.PrefabBuilders["Prefab/Hall/CatModelItem"] = prefab =>
+            prefab.AddComponent<CatModelItem>().shadownObj = prefab.transform.Find("shadow").gameObject;
+        // A furniture template: one footprint cell (FurnitureGrid six levels below the root) and an obstacle that keeps cats off.
+        Resources.PrefabBuilders["Prefab/Furniture/FurnitureControl"] = prefab =>
+        {
+            prefab.transform.Find("Root/PanelControl/GridRoot/Grid/cell0/grid").gameObject.AddComponent<FurnitureGrid>();
+            GameObject obstacle = prefab.transform.Find("Root/PanelControl/obstacleRoot/obstacleGrid").gameObject;
+            obstacle.AddComponent<BoxCollider2D>();
+            obstacle.tag = "obstacle";
+        };
         Resources.PrefabBuilders["Prefab/UI/Hall/HallView"] = prefab =>
         {
             Transform view = prefab.transform;
