@@ -26,7 +26,7 @@ namespace Utils
         public static Timer Instance { get { return instance ?? (instance = new Timer()); } }
 
         private List<TimerItem> timers = new List<TimerItem>();
-        private List<TimerItem> added = new List<TimerItem>();   // may be filled from the socket thread
+        private List<TimerItem> added = new List<TimerItem>();
         private int lastId;
 
         public void Init()
@@ -60,20 +60,14 @@ namespace Utils
             item.repeat = repeat;
             item.unscaled = unscaled;
             item.callBack = callBack;
-            lock (added)
-            {
-                item.id = ++lastId;
-                added.Add(item);
-            }
+            item.id = ++lastId;
+            added.Add(item);
             return item.id;
         }
 
         private TimerItem Find(int id)
         {
-            lock (added)
-            {
-                return timers.Find(t => t.id == id) ?? added.Find(t => t.id == id);
-            }
+            return timers.Find(t => t.id == id) ?? added.Find(t => t.id == id);
         }
 
         public void CancelTimer(int id)
@@ -105,11 +99,8 @@ namespace Utils
 
         public void CancelAllTimer()
         {
-            lock (added)
-            {
-                timers.ForEach(t => t.dead = true);
-                added.ForEach(t => t.dead = true);
-            }
+            timers.ForEach(t => t.dead = true);
+            added.ForEach(t => t.dead = true);
         }
 
         public void DoUpdate()
@@ -124,11 +115,8 @@ namespace Utils
 
         private void Tick(bool fix)
         {
-            lock (added)
-            {
-                timers.AddRange(added);
-                added.Clear();
-            }
+            timers.AddRange(added);
+            added.Clear();
             // Timers added by a callback wait in 'added' until the next tick.
             for (int i = 0; i < timers.Count; i++)
             {
@@ -141,10 +129,7 @@ namespace Utils
                 if (t.repeat > 0 && --t.repeat == 0) t.dead = true;
                 t.callBack();
             }
-            lock (added)
-            {
-                timers.RemoveAll(t => t.dead);
-            }
+            timers.RemoveAll(t => t.dead);
         }
     }
 }

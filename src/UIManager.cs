@@ -31,7 +31,7 @@ public class UIManager
 
     private GameObject uiRoot;
     /// <summary>
-    /// The "Canvas" the views are launched under (GameMgr keeps it across scenes); made on demand.
+    /// The Start scene's "Canvas" the views are launched under (GameMgr keeps it across scenes).
     /// </summary>
     public GameObject UiRoot
     {
@@ -40,12 +40,6 @@ public class UIManager
             if (uiRoot == null)
             {
                 uiRoot = GameObject.Find("Canvas");
-                if (uiRoot == null)
-                {
-                    uiRoot = new GameObject("Canvas");
-                    uiRoot.AddComponent<Canvas>();
-                    uiRoot.AddComponent<CanvasScaler>();
-                }
             }
             return uiRoot;
         }
@@ -57,7 +51,7 @@ public class UIManager
     }
 
     /// <summary>
-    /// The top shown view; (UIViewID)(-1) when none is shown.
+    /// The top shown view, overlays aside; (UIViewID)(-1) when none is shown.
     /// </summary>
     public UIViewID CurrentOpenUIViewID
     {
@@ -87,7 +81,12 @@ public class UIManager
             view.OnInit();
         }
         showOrder.Remove(id);
-        showOrder.Add(id);
+        // Toasts, the coin fly-in and the loading mask lie over the open view without becoming it
+        // (nothing hides the first two).
+        if (id != UIViewID.TIP_VIEW && id != UIViewID.COINANIMAT_VIEW && id != UIViewID.COMMONLOAD_VIEW)
+        {
+            showOrder.Add(id);
+        }
         Transform root = view.viewRoot.transform;
         root.SetSiblingIndex(root.parent.childCount - 1);
         view.OnShow();

@@ -97,9 +97,11 @@ public class CoreTests
         Assert.False(shown.isShow);
         Assert.Same(shown, UIManager.Instance.ShowUI(UIViewID.ABOUTAPP_VIEW));
         Assert.True(shown.viewRoot.activeSelf);
+        // A toast lies over the open view without becoming it.
+        UIManager.Instance.ShowUI(UIViewID.TIP_VIEW);
         Assert.Equal(UIViewID.ABOUTAPP_VIEW, UIManager.Instance.CurrentOpenUIViewID);
         UIManager.Instance.HideUI(UIViewID.ABOUTAPP_VIEW);
-        Assert.NotEqual(UIViewID.ABOUTAPP_VIEW, UIManager.Instance.CurrentOpenUIViewID);
+        Assert.Equal(UIViewID.LOGIN_VIEW, UIManager.Instance.CurrentOpenUIViewID);
     }
 
     [Fact]
@@ -122,8 +124,10 @@ public class CoreTests
 
         List<string> heartbeat = new List<string>();
         List<string> other = new List<string>();
-        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_HEARTBEAT, bytes => heartbeat.Add(Encoding.UTF8.GetString(bytes)));
-        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_FRIEND, bytes => other.Add(Encoding.UTF8.GetString(bytes)));
+        GameMgr.MsgHandlerFun onHeartbeat = bytes => heartbeat.Add(Encoding.UTF8.GetString(bytes));
+        GameMgr.MsgHandlerFun onFriend = bytes => other.Add(Encoding.UTF8.GetString(bytes));
+        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_HEARTBEAT, onHeartbeat);
+        GameMgr.Instance.AddMsgHandler(MsgNoS2C.S2C_FRIEND, onFriend);
         byte[] body = Encoding.UTF8.GetBytes("{\"code\":0}");
         int no = (int)MsgNoS2C.S2C_HEARTBEAT;
         byte[] frame = new byte[7 + body.Length];
@@ -134,6 +138,8 @@ public class CoreTests
         peer.GetStream().Write(frame, 0, frame.Length);
         Assert.True(Game.Until(() => heartbeat.Count > 0));
         NetMgr.Instance.StopTcpConnection();
+        GameMgr.Instance.RemoveMsgHandler(MsgNoS2C.S2C_HEARTBEAT, onHeartbeat);
+        GameMgr.Instance.RemoveMsgHandler(MsgNoS2C.S2C_FRIEND, onFriend);
         listener.Stop();
         Assert.Equal(new[] { "{\"code\":0}" }, heartbeat);
         Assert.Empty(other);
@@ -142,14 +148,16 @@ public class CoreTests
     [Fact]
     public void TimerWaitsItsFirstDelayThenRepeatsByItsPeriodAndStopsWhenPausedOrCancelled()
     {
-        int every = 0, once = 0;
+        int every = 0, once = 0, twice = 0;
         int id = Utils.Timer.Instance.AddTimer(1f, 0, 5f, () => every++);
         Utils.Timer.Instance.AddDeltaTimer(0f, 1, 0.5f, () => once++);
+        Utils.Timer.Instance.AddTimer(1f, 2, 0f, () => twice++);
         Game.Frames(25);
         Assert.Equal(0, every);
         Assert.Equal(1, once);
         Game.Frames(10);
         Assert.Equal(1, every);
+        Assert.Equal(1, twice);
         Game.Frames(140);
         Assert.Equal(1, every);
         Game.Frames(10);
@@ -164,6 +172,7 @@ public class CoreTests
         Game.Frames(200);
         Assert.Equal(3, every);
         Assert.Equal(1, once);
+        Assert.Equal(2, twice);
     }
 
     [Fact]

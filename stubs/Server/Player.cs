@@ -35,15 +35,12 @@ namespace Server
         public List<CatMessage> catdata = new List<CatMessage>();
 
         // cats owned (state 0 is a locked cat)
-        [JsonIgnore]
         public int catcount { get { return catdata.Count(c => c.state != 0); } }
 
         // A reply of type T filled from the fields of the same name.
         public T To<T>()
         {
-            JObject o = JObject.FromObject(this);
-            o["catcount"] = catcount;
-            return o.ToObject<T>();
+            return JObject.FromObject(this).ToObject<T>();
         }
     }
 }
