@@ -84,8 +84,8 @@ namespace PureMVC.Patterns
 
         public void RegisterMediator(IMediator mediator)
         {
-            // A second mediator under the same name replaces the first.
-            RemoveMediator(mediator.MediatorName);
+            // A second mediator under a name already registered is ignored.
+            if (mediators.ContainsKey(mediator.MediatorName)) return;
             mediators[mediator.MediatorName] = mediator;
             IList<string> interests = mediator.ListNotificationInterests();
             if (interests != null)
