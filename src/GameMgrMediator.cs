@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
@@ -12,11 +11,9 @@ public class GameMgrMediator : Mediator
 {
     // Scene names by ESceneID.
     private static readonly string[] sceneNames = { SceneName.START, SceneName.LOGIN, SceneName.HALL };
-    private ESceneID currentScene;
 
     public GameMgrMediator(string mediatorName, object viewComponent) : base(mediatorName, viewComponent)
     {
-        currentScene = (ESceneID)Math.Max(0, Array.IndexOf(sceneNames, SceneManager.GetActiveScene().name));
     }
 
     public override IList<string> ListNotificationInterests()
@@ -30,8 +27,7 @@ public class GameMgrMediator : Mediator
         if (info.mode == LoadSceneMode.Single)
         {
             // Additive loads keep the current scene and its views.
-            UIManager.Instance.RemoveSceneUI(currentScene);
-            currentScene = info.sceneID;
+            UIManager.Instance.RemoveSceneUI();
         }
         string sceneName = sceneNames[(int)info.sceneID];
         if (info.loadType == LoadSceneType.ASYNC)

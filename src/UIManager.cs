@@ -111,10 +111,11 @@ public class UIManager
     }
 
     /// <summary>
-    /// Called by the scene loader: the views of the scene being left are removed and destroyed.
+    /// Called by the scene loader: the views of the active scene, which is being left, are removed and destroyed.
     /// </summary>
-    public void RemoveSceneUI(ESceneID leftScene)
+    public void RemoveSceneUI()
     {
+        ESceneID leftScene = ActiveSceneID();
         List<UIViewID> ids = new List<UIViewID>();
         foreach (KeyValuePair<UIViewID, UIView> pair in views)
         {
