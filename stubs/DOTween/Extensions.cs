@@ -4,55 +4,55 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
-using DG.Tweening.Plugins.Options;
 
 namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        internal static TweenerCore<Vector3, Vector3, VectorOptions> Vec(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
+        internal static Tweener Vec(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
         {
-            return new TweenerCore<Vector3, Vector3, VectorOptions>(target, getter, setter, endValue, duration, (s, e, t) => s + (e - s) * t);
+            return new TweenerCore<Vector3>(target, getter, setter, duration, (s, t) => s + (endValue - s) * t);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return Vec(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveZ(this Transform target, float endValue, float duration)
         {
             return Vec(target, () => target.position, v => { Vector3 p = target.position; p.z = v.z; target.position = p; }, new Vector3(0f, 0f, endValue), duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return Vec(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return Vec(target, () => target.localPosition, v => { Vector3 p = target.localPosition; p.x = v.x; target.localPosition = p; }, new Vector3(endValue, 0f, 0f), duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             return Vec(target, () => target.localPosition, v => { Vector3 p = target.localPosition; p.y = v.y; target.localPosition = p; }, new Vector3(0f, endValue, 0f), duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return Vec(target, () => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration)
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
             return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static TweenerCore<Vector3, Path, PathOptions> DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear)
         {
-            return new TweenerCore<Vector3, Path, PathOptions>(target, () => target.position, v => target.position = v, new Path(path), duration, (s, p, t) => p.Evaluate(s, t));
+            Path p = new Path(path);
+            return new TweenerCore<Vector3>(target, () => target.position, v => target.position = v, duration, p.Evaluate);
         }
 
         public static int DOKill(this Component target, bool complete = false)
@@ -68,30 +68,25 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions46
     {
-        private static Color LerpColor(Color s, Color e, float t)
+        public static Tweener DOFade(this Image target, float endValue, float duration)
         {
-            return new Color(s.r + (e.r - s.r) * t, s.g + (e.g - s.g) * t, s.b + (e.b - s.b) * t, s.a + (e.a - s.a) * t);
+            return new TweenerCore<float>(target, () => target.color.a, a => { Color cur = target.color; cur.a = a; target.color = cur; }, duration, (s, t) => s + (endValue - s) * t);
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Image target, float endValue, float duration)
+        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return new TweenerCore<Color, Color, ColorOptions>(target, () => target.color, c => { Color cur = target.color; cur.a = c.a; target.color = cur; }, new Color(0f, 0f, 0f, endValue), duration, LerpColor);
+            return new TweenerCore<float>(target, () => target.alpha, v => target.alpha = v, duration, (s, t) => s + (endValue - s) * t);
         }
 
-        public static TweenerCore<float, float, FloatOptions> DOFade(this CanvasGroup target, float endValue, float duration)
+        public static Tweener DOColor(this Text target, Color endValue, float duration)
         {
-            return new TweenerCore<float, float, FloatOptions>(target, () => target.alpha, v => target.alpha = v, endValue, duration, (s, e, t) => s + (e - s) * t);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this Text target, Color endValue, float duration)
-        {
-            return new TweenerCore<Color, Color, ColorOptions>(target, () => target.color, c => target.color = c, endValue, duration, LerpColor);
+            return new TweenerCore<Color>(target, () => target.color, c => target.color = c, duration, (s, t) => new Color(s.r + (endValue.r - s.r) * t, s.g + (endValue.g - s.g) * t, s.b + (endValue.b - s.b) * t, s.a + (endValue.a - s.a) * t));
         }
 
         // Reveals endValue letter by letter.
-        public static TweenerCore<string, string, StringOptions> DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
+        public static Tweener DOText(this Text target, string endValue, float duration)
         {
-            return new TweenerCore<string, string, StringOptions>(target, () => target.text, v => target.text = v, endValue, duration, (s, e, t) => e.Substring(0, (int)Math.Round(e.Length * (double)t)));
+            return new TweenerCore<string>(target, () => target.text, v => target.text = v, duration, (s, t) => endValue.Substring(0, (int)Math.Round(endValue.Length * (double)t)));
         }
     }
 

@@ -127,10 +127,9 @@ namespace DG.Tweening
 
         internal static void Register(Tween t)
         {
-            // No driver yet, or the player loop was reset: start over with a new one.
+            // The driver object is made on first use.
             if (driver == null)
             {
-                tweens.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 driver = go.AddComponent<DOTweenComponent>();
@@ -242,22 +241,21 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Core
 {
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    // Moves a value from its start to the end that lerp(start, t) reaches at t = 1.
+    internal sealed class TweenerCore<T> : Tweener
     {
-        public T2 endValue;
-        private T1 startValue;
+        private T startValue;
         private bool started;
-        private readonly Func<T1> getter;
-        private readonly Action<T1> setter;
-        private readonly Func<T1, T2, float, T1> lerp;
+        private readonly Func<T> getter;
+        private readonly Action<T> setter;
+        private readonly Func<T, float, T> lerp;
 
         // The start value is read when the tween first runs (after its delay), as DOTween does.
-        internal TweenerCore(object target, Func<T1> getter, Action<T1> setter, T2 endValue, float duration, Func<T1, T2, float, T1> lerp)
+        internal TweenerCore(object target, Func<T> getter, Action<T> setter, float duration, Func<T, float, T> lerp)
         {
             this.target = target;
             this.getter = getter;
             this.setter = setter;
-            this.endValue = endValue;
             this.duration = duration;
             this.lerp = lerp;
             DOTween.Register(this);
@@ -270,7 +268,7 @@ namespace DG.Tweening.Core
                 startValue = getter();
                 started = true;
             }
-            setter(lerp(startValue, endValue, Eased(pos)));
+            setter(lerp(startValue, Eased(pos)));
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's enums, callback delegate, plugin option structs and path type (DOTween is not available here).
+// Stand-in for DOTween's enums, callback delegate and path (DOTween is not available here).
 using UnityEngine;
 
 namespace DG.Tweening
@@ -7,7 +7,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
         InSine
     }
@@ -18,42 +17,22 @@ namespace DG.Tweening
         CatmullRom
     }
 
-    public enum PathMode
-    {
-        Ignore,
-        Full3D,
-        TopDown2D,
-        Sidescroller2D
-    }
-
-    public enum ScrambleMode
-    {
-        None,
-        All,
-        Uppercase,
-        Lowercase,
-        Numerals,
-        Custom
-    }
 }
 
+// DialogMsgVO.cs imports this namespace and uses nothing from it (DOTween's option structs); a type must exist for the namespace to.
 namespace DG.Tweening.Plugins.Options
 {
-    public struct VectorOptions { }
-    public struct FloatOptions { }
-    public struct ColorOptions { }
-    public struct StringOptions { }
-    public struct PathOptions { }
+    internal struct NoOptions { }
 }
 
 namespace DG.Tweening.Plugins.Core.PathCore
 {
     // The way points of a DOPath tween; the stand-in walks them in straight lines (CatmullRom included).
-    public class Path
+    internal class Path
     {
-        public Vector3[] wps;
+        private readonly Vector3[] wps;
 
-        public Path(Vector3[] wps)
+        internal Path(Vector3[] wps)
         {
             this.wps = wps;
         }

@@ -7,7 +7,6 @@ namespace PureMVC.Patterns
 {
     public class Facade : IFacade
     {
-        // Tests start a fresh game by setting m_instance back to null (reflection); all state lives in the instance.
         protected static volatile IFacade m_instance;
         protected static readonly object m_staticSyncRoot = new object();
 
@@ -45,14 +44,11 @@ namespace PureMVC.Patterns
         {
             InitializeModel();
             InitializeController();
-            InitializeView();
         }
 
         protected virtual void InitializeModel() { }
 
         protected virtual void InitializeController() { }
-
-        protected virtual void InitializeView() { }
 
         public void RegisterProxy(IProxy proxy)
         {
@@ -65,21 +61,6 @@ namespace PureMVC.Patterns
             IProxy proxy;
             proxies.TryGetValue(proxyName, out proxy);
             return proxy;
-        }
-
-        public IProxy RemoveProxy(string proxyName)
-        {
-            IProxy proxy;
-            if (proxies.Remove(proxyName, out proxy))
-            {
-                proxy.OnRemove();
-            }
-            return proxy;
-        }
-
-        public bool HasProxy(string proxyName)
-        {
-            return proxies.ContainsKey(proxyName);
         }
 
         public void RegisterMediator(IMediator mediator)
@@ -123,11 +104,6 @@ namespace PureMVC.Patterns
             }
             mediator.OnRemove();
             return mediator;
-        }
-
-        public bool HasMediator(string mediatorName)
-        {
-            return mediators.ContainsKey(mediatorName);
         }
 
         public void RegisterCommand(string notificationName, Type commandType)

@@ -24,9 +24,7 @@ namespace PureMVC.Interfaces
     public interface IProxy : INotifier
     {
         string ProxyName { get; }
-        object Data { get; set; }
         void OnRegister();
-        void OnRemove();
     }
 
     public interface IMediator : INotifier
@@ -43,12 +41,9 @@ namespace PureMVC.Interfaces
     {
         void RegisterProxy(IProxy proxy);
         IProxy RetrieveProxy(string proxyName);
-        IProxy RemoveProxy(string proxyName);
-        bool HasProxy(string proxyName);
         void RegisterMediator(IMediator mediator);
         IMediator RetrieveMediator(string mediatorName);
         IMediator RemoveMediator(string mediatorName);
-        bool HasMediator(string mediatorName);
         void RegisterCommand(string notificationName, Type commandType);
     }
 }

@@ -38,18 +38,14 @@ namespace PureMVC.Patterns
 
     public class Proxy : Notifier, IProxy
     {
-        public Proxy(string proxyName, object data = null)
+        public Proxy(string proxyName)
         {
             ProxyName = proxyName;
-            Data = data;
         }
 
         public string ProxyName { get; protected set; }
-        public object Data { get; set; }
 
         public virtual void OnRegister() { }
-
-        public virtual void OnRemove() { }
     }
 
     public class Mediator : Notifier, IMediator

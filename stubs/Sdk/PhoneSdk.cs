@@ -47,7 +47,7 @@ namespace Stubs.Sdk
             AndroidJavaObject.JavaSide = OnCall;
         }
 
-        static object OnCall(string className, string method, object[] args)
+        static void OnCall(string className, string method, object[] args)
         {
             Calls.Add(args.Length == 0 ? method : method + " " + string.Join(" ", args));
             switch (method)
@@ -89,7 +89,6 @@ namespace Stubs.Sdk
                     break;
                 // gameLoaded, gameLogout, GameDataManager: taken, no answer.
             }
-            return null;
         }
 
         static string Result(int status, string msg) => JsonConvert.SerializeObject(new { status, msg });
@@ -109,7 +108,7 @@ namespace Stubs.Sdk
             phoneband = PhoneBand
         });
 
-        // Queued for the main thread; the pump (rebuilt if a PlayerLoop.Reset destroyed it) sends one answer a frame.
+        // Queued for the main thread; the pump (made on first use) sends one answer a frame.
         static void Reply(string callback, string arg)
         {
             if (!pump)
@@ -131,9 +130,6 @@ namespace Stubs.Sdk
                 if (receiver == null) Debug.LogError("UnitySendMessage: object " + ReceiverName + " not found!");
                 else receiver.SendMessage(a.callback, a.arg);
             }
-
-            // A fresh game (PlayerLoop.Reset) drops what the old one was still owed.
-            void OnDestroy() => answers.Clear();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator, Animation, AnimationClip, AnimationEvent, AudioSource and ParticleSystem: state is recorded, nothing is drawn or heard (the Unity engine is not available here).
+// Stand-in for UnityEngine's Animator, Animation, AnimationClip, AnimationEvent, AudioSource and ParticleSystem: clip events reach the scripts, nothing is drawn or heard (the Unity engine is not available here).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,18 +8,19 @@ namespace UnityEngine
         public string functionName;
         public float time;
         public string stringParameter;
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
     }
 
     public class AnimationClip : Object
     {
         internal readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+        // One second, or up to the last event.
+        internal float length = 1f;
 
-        public float length { get; set; } = 1f;
-        public AnimationEvent[] events => eventList.ToArray();
-        public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
+        public void AddEvent(AnimationEvent evt)
+        {
+            eventList.Add(evt);
+            length = System.Math.Max(length, evt.time);
+        }
     }
 
     // Holds the clips made so far; a state played by name gets a blank clip of that name.
@@ -44,22 +45,18 @@ namespace UnityEngine
     {
         internal static readonly List<Animator> playing = new List<Animator>();
 
-        readonly List<string> triggers = new List<string>();
         AnimationClip clip;
         float clipTime;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
-        // Recorded: the state last played and the triggers set.
-        public string currentState { get; private set; }
-        public IList<string> firedTriggers => triggers;
+        public RuntimeAnimatorController runtimeAnimatorController { get; } = new RuntimeAnimatorController();
 
-        public void SetTrigger(string name) => triggers.Add(name);
+        // No state machine here: a trigger changes nothing.
+        public void SetTrigger(string name) { }
 
         public void Play(string stateName) => Play(stateName, -1, 0f);
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            currentState = stateName;
             clip = runtimeAnimatorController.Clip(stateName);
             clipTime = normalizedTime * clip.length;
             if (!playing.Contains(this)) playing.Add(this);
@@ -70,7 +67,7 @@ namespace UnityEngine
         {
             foreach (Animator a in playing.ToArray())
             {
-                if (a.destroyed || a.clip == null)
+                if (a.destroyed)
                 {
                     playing.Remove(a);
                     continue;
@@ -79,24 +76,17 @@ namespace UnityEngine
                 float from = a.clipTime, to = from + dt;
                 a.clipTime = to;
                 foreach (AnimationEvent e in a.clip.eventList.ToArray())
-                    if (e.time >= from && e.time < to || (from == 0f && e.time == 0f))
-                        a.go.SendMessage(e.functionName, (object)e.objectReferenceParameter ?? e.stringParameter, SendMessageOptions.DontRequireReceiver);
-                float end = a.clip.length;
-                foreach (AnimationEvent e in a.clip.eventList) end = System.Math.Max(end, e.time);
-                if (to > end) playing.Remove(a);
+                    if (e.time >= from && e.time < to)
+                        a.go.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+                if (to > a.clip.length) playing.Remove(a);
             }
         }
     }
 
+    // Nothing is animated here; Play reports the clip started.
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
-        public bool Play()
-        {
-            isPlaying = true;
-            return true;
-        }
+        public bool Play() => true;
     }
 
     public class AudioSource : Behaviour
@@ -104,12 +94,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
-        public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
+        // Nothing is heard here.
+        public void Play() { }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class ParticleSystem : Component

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Application, Screen and SleepTimeout (the Unity engine is not available here).
-using System;
 using System.IO;
 
 namespace UnityEngine
@@ -8,16 +7,12 @@ namespace UnityEngine
     {
         static string dataPath;
 
-        // A setting: defaults to $UNITY_PERSISTENT_DATA_PATH, else <current dir>/persistent; the folder is created on read.
+        // A setting: defaults to <current dir>/persistent; the folder is created on read.
         public static string persistentDataPath
         {
             get
             {
-                if (dataPath == null)
-                {
-                    string env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                    dataPath = string.IsNullOrEmpty(env) ? Path.Combine(Directory.GetCurrentDirectory(), "persistent") : env;
-                }
+                dataPath ??= Path.Combine(Directory.GetCurrentDirectory(), "persistent");
                 Directory.CreateDirectory(dataPath);
                 return dataPath;
             }

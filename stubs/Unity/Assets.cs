@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's asset types: Sprite, Texture, Texture2D, RenderTexture, AudioClip, TextAsset, ScriptableObject (the Unity engine is not available here).
+// Stand-in for UnityEngine's asset types: Sprite, Texture, Texture2D, RenderTexture, AudioClip, ScriptableObject (the Unity engine is not available here).
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -10,12 +10,6 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-    }
-
-    public class TextAsset : Object
-    {
-        public byte[] bytes { get; internal set; } = new byte[0];
-        public string text => Encoding.UTF8.GetString(bytes);
     }
 
     public class AudioClip : Object
@@ -47,11 +41,6 @@ namespace UnityEngine
             this.height = height;
             pixels = new Color32[width * height];
         }
-
-        // Raw bytes given to LoadImage (no image decoding here).
-        public byte[] imageBytes { get; private set; }
-
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
 
         public void SetPixels32(Color32[] colors)
         {
@@ -118,11 +107,8 @@ namespace UnityEngine
             s.Write(tail, 0, 4);
         }
 
-        public bool LoadImage(byte[] data)
-        {
-            imageBytes = data;
-            return true;
-        }
+        // No image decoding here: the texture keeps its size and pixels.
+        public bool LoadImage(byte[] data) => true;
     }
 
     public class RenderTexture : Texture
@@ -131,24 +117,19 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
 
-        public int depth { get; set; }
         public static RenderTexture active { get; set; }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect => rect;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect };
 
         // A blank placeholder sprite for art that is not shipped.
-        internal static Sprite Blank(string name)
-            => new Sprite { name = name, rect = new Rect(0f, 0f, 100f, 100f), texture = new Texture2D(1, 1) { name = name } };
+        internal static Sprite Blank(string name) => new Sprite { name = name, rect = new Rect(0f, 0f, 100f, 100f) };
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour (the Unity engine is not available here).
-using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,15 +14,31 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => go.tag == tag;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (Component c in go.components)
+                if (c is T t && !c.destroyed) list.Add(t);
+            return list.ToArray();
+        }
+
+        // Inactive objects in the scene are skipped; a template's objects all count.
+        public T[] GetComponentsInChildren<T>()
+        {
+            var list = new List<T>();
+            Collect(go, list);
+            return list.ToArray();
+        }
+
+        static void Collect<T>(GameObject g, List<T> list)
+        {
+            if (!g.activeInHierarchy && g.inScene) return;
+            foreach (Component c in g.components)
+                if (c is T t && !c.destroyed) list.Add(t);
+            foreach (Transform child in g.transformField.children.ToArray())
+                Collect(child.gameObject, list);
+        }
     }
 
     public class Behaviour : Component

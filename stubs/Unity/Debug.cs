@@ -20,6 +20,5 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write("Warning", message);
         public static void LogError(object message) => Write("Error", message);
         public static void LogException(Exception exception) => Write("Exception", exception);
-        public static void LogFormat(string format, params object[] args) => Write("Log", string.Format(format, args));
     }
 }

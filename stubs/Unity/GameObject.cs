@@ -81,53 +81,16 @@ namespace UnityEngine
         }
 
         // On a blank placeholder a missing component is added on first lookup.
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
+            Type type = typeof(T);
             Component c = Find(type);
             if (c == null && blank && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
                 c = AddComponent(type);
-            return c;
+            return (T)(object)c;
         }
 
-        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in components)
-                if (c is T t && !c.destroyed) list.Add(t);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            Collect(this, includeInactive, list);
-            return list.ToArray();
-        }
-
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !go.activeInHierarchy && go.inScene) return;
-            foreach (Component c in go.components)
-                if (c is T t && !c.destroyed) list.Add(t);
-            foreach (Transform child in go.transformField.children.ToArray())
-                Collect(child.gameObject, includeInactive, list);
-        }
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

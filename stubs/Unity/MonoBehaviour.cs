@@ -25,20 +25,10 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (c.owner == this && c.routine == routine) c.done = true;
-        }
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
-
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.InvokeEntry { owner = this, method = methodName, due = Time.time + time, minFrame = Time.frameCount + 1 });
         }
-
-        public void CancelInvoke() => Engine.invokes.RemoveAll(e => e.owner == this);
 
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(e => e.owner == this && e.method == methodName);
     }

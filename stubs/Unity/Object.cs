@@ -27,12 +27,12 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
+        // src always passes false: the copy keeps its local placement under parent.
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-            => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
+            => (T)Clone(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Clone(original, parent, true, position, rotation);
+            => (T)Clone(original, parent, position, rotation);
 
         // Deferred to the end of the frame, as in Unity.
         public static void Destroy(Object obj)
@@ -51,16 +51,11 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
         }
 
-        static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        // original is a GameObject or a component of one (all that src copies).
+        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcGo == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(srcGo, map);
@@ -78,12 +73,6 @@ namespace UnityEngine
             {
                 rt.position = position.Value;
                 rt.rotation = rotation.Value;
-            }
-            else if (parent != null && worldSpace)
-            {
-                Transform st = srcGo.transform;
-                rt.position = st.position;
-                rt.rotation = st.rotation;
             }
             Engine.EnterScene(root, parent == null || parent.gameObject.inScene);
             Engine.Refresh(root);

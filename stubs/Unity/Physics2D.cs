@@ -28,7 +28,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
     }
@@ -43,6 +42,19 @@ namespace UnityEngine
         // World-space axis-aligned bounds.
         internal abstract Rect Bounds();
 
+        // The bounds of points given in the collider's own space.
+        internal Rect BoundsOf(Vector2[] local)
+        {
+            Vector2 min = new Vector2(float.MaxValue, float.MaxValue), max = -min;
+            foreach (Vector2 lp in local)
+            {
+                Vector2 p = transform.TransformPoint(offset + lp);
+                min = new Vector2(Math.Min(min.x, p.x), Math.Min(min.y, p.y));
+                max = new Vector2(Math.Max(max.x, p.x), Math.Max(max.y, p.y));
+            }
+            return new Rect(min, max - min);
+        }
+
         public abstract bool OverlapPoint(Vector2 point);
 
         internal bool Live => enabledField && !destroyed && go.activeInHierarchy;
@@ -52,18 +64,12 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1f, 1f);
 
         internal override Rect Bounds()
         {
-            Vector2 min = new Vector2(float.MaxValue, float.MaxValue), max = -min;
-            foreach (var c in new[] { new Vector2(-1, -1), new Vector2(-1, 1), new Vector2(1, -1), new Vector2(1, 1) })
-            {
-                Vector2 p = transform.TransformPoint(offset + Vector2.Scale(c, size) / 2f);
-                min = new Vector2(Math.Min(min.x, p.x), Math.Min(min.y, p.y));
-                max = new Vector2(Math.Max(max.x, p.x), Math.Max(max.y, p.y));
-            }
-            return new Rect(min, max - min);
+            Vector2 h = size / 2f;
+            return BoundsOf(new[] { -h, new Vector2(-h.x, h.y), new Vector2(h.x, -h.y), h });
         }
 
         public override bool OverlapPoint(Vector2 point)
@@ -100,17 +106,7 @@ namespace UnityEngine
     {
         public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
-        internal override Rect Bounds()
-        {
-            Vector2 min = new Vector2(float.MaxValue, float.MaxValue), max = -min;
-            foreach (Vector2 lp in points)
-            {
-                Vector2 p = transform.TransformPoint(offset + lp);
-                min = new Vector2(Math.Min(min.x, p.x), Math.Min(min.y, p.y));
-                max = new Vector2(Math.Max(max.x, p.x), Math.Max(max.y, p.y));
-            }
-            return new Rect(min, max - min);
-        }
+        internal override Rect Bounds() => BoundsOf(points);
 
         // Even-odd rule in the collider's own space.
         public override bool OverlapPoint(Vector2 point)
@@ -172,7 +168,7 @@ namespace UnityEngine
                 Rect b = c.Bounds();
                 float t0 = 0f, t1 = distance;
                 if (!Slab(origin.x, d.x, b.xMin, b.xMax, ref t0, ref t1) || !Slab(origin.y, d.y, b.yMin, b.yMax, ref t0, ref t1)) continue;
-                hits.Add(new RaycastHit2D { collider = c, distance = t0, point = origin + d * t0 });
+                hits.Add(new RaycastHit2D { collider = c, distance = t0 });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits;
@@ -221,7 +217,5 @@ namespace UnityEngine
             touching.Clear();
             touching.UnionWith(now);
         }
-
-        internal static void ResetState() => touching.Clear();
     }
 }

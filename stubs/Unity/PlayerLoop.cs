@@ -14,7 +14,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = deltaTime;
-            Time.unscaledTime += deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
 
@@ -40,26 +39,6 @@ namespace UnityEngine
             Engine.StepCoroutines(true);
             Engine.RunDestroys();
         }
-
-        // Destroys every object and clears the engine's static state (a fresh game in the same process).
-        public static void Reset()
-        {
-            foreach (GameObject go in Engine.objects.ToArray())
-                if (go.transformField.parentT == null) Engine.DestroyNow(go);
-            Engine.objects.Clear();
-            Engine.behaviours.Clear();
-            Engine.coroutines.Clear();
-            Engine.invokes.Clear();
-            Engine.pendingDestroy.Clear();
-            Time.frameCount = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = Time.fixedTime = 0f;
-            Time.timeScale = 1f;
-            SceneManagement.SceneManager.ResetState();
-            Animator.playing.Clear();
-            Physics2D.ResetState();
-            Resources.ClearCache();
-            PlayerPrefs.ClearCache();
-        }
     }
 
     public static class Time
@@ -67,7 +46,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -88,21 +66,12 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
     // A coroutine waiting on it resumes once isDone is true.
     public class AsyncOperation : YieldInstruction
     {
         bool done;
 
         public virtual bool isDone => done;
-        public virtual float progress => isDone ? 1f : 0f;
 
         internal void SetDone() => done = true;
     }
@@ -166,7 +135,7 @@ namespace UnityEngine
                 Send(mb, "Awake");
             }
             bool active = mb.go.activeInHierarchy;
-            bool want = active && mb.enabledField && !mb.destroyed;
+            bool want = active && mb.enabledField;
             if (want && !mb.enabledFired)
             {
                 mb.enabledFired = true;
@@ -186,7 +155,7 @@ namespace UnityEngine
             {
                 again = false;
                 foreach (MonoBehaviour mb in behaviours.ToArray())
-                    if (!mb.started && mb.enabledFired && !mb.destroyed)
+                    if (!mb.started && mb.enabledFired)
                     {
                         mb.started = true;
                         again = true;
@@ -198,7 +167,7 @@ namespace UnityEngine
         internal static void Broadcast(string message)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.started && mb.enabledFired && !mb.destroyed) Send(mb, message);
+                if (mb.started && mb.enabledFired) Send(mb, message);
         }
 
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -274,9 +243,7 @@ namespace UnityEngine
             }
             object y = c.routine.Current;
             c.minFrame = Time.frameCount + 1;
-            if (y is IEnumerator nested && !(y is CustomYieldInstruction))
-                y = StartCoroutine(c.owner, nested);
-            if (y is Coroutine || y is WaitForEndOfFrame) c.minFrame = 0;
+            if (y is WaitForEndOfFrame) c.minFrame = 0;
             if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
             c.waitFor = y;
         }
@@ -288,8 +255,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.time >= c.until;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
-                case Coroutine child: return child.done;
                 default: return true;
             }
         }
@@ -298,7 +263,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!c.done && (c.owner.destroyed || !c.owner.go.activeInHierarchy)) c.done = true;
+                if (!c.owner.go.activeInHierarchy) c.done = true;
                 if (c.done || (c.waitFor is WaitForEndOfFrame) != endOfFrame || !Ready(c)) continue;
                 Step(c);
             }
@@ -309,11 +274,6 @@ namespace UnityEngine
         {
             foreach (InvokeEntry e in invokes.ToArray())
             {
-                if (e.owner.destroyed)
-                {
-                    invokes.Remove(e);
-                    continue;
-                }
                 if (Time.frameCount < e.minFrame || Time.time < e.due || !invokes.Contains(e)) continue;
                 invokes.Remove(e);
                 MethodInfo m = FindMethod(e.owner.GetType(), e.method, null);

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
-        static string loadedFrom;
 
         static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
 
@@ -17,13 +16,12 @@ namespace UnityEngine
         {
             get
             {
-                string file = FilePath;
-                if (values == null || loadedFrom != file)
+                if (values == null)
                 {
+                    string file = FilePath;
                     values = File.Exists(file)
                         ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(file)) ?? new Dictionary<string, object>()
                         : new Dictionary<string, object>();
-                    loadedFrom = file;
                 }
                 return values;
             }
@@ -51,7 +49,5 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "")
             => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-
-        internal static void ClearCache() => values = null;
     }
 }

@@ -17,17 +17,13 @@ namespace UnityEngine
 
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-        public static Object Load(string path) => Load(path, typeof(GameObject));
-
-        public static Object Load(string path, Type type)
+        public static T Load<T>(string path) where T : Object
         {
-            string key = type.FullName + ":" + path;
-            if (cache.TryGetValue(key, out Object hit) && hit) return hit;
-            Object result = Make(path, type);
+            string key = typeof(T).FullName + ":" + path;
+            if (cache.TryGetValue(key, out Object hit) && hit) return (T)hit;
+            Object result = Make(path, typeof(T));
             if (result != null) cache[key] = result;
-            return result;
+            return (T)result;
         }
 
         static Object Make(string path, Type type)
@@ -41,31 +37,17 @@ namespace UnityEngine
                 so.name = name;
                 return so;
             }
-            if (type == typeof(TextAsset))
-            {
-                string file = FindFile(path);
-                return file == null ? null : new TextAsset { name = name, bytes = File.ReadAllBytes(file) };
-            }
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject))
             {
                 // A blank placeholder prefab: a template outside the scene.
                 var go = new GameObject(name, true) { blank = true };
                 if (PrefabBuilders.TryGetValue(path, out Action<GameObject> build)) build(go);
-                return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+                return go;
             }
             if (type == typeof(Sprite)) return Sprite.Blank(name);
-            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(100, 100) { name = name };
-            if (type.IsAbstract) return null;
             var blank = (Object)Activator.CreateInstance(type, true);
             blank.name = name;
             return blank;
-        }
-
-        static string FindFile(string path)
-        {
-            string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
-            if (!Directory.Exists(dir)) return null;
-            return Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault(f => !f.EndsWith(".meta"));
         }
 
         // The sprites whose image files lie in the folder, else a few blank ones.
@@ -77,9 +59,7 @@ namespace UnityEngine
                 : new List<string>();
             if (names.Count == 0)
                 for (int i = 0; i < 3; i++) names.Add(Path.GetFileName(path) + "_" + i);
-            return names.Select(n => (T)Load(path + "/" + n, typeof(T))).Where(o => o != null).ToArray();
+            return names.Select(n => Load<T>(path + "/" + n)).Where(o => o != null).ToArray();
         }
-
-        internal static void ClearCache() => cache.Clear();
     }
 }

@@ -58,11 +58,5 @@ namespace UnityEngine.SceneManagement
                 load.op?.SetDone();
             }
         }
-
-        internal static void ResetState()
-        {
-            activeScene = null;
-            pending.Clear();
-        }
     }
 }

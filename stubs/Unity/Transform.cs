@@ -12,11 +12,7 @@ namespace UnityEngine
         internal Quaternion localRot = Quaternion.identity;
         internal Vector3 localScl = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentT;
-            set => SetParent(value, true);
-        }
+        public Transform parent => parentT;
 
         public Transform root
         {
@@ -52,9 +48,8 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0f ? a : a / b;
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -68,7 +63,7 @@ namespace UnityEngine
             set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles { set => rotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 

@@ -16,10 +16,7 @@ namespace UnityEngine.EventSystems
     {
         static EventSystem currentSystem;
 
-        // Set by the host while its pointer is over a UI object; there is no touch screen here.
-        public bool pointerOverGameObject;
-
-        // The scene's EventSystem; one is made if the scene has none.
+        // One is made on first use.
         public static EventSystem current
         {
             get
@@ -30,37 +27,21 @@ namespace UnityEngine.EventSystems
                 }
                 return currentSystem;
             }
-            set { currentSystem = value; }
         }
 
-        void OnEnable()
-        {
-            currentSystem = this;
-        }
-
+        // There is no touch screen or mouse here, so no pointer is ever over a UI object.
         public bool IsPointerOverGameObject()
         {
-            return pointerOverGameObject;
+            return false;
         }
     }
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem)
-        {
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-
-        public int pointerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     public interface IEventSystemHandler
@@ -99,8 +80,8 @@ namespace UnityEngine.EventSystems
         EndDrag = 14
     }
 
-    // Passes each drag event it receives to the entries registered for that event type.
-    public class EventTrigger : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    // Holds the entries registered per event type; nothing sends drag events here, so none is called.
+    public class EventTrigger : MonoBehaviour
     {
         public class TriggerEvent : UnityEvent<BaseEventData>
         {
@@ -112,32 +93,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        public List<Entry> triggers { get; set; } = new List<Entry>();
-
-        void Execute(EventTriggerType id, BaseEventData eventData)
-        {
-            foreach (Entry entry in triggers.ToArray())
-            {
-                if (entry.eventID == id)
-                {
-                    entry.callback.Invoke(eventData);
-                }
-            }
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.BeginDrag, eventData);
-        }
-
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.Drag, eventData);
-        }
-
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.EndDrag, eventData);
-        }
+        public List<Entry> triggers { get; } = new List<Entry>();
     }
 }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -119,11 +119,6 @@ namespace UnityEngine.Networking
             get { return isDone ? failure : null; }
         }
 
-        public long responseCode
-        {
-            get { return isDone ? code : 0; }
-        }
-
         public DownloadHandler downloadHandler
         {
             get { return handler; }
@@ -140,11 +135,6 @@ namespace UnityEngine.Networking
                 long total = Interlocked.Read(ref length);
                 return total > 0 ? (float)Interlocked.Read(ref received) / total : 0f;
             }
-        }
-
-        public void Dispose()
-        {
-            cancel.Cancel();
         }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
 
-        public virtual bool raycastTarget { get; set; } = true;
-
         protected bool useLegacyMeshGeneration { get; set; }
 
         public RectTransform rectTransform

@@ -19,7 +19,6 @@ namespace UnityEngine.UI
                 }
                 return contentField;
             }
-            set { contentField = value; }
         }
     }
 

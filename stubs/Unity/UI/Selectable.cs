@@ -22,7 +22,6 @@ namespace UnityEngine.UI
                 }
                 return imageField;
             }
-            set { imageField = value; }
         }
 
         public virtual bool IsInteractable()
@@ -93,19 +92,15 @@ namespace UnityEngine.UI
 
         float valueField;
 
-        public float minValue { get; set; } = 0f;
-
-        public float maxValue { get; set; } = 1f;
-
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        // Clamped to [minValue, maxValue]; onValueChanged fires when it changes.
+        // Clamped to [0, 1]; onValueChanged fires when it changes.
         public virtual float value
         {
             get { return valueField; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == valueField)
                 {
                     return;
@@ -161,7 +156,7 @@ namespace UnityEngine.UI
         Text caption;
         int valueField;
 
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        readonly List<OptionData> options = new List<OptionData>();
 
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 
@@ -182,7 +177,6 @@ namespace UnityEngine.UI
                 }
                 return caption;
             }
-            set { caption = value; }
         }
 
         // Clamped to the option indices; onValueChanged fires when it changes.
