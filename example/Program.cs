@@ -258,9 +258,13 @@ public static class Program
             obstacle.AddComponent<BoxCollider2D>();
             obstacle.tag = "obstacle";
         };
+        // Parts that a prefab keeps hidden until its code shows them.
+        Resources.PrefabBuilders["Prefab/UI/Login/LoginView"] = prefab =>
+            Hide(prefab.transform, "startGameBtn", "Debuglogin");
         Resources.PrefabBuilders["Prefab/UI/Hall/HallView"] = prefab =>
         {
             Transform view = prefab.transform;
+            Hide(view, "Offlineaward", "packageView", "UserDataEditPanel", "TopBg/ComfortableNumBtn/DialogBg", "comfortableMaskButton");
             FunctionModuleManager functions = view.Find("UnlockFunction").gameObject.AddComponent<FunctionModuleManager>();
             functions.transTaskBtn = RedPointed(view, "TopBg/RightButtons/Buttons/taskButton");
             functions.transLuckyBtn = RedPointed(view, "TopBg/RightButtons/Buttons/luckButton");
@@ -270,6 +274,14 @@ public static class Program
             functions.transPersonBtn = RedPointed(view, "TopBg/HeadButton");
             functions.transWorkBtn = RedPointed(view, "WorkBtn");
         };
+    }
+
+    static void Hide(Transform prefab, params string[] paths)
+    {
+        foreach (string path in paths)
+        {
+            prefab.Find(path).gameObject.SetActive(false);
+        }
     }
 
     // A function button whose first child is its red dot.
@@ -399,6 +411,7 @@ public static class Program
             InputField field = Existing<InputField>(child);
             Toggle toggle = Existing<Toggle>(child);
             Slider slider = Existing<Slider>(child);
+            Image image = Existing<Image>(child);
             if (text != null && !string.IsNullOrEmpty(text.text))
             {
                 screen.AppendLine("  " + childPath + ": " + text.text.Replace("\n", " "));
@@ -414,6 +427,10 @@ public static class Program
             if (toggle != null)
             {
                 screen.AppendLine("  " + childPath + " [toggle] " + (toggle.isOn ? "on" : "off"));
+            }
+            if (image != null && image.fillAmount < 1)
+            {
+                screen.AppendLine("  " + childPath + " [bar] " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
             }
             if (slider != null)
             {

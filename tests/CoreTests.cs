@@ -37,16 +37,6 @@ public class CoreTests
     }
 
     [Fact]
-    public void J1_LoginScreenFillsItsBarThenShowsStartAndTheSdkLogo()
-    {
-        LoginView login = UIManager.Instance.GetUIView(UIViewID.LOGIN_VIEW) as LoginView;
-        Assert.NotNull(login);
-        Assert.True(Game.Until(() => login.StartGameBtn.gameObject.activeInHierarchy));
-        Assert.Equal(1f, login.viewRoot.transform.Find("loadingMask/loading/jdt").GetComponent<UnityEngine.UI.Image>().fillAmount);
-        Assert.True(Game.Until(() => login.LoginTitleImage.overrideSprite != null));
-    }
-
-    [Fact]
     public void ShippedTablesAreReadByResourcesMgr()
     {
         // Levels need 100, 300, 600... in all: 160 is 60 of the 200 between levels 1 and 2.

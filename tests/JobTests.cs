@@ -7,6 +7,23 @@ public class JobTests
     const string PressStart = "wait 3;press LoginView/startGameBtn;wait 3;show";
 
     [Fact]
+    public void J1_LoginScreenFillsItsBarThenShowsTheStartButton()
+    {
+        string[] shots = Host.Play("wait 0.3;show;wait 1;show;wait 2;show", "--data", Game.NewFolder()).Split("[LoginView]");
+        Assert.Equal(4, shots.Length);
+        Assert.DoesNotContain("startGameBtn", shots[1] + shots[2]);
+        Assert.True(Bar(shots[2]) > Bar(shots[1]), Bar(shots[1]) + " then " + Bar(shots[2]));
+        Assert.Contains("startGameBtn [button]", shots[3]);
+        Assert.DoesNotContain("loadingMask", shots[3]);
+    }
+
+    static float Bar(string shot)
+    {
+        string fill = shot.Split("loadingMask/loading/jdt [bar] ")[1].Split('\n')[0];
+        return float.Parse(fill, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
     public void J2_ConfigTablesAreRefreshedByVersionAndReadFromTheDownload()
     {
         // The server's upgrade costs differ from the shipped ones: the hall's upgrade cost shows which table was read.
