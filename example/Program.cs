@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
     const float FrameTime = 1f / 30f;
     static readonly BlockingCollection<string> input = new BlockingCollection<string>();

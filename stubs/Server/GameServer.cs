@@ -27,6 +27,17 @@ namespace Server
         private readonly object stateLock = new object();
         private TcpListener tcp;
 
+        // The server's clock: real time plus what Skip added; scheduled work runs when it falls due.
+        private readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        private double skipped;
+        private readonly List<KeyValuePair<double, Action>> due = new List<KeyValuePair<double, Action>>();
+        private Timer ticker;
+
+        public double Now
+        {
+            get { return clock.Elapsed.TotalSeconds + skipped; }
+        }
+
         public GameServer(string playerFile = null)
         {
             string json = File.ReadAllText(playerFile ?? Path.Combine(AppContext.BaseDirectory, "player.json"));
@@ -44,10 +55,67 @@ namespace Server
             TcpPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
             new Thread(AcceptLoop) { IsBackground = true }.Start();
             StartHttp(httpPort);
+            ticker = new Timer(_ => RunDue(), null, 100, 100);
+        }
+
+        // Runs the action (under the state lock) once the clock has gone the seconds further.
+        public void After(double seconds, Action action)
+        {
+            lock (due)
+            {
+                due.Add(new KeyValuePair<double, Action>(Now + seconds, action));
+            }
+        }
+
+        // Moves the clock on, running what falls due on the way.
+        public void Skip(double seconds)
+        {
+            lock (due)
+            {
+                skipped += seconds;
+            }
+            RunDue();
+        }
+
+        private void RunDue()
+        {
+            while (true)
+            {
+                KeyValuePair<double, Action> next;
+                lock (due)
+                {
+                    int first = -1;
+                    for (int i = 0; i < due.Count; i++)
+                    {
+                        if (due[i].Key <= Now && (first < 0 || due[i].Key < due[first].Key))
+                        {
+                            first = i;
+                        }
+                    }
+                    if (first < 0)
+                    {
+                        return;
+                    }
+                    next = due[first];
+                    due.RemoveAt(first);
+                }
+                try
+                {
+                    lock (stateLock)
+                    {
+                        next.Value();
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("server: scheduled work failed: " + e.Message);
+                }
+            }
         }
 
         public void Stop()
         {
+            ticker.Dispose();
             tcp.Stop();
             http.Close();
             lock (sessions)
@@ -106,6 +174,7 @@ namespace Server
             {
                 sessions.Remove(s);
             }
+            s.Closed = true;
             s.Client.Close();
         }
 
@@ -157,6 +226,7 @@ namespace Server
     {
         public readonly TcpClient Client;
         public Player Player;
+        public bool Closed;
 
         public Session(TcpClient client)
         {
@@ -178,7 +248,10 @@ namespace Server
             Buffer.BlockCopy(json, 0, frame, 7, json.Length);
             lock (this)
             {
-                Client.GetStream().Write(frame, 0, frame.Length);
+                if (!Closed)
+                {
+                    Client.GetStream().Write(frame, 0, frame.Length);
+                }
             }
         }
     }

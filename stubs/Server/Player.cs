@@ -7,7 +7,7 @@ using Platform.Net;
 
 namespace Server
 {
-    public class Player
+    public partial class Player
     {
         public string loginid;          // user id
         public int id;
