@@ -14,7 +14,11 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_HEARTBEAT] = HeartBeat;
             handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN] = Login;
             handlers[(int)MsgNoC2S.C2S_PERSONMSG] = PersonMsg;
-            handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = (s, body) => null;
+            handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = (s, body) =>
+            {
+                TaskProgress(s, 4);
+                return null;
+            };
         }
 
         private static T Read<T>(string body)
@@ -32,6 +36,21 @@ namespace Server
         private static void PushPerson(Session s)
         {
             s.Send((int)MsgNoS2C.S2C_PERSONMSG, s.Player.To<PersonMsgS2C>());
+        }
+
+        // Hooks between the areas (each written by the area that owns it; a call does nothing until then):
+        // a task's condition was met once (type of M-每日任务表: 1 cat upgrade, 2 petting, 3 litter, 4 ad, 5 part-time job);
+        partial void TaskProgress(Session s, int type);
+        // the player's experience changed: level-up push when a level of R-人物等级表 is passed;
+        partial void LevelCheck(Session s);
+        // the player's level changed: cats whose unlock level is reached are activated.
+        partial void ActivateCats(Session s);
+
+        // Experience granted: the level follows it.
+        private void GainExp(Session s, double exp)
+        {
+            s.Player.plerice += (int)exp;
+            LevelCheck(s);
         }
 
         // Idle income while the player is online: catsguaji fish every 5 s, as the hall's estimate adds them.
