@@ -401,7 +401,7 @@ public class HallMgr : MonoBehaviour
 
     /// <summary>
     /// Sends a separate double-reward request with the same coin number as the base claim, then
-    /// plays the effect with that number.
+    /// plays the effect with both shares, the base one not having flown in on this path.
     /// </summary>
     private void GetDoubleGiftReward(int number, Vector3 point)
     {
@@ -413,7 +413,7 @@ public class HallMgr : MonoBehaviour
 
         CoinAnimatView view = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
         var v3 = camera.WorldToScreenPoint(point);
-        view.SetView(v3, 2, number);
+        view.SetView(v3, 2, number * 2);
     }
 
 
