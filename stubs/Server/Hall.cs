@@ -38,6 +38,7 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN] = (s, body) =>
             {
                 Player before = s.Player;
+                HookHallLoaded();
                 LoginMsgS2C reply = (LoginMsgS2C)login(s, body);
                 if (reply.code == 0 && s.Player != before)
                 {
@@ -45,7 +46,19 @@ namespace Server
                 }
                 return reply;
             };
-            // The lucky cat is pushed once the hall has loaded: its furniture request (HallMgr.Start) tells.
+        }
+
+        // The lucky cat is pushed once the hall has loaded, which its furniture request (HallMgr.Start) tells.
+        // That request's handler belongs to the furniture area: it is wrapped at the first login, when all are registered.
+        private bool hallLoadedHooked;
+
+        private void HookHallLoaded()
+        {
+            if (hallLoadedHooked)
+            {
+                return;
+            }
+            hallLoadedHooked = true;
             Handler furniture;
             handlers.TryGetValue((int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA, out furniture);
             handlers[(int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA] = (s, body) =>
@@ -110,10 +123,13 @@ namespace Server
             });
         }
 
-        // Free fish by ad: the offer (five minutes of idle income) is kept until the ad is watched.
+        // Free fish by ad: the offer (the cheapest upgrade of an owned cat, as the hall shows it) is kept until the ad is watched.
         private object CoinGiveAway(Session s, string body)
         {
-            s.Player.giveaway = s.Player.catsguaji * 60;
+            JArray upgrades = Table("UpgradeTableSc");
+            s.Player.giveaway = s.Player.catdata.Where(c => c.state == 1)
+                .SelectMany(c => upgrades.Where(r => (int)r["catid"] == c.catid && (int)r["catlevel"] == c.catlevel))
+                .Select(r => double.Parse((string)r["upconsumecount"])).DefaultIfEmpty(0).Min();
             return new GiveAwayData { code = 1, data = new RewardItem { yugan = 20001, yugannum = s.Player.giveaway } };
         }
 
@@ -193,10 +209,10 @@ namespace Server
             }
         }
 
-        // Ten minutes of idle income in fish (ids: the icons of fish, coins and exp).
+        // Coins by the player's level (ids: the icons of fish, coins and exp).
         private static LuckyCatRequestDataS2C LuckyCat(Player p)
         {
-            return new LuckyCatRequestDataS2C { yugan = 20001, yugannum = p.catsguaji * 120, catbi = 20002, plerice = 20003 };
+            return new LuckyCatRequestDataS2C { yugan = 20001, catbi = 20002, catbinum = 20 * p.pleve, plerice = 20003 };
         }
 
         private object LuckyCatReward(Session s, string body)
