@@ -50,6 +50,17 @@ public class HallTests
     }
 
     [Fact]
+    public void J12_ABoostLeftAtLoginEndsWhenItsTimeRunsOut()
+    {
+        // hallboost logs in with 60 s of boost left.
+        string[] shots = Hall("show;skip 60;wait 2;show", "hallboost");
+        Assert.Contains("TopBg/accelerateText/Text: 12/秒", shots[1]);
+        Assert.Contains("acceleratingObj/Text: 00:00:5", shots[1]);
+        Assert.Contains("TopBg/accelerateText/Text: 6/秒", shots[2]);
+        Assert.Contains("accelerateButton [button]", shots[2]);
+    }
+
+    [Fact]
     public void J13_FreeFishAndTheNotEnoughFishOfferAddTheOfferedFish()
     {
         // 200 fish, less than the cheapest upgrade (320): holding the upgrade button offers that much by ad.
