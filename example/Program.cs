@@ -5,9 +5,11 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -17,10 +19,11 @@ public static partial class Program
     static readonly BlockingCollection<string> input = new BlockingCollection<string>();
     static readonly Stopwatch clock = Stopwatch.StartNew();
     static double waitUntil;
+    static double played, skipped;     // game seconds run, and seconds skipped
+    static Server.GameServer server;
 
     public static int Main(string[] args)
     {
-        Server.GameServer server = null;
         for (int i = 0; i < args.Length; i++)
         {
             switch (args[i])
@@ -51,7 +54,7 @@ public static partial class Program
         bool running = true;
         while (running)
         {
-            PlayerLoop.Tick(FrameTime);
+            CatchUp();
             Thread.Sleep((int)(FrameTime * 1000));
             string line;
             if (clock.Elapsed.TotalSeconds >= waitUntil && input.TryTake(out line))
@@ -274,6 +277,22 @@ public static partial class Program
             functions.transPersonBtn = RedPointed(view, "TopBg/HeadButton");
             functions.transWorkBtn = RedPointed(view, "WorkBtn");
         };
+        // The sprite sheets ResourcesMgr looks sprites up in by id: one blank sprite per id of the tables.
+        Func<List<CatNameMessage>> cats = () => Resources.Load<CatNameTableSc>("TableData/CatNameTableSc").DataList;
+        Func<List<FurnitureMessage>> furniture = Platform.Utils.ResourcesMgr.Instance.GetFurnitureMessages;
+        SpriteSheet("CatHeadIcon", () => cats().Select(cat => cat.catid));
+        SpriteSheet("CatPicture", () => cats().Select(cat => cat.catid));
+        SpriteSheet("FeatureIcon", () => cats().Select(cat => cat.featureid).Distinct());
+        SpriteSheet("FunctionIcon", () => Platform.Utils.ResourcesMgr.Instance.GetFunctionalModuleMessages().Select(module => module.moduleid));
+        SpriteSheet("ThemeIcon", () => furniture().Where(piece => piece.type == 1).Select(piece => piece.furnitureid));
+        SpriteSheet("FurnitureSprites", () => furniture().Select(piece => piece.furnitureid));
+        SpriteSheet("PopMsgTitle", () => Enumerable.Range(80001, 5));
+    }
+
+    static void SpriteSheet(string name, Func<IEnumerable<int>> ids)
+    {
+        Resources.PrefabBuilders["ResPrefab/" + name] = prefab => prefab.AddComponent<ResPathPrefab>().SpriteRes =
+            ids().Select(id => Resources.Load<Sprite>("ResPrefab/" + name + "/" + id)).ToArray();
     }
 
     static void Hide(Transform prefab, params string[] paths)
@@ -292,26 +311,41 @@ public static partial class Program
         return button;
     }
 
-    // Typed commands stand in for the touch screen; paths start at a view (a child of the Canvas) or a scene object.
+    // Typed commands stand in for the touch screen; paths start at a view (a child of the Canvas) or a scene object,
+    // may hold spaces, and pick the N-th of same-named siblings with name#N.
     static bool Execute(string line)
     {
-        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
             return true;
         }
-        Transform target = words.Length > 1 ? Lookup(words[1]) : null;
         switch (words[0])
         {
             case "quit":
                 return false;
             case "wait":
-                waitUntil = clock.Elapsed.TotalSeconds + double.Parse(words[1], CultureInfo.InvariantCulture);
+                waitUntil = clock.Elapsed.TotalSeconds + Number(words[1]);
+                return true;
+            case "skip":
+                Run(Number(words[1]), false);
                 return true;
             case "show":
-                Console.Write(ShowScreen());
-                return true;
+                if (words.Length == 1)
+                {
+                    Console.Write(ShowScreen());
+                    return true;
+                }
+                break;
         }
+        // The path is the longest run of words after the command that names an object; the words left are its arguments.
+        Transform target = null;
+        int next = words.Length;
+        for (; next > 1 && target == null; next--)
+        {
+            target = Lookup(string.Join(" ", words, 1, next - 1));
+        }
+        string[] rest = target == null ? new string[0] : words[(next + 1)..];
         if (target == null)
         {
             Console.WriteLine("not found: " + line);
@@ -319,27 +353,156 @@ public static partial class Program
         }
         switch (words[0])
         {
+            case "show":
+                StringBuilder screen = new StringBuilder("[" + target.name + "]" + Environment.NewLine);
+                Describe(target, "", screen, true);
+                Console.Write(screen);
+                break;
             case "press":
                 Button button = Existing<Button>(target);
                 if (button == null || !button.Press())
                 {
-                    Console.WriteLine("not pressable: " + words[1]);
+                    Console.WriteLine("not pressable: " + line);
                 }
                 break;
             case "type":
-                Existing<InputField>(target).text = words.Length > 2 ? words[2] : "";
+                Existing<InputField>(target).text = string.Join(" ", rest);
                 break;
             case "toggle":
-                Existing<Toggle>(target).isOn = words.Length > 2 && words[2] == "on";
+                Existing<Toggle>(target).isOn = rest.Length > 0 && rest[0] == "on";
                 break;
             case "slider":
-                Existing<Slider>(target).value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                Existing<Slider>(target).value = (float)Number(rest[0]);
+                break;
+            case "choose":
+                Existing<Dropdown>(target).value = int.Parse(rest[0]);
+                break;
+            case "hold":
+                // Pointer down, the game runs, pointer up.
+                PointerEventData pointer = new PointerEventData();
+                foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+                {
+                    handler.OnPointerDown(pointer);
+                }
+                Run(Number(rest[0]), true);
+                foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+                {
+                    handler.OnPointerUp(pointer);
+                }
+                break;
+            case "drag":
+                Drag(target, rest);
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
                 break;
         }
         return true;
+    }
+
+    static double Number(string word)
+    {
+        return double.Parse(word, CultureInfo.InvariantCulture);
+    }
+
+    // Game time follows the clock (plus what was skipped), as Unity's does: the frames that are due run.
+    static void CatchUp()
+    {
+        while (played < clock.Elapsed.TotalSeconds + skipped)
+        {
+            Frame();
+        }
+    }
+
+    static void Frame()
+    {
+        PlayerLoop.Tick(FrameTime);
+        played += FrameTime;
+    }
+
+    // Runs the game for that long: in real time (the server answers in between), or at once, a second at a time,
+    // the in-process server's clock moving with it.
+    static void Run(double seconds, bool realTime)
+    {
+        double end = clock.Elapsed.TotalSeconds + seconds;
+        while (realTime && clock.Elapsed.TotalSeconds < end)
+        {
+            CatchUp();
+            Thread.Sleep((int)(FrameTime * 1000));
+        }
+        for (double left = realTime ? 0 : seconds; left > 0; left--)
+        {
+            skipped += Math.Min(1, left);
+            server?.Skip(Math.Min(1, left));
+            CatchUp();
+            Thread.Sleep(2);
+        }
+    }
+
+    // Begin drag, then the pointer goes through each world point (X Y pairs) in turn, a few frames each, then end drag.
+    // Input.mousePosition is the screen point: under the Canvas screen and world are one, in a scene the Camera maps them.
+    static void Drag(Transform target, string[] points)
+    {
+        Camera camera = null;
+        Transform root = target;
+        while (root.parent != null && root != UIManager.Instance.UiRoot.transform)
+        {
+            root = root.parent;
+        }
+        if (root != UIManager.Instance.UiRoot.transform)
+        {
+            GameObject sceneCamera = GameObject.Find("Camera");
+            camera = sceneCamera != null ? sceneCamera.GetComponent<Camera>() : Camera.main;
+        }
+        EventTrigger trigger = Existing<EventTrigger>(target);
+        PointerEventData pointer = new PointerEventData();
+        Vector3 from = target.position;
+        Pointer(camera, from);
+        foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
+        {
+            handler.OnBeginDrag(pointer);
+        }
+        Fire(trigger, EventTriggerType.BeginDrag, pointer);
+        for (int p = 0; p + 1 < points.Length; p += 2)
+        {
+            Vector3 to = new Vector3((float)Number(points[p]), (float)Number(points[p + 1]), from.z);
+            for (int step = 1; step <= 6; step++)
+            {
+                Pointer(camera, Vector3.Lerp(from, to, step / 6f));
+                foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
+                {
+                    handler.OnDrag(pointer);
+                }
+                Fire(trigger, EventTriggerType.Drag, pointer);
+                Frame();
+                Thread.Sleep((int)(FrameTime * 1000));
+            }
+            from = to;
+        }
+        foreach (IEndDragHandler handler in target.GetComponents<IEndDragHandler>())
+        {
+            handler.OnEndDrag(pointer);
+        }
+        Fire(trigger, EventTriggerType.EndDrag, pointer);
+    }
+
+    static void Pointer(Camera camera, Vector3 world)
+    {
+        Input.mousePosition = camera == null ? world : camera.WorldToScreenPoint(world);
+    }
+
+    static void Fire(EventTrigger trigger, EventTriggerType type, BaseEventData data)
+    {
+        if (trigger != null)
+        {
+            foreach (EventTrigger.Entry entry in trigger.triggers.ToArray())
+            {
+                if (entry.eventID == type)
+                {
+                    entry.callback.Invoke(data);
+                }
+            }
+        }
     }
 
     // Finds an existing object by path without making placeholder children on the way.
@@ -366,12 +529,19 @@ public static partial class Program
         return found.Length > 0 ? found[0] : default(T);
     }
 
+    // The child of that name ("(Clone)" aside); name#N is the N-th of them.
     static Transform Child(Transform parent, string name)
     {
+        int wanted = 1;
+        int mark = name.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(name.Substring(mark + 1), out wanted))
+        {
+            name = name.Substring(0, mark);
+        }
         for (int i = 0; i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);
-            if (child.name == name || child.name == name + "(Clone)")
+            if ((child.name == name || child.name == name + "(Clone)") && --wanted == 0)
             {
                 return child;
             }
@@ -396,22 +566,27 @@ public static partial class Program
         return screen.ToString();
     }
 
-    static void Describe(Transform node, string path, StringBuilder screen)
+    // With behaviours, the objects that carry the game's own behaviours are listed with their place (scene objects).
+    static void Describe(Transform node, string path, StringBuilder screen, bool behaviours = false)
     {
+        Dictionary<string, int> seen = new Dictionary<string, int>();
         for (int i = 0; i < node.childCount; i++)
         {
             Transform child = node.GetChild(i);
+            int count;
+            seen[child.name] = count = (seen.TryGetValue(child.name, out count) ? count : 0) + 1;
             if (!child.gameObject.activeSelf)
             {
                 continue;
             }
-            string childPath = path + child.name;
+            string childPath = path + child.name + (count > 1 ? "#" + count : "");
             Text text = Existing<Text>(child);
             Button button = Existing<Button>(child);
             InputField field = Existing<InputField>(child);
             Toggle toggle = Existing<Toggle>(child);
             Slider slider = Existing<Slider>(child);
             Image image = Existing<Image>(child);
+            Dropdown dropdown = Existing<Dropdown>(child);
             if (text != null && !string.IsNullOrEmpty(text.text))
             {
                 screen.AppendLine("  " + childPath + ": " + text.text.Replace("\n", " "));
@@ -436,7 +611,32 @@ public static partial class Program
             {
                 screen.AppendLine("  " + childPath + " [slider] " + slider.value.ToString(CultureInfo.InvariantCulture));
             }
-            Describe(child, childPath + "/", screen);
+            if (dropdown != null)
+            {
+                screen.AppendLine("  " + childPath + " [dropdown] " + dropdown.value);
+            }
+            if (child.name == "redPoint")
+            {
+                screen.AppendLine("  " + childPath + " [dot]");
+            }
+            if (behaviours)
+            {
+                List<string> own = new List<string>();
+                foreach (MonoBehaviour behaviour in child.GetComponents<MonoBehaviour>())
+                {
+                    if (behaviour.GetType().Namespace == null)
+                    {
+                        own.Add(behaviour.GetType().Name);
+                    }
+                }
+                if (own.Count > 0)
+                {
+                    Vector3 at = child.position;
+                    screen.AppendLine("  " + childPath + " <" + string.Join(",", own) + "> at "
+                        + at.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + at.y.ToString("0.##", CultureInfo.InvariantCulture));
+                }
+            }
+            Describe(child, childPath + "/", screen, behaviours);
         }
     }
 }

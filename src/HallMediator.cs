@@ -168,13 +168,13 @@ public class HallMediator : Mediator
     }
 
     /// <summary>
-    /// Double-offline-reward path. The single reward is added to the total at once, and the ad
+    /// Double-offline-reward path. The single reward flies in at once, and the ad
     /// success handler then shows the reward again as the second half.
     /// </summary>
     private void OnofflineawardBtnClick()
     {
         View.HallView.OfflineawardObj.SetActive(false);
-        GlobalData.fishCountTotal += offlineaward;
+        (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(offlineaward, 1);
         // closeOfflineViewTimeId is only nonzero after ShowOfflineAward has run once. Both timers
         // are cancelled so the auto-close cannot fire after a manual choice and grant the reward
         // again.
@@ -420,6 +420,7 @@ public class HallMediator : Mediator
         oldFishCount = GlobalData.fishCountTotal;
         View.HallView.FishNumberText.text = Tools.UnitConversion(GlobalData.fishCountTotal, 2);
         View.HallView.ComfortableText.text = GlobalData.comfortableTotal.ToString();
+        View.HallView.CatText.text = GlobalData.catCoinCount.ToString();
 
         // Resumes the boost countdown after a login or refresh with remaining time, without
         // starting a second timer when one is already tracked.
@@ -576,8 +577,8 @@ public class HallMediator : Mediator
             DoubleRewardMsgVO data = new DoubleRewardMsgVO();
             data.IsDoubleRewardTitle = true;
             data.IsDoubleReward = false;
-            // The offline amount is shown again as the ad bonus. The first half was already added
-            // in OnofflineawardBtnClick.
+            // The offline amount is shown again as the ad bonus. The first half already flew in
+            // from OnofflineawardBtnClick.
             data.rewardList.Add(new DoubleRewardItemData(20001, offlineaward));
             data.confirmCallBack = delegate ()
             {
@@ -604,13 +605,16 @@ public class HallMediator : Mediator
         switch (item.type)
         {
             case 1:
-                // Type 1 means fish. The pending offset is cleared and the display is redrawn from
-                // oldFishCount. Type 2 means cat coins.
+                // Type 1 means fish: the landed part is credited and the pending offset cleared.
+                // Type 2 means cat coins.
                 GlobalData.offsetFishCount = 0;
+                GlobalData.fishCountTotal += item.value;
+                oldFishCount += item.value;
                 View.HallView.FishNumberText.text = Tools.UnitConversion(oldFishCount, 2);
                 View.HallView.TextAnimator.SetTrigger("play");
                 break;
             case 2:
+                GlobalData.catCoinCount += (int)item.value;
                 View.HallView.CatText.text = GlobalData.catCoinCount.ToString();
                 View.HallView.CatText.GetComponent<Animator>().SetTrigger("play");
                 break;

@@ -73,4 +73,25 @@ public class JobTests
         Assert.Contains("[HallView]", shots[1]);
         Assert.Contains("TopBg/LevelText: 8", shots[1]);
     }
+
+    [Fact]
+    public void J11_OfflineRewardFliesInOnCloseAndTwiceWhenDoubledByAnAd()
+    {
+        // still1 earns no idle income: 3000 fish, 300 of them the offline award the hall offers.
+        const string person = "press HallView/TopBg/HeadButton;wait 2;show HallView/TopBg/FishItem";
+        string closed = Host.Play(PressStart + ";press HallView/Offlineaward/CloseButton;wait 4;show HallView/TopBg/FishItem;" + person,
+            "--data", Game.NewFolder(), "--user", "still1");
+        Assert.Contains("TopBg/FishItem/Text: 2700", closed);
+        Assert.Equal(new[] { "Text: 3000", "Text: 3000" }, Fish(closed));
+        string doubled = Host.Play(PressStart + ";press HallView/Offlineaward/dialogs/sureBtn;wait 2;show;"
+            + "press DoubleRewardView/dialogs/layout/center/sureBtn;wait 4;show HallView/TopBg/FishItem;" + person,
+            "--data", Game.NewFolder(), "--user", "still1");
+        Assert.Contains("dialogs/layout/grid/item(Clone)/num: 300", doubled);
+        Assert.Equal(new[] { "Text: 3300", "Text: 3300" }, Fish(doubled));
+    }
+
+    static string[] Fish(string screen)
+    {
+        return System.Array.ConvertAll(screen.Split("[FishItem]")[1..], shot => shot.Trim().Split('\n')[0]);
+    }
 }

@@ -32,6 +32,7 @@ namespace Server
         private double skipped;
         private readonly List<KeyValuePair<double, Action>> due = new List<KeyValuePair<double, Action>>();
         private Timer ticker;
+        private double? running;
 
         public double Now
         {
@@ -58,12 +59,13 @@ namespace Server
             ticker = new Timer(_ => RunDue(), null, 100, 100);
         }
 
-        // Runs the action (under the state lock) once the clock has gone the seconds further.
+        // Runs the action (under the state lock) once the clock has gone the seconds further; from scheduled work, the
+        // seconds count from when that work fell due.
         public void After(double seconds, Action action)
         {
             lock (due)
             {
-                due.Add(new KeyValuePair<double, Action>(Now + seconds, action));
+                due.Add(new KeyValuePair<double, Action>((running ?? Now) + seconds, action));
             }
         }
 
@@ -99,16 +101,18 @@ namespace Server
                     next = due[first];
                     due.RemoveAt(first);
                 }
-                try
+                lock (stateLock)
                 {
-                    lock (stateLock)
+                    try
                     {
+                        running = next.Key;
                         next.Value();
                     }
-                }
-                catch (Exception e)
-                {
-                    Console.Error.WriteLine("server: scheduled work failed: " + e.Message);
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine("server: scheduled work failed: " + e.Message);
+                    }
+                    running = null;
                 }
             }
         }
@@ -227,6 +231,7 @@ namespace Server
         public readonly TcpClient Client;
         public Player Player;
         public bool Closed;
+        public double OfflineAward;     // the login's offline award, until an ad doubles it
 
         public Session(TcpClient client)
         {

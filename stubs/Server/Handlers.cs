@@ -14,11 +14,7 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_HEARTBEAT] = HeartBeat;
             handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN] = Login;
             handlers[(int)MsgNoC2S.C2S_PERSONMSG] = PersonMsg;
-            handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = (s, body) =>
-            {
-                TaskProgress(s, 4);
-                return null;
-            };
+            handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = AdWatched;
         }
 
         private static T Read<T>(string body)
@@ -87,8 +83,21 @@ namespace Server
             s.Player = p;
             LoginMsgS2C reply = p.To<LoginMsgS2C>();
             reply.code = 0;
+            s.OfflineAward = p.offlineaward;
             p.offlineaward = 0;     // paid once: yugan already holds it
             return reply;
+        }
+
+        // Sent after every ad; the ad that doubles the offline award grants it once more (the hall flies it in).
+        private object AdWatched(Session s, string body)
+        {
+            if (Read<AdsInfo>(body).addesc == (int)AdsUseId.OfflineRewardDouble)
+            {
+                s.Player.yugan += s.OfflineAward;
+                s.OfflineAward = 0;
+            }
+            TaskProgress(s, 4);
+            return null;
         }
 
         private object PersonMsg(Session s, string body)
