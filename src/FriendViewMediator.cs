@@ -101,18 +101,18 @@ public class FriendViewMediator : Mediator, IMediator
         ///对好友列表进行排序
         friendMsgs.Sort((FriendMsg a, FriendMsg b) =>
         {
-            // The comparer returns 0 or -1 and never 1, and swapping the locals has no effect, so
-            // the resulting order is not defined by any rule.
+            // A friend without a logout time goes after one with it; the others keep no particular order.
             if (a.lastlogouttime == "" && b.lastlogouttime != "")
             {
-                FriendMsg c = a;  
-                a = b;  
-                b = c;
-                return 0;
+                return 1;
+            }
+            else if (b.lastlogouttime == "" && a.lastlogouttime != "")
+            {
+                return -1;
             }
             else
             { 
-                return -1;
+                return 0;
             }
         });
         // An empty list shows the no-friends panel and skips building the scroll view.

@@ -4,8 +4,8 @@ namespace Utils
     {
         public enum ShareType
         {
-            WX,
-            QQ,
+            WX = 2,
+            QQ = 1,
         }
 
         private static readonly string[] units = { "", "万", "亿", "万亿" };

@@ -176,6 +176,13 @@ namespace Server
             }
             s.Closed = true;
             s.Client.Close();
+            lock (stateLock)
+            {
+                if (s.Player != null)
+                {
+                    s.Player.logouttime = Now;
+                }
+            }
         }
 
         private static bool ReadExact(Stream stream, byte[] buf)
