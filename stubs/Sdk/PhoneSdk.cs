@@ -79,10 +79,10 @@ namespace Stubs.Sdk
                     Reply("bindPhoneBack", Result(1, "绑定成功"));
                     break;
                 case "shareToWechat":
-                    Reply("shareToWechatBack", Result(1, "分享成功"));
+                    Reply("shareToWechatBack", Result(1, "微信分享成功"));
                     break;
                 case "shareToQQ":
-                    Reply("shareToQQBack", Result(1, "分享成功"));
+                    Reply("shareToQQBack", Result(1, "QQ分享成功"));
                     break;
                 case "drawResources":
                     Reply("drawResourcesBack", Result(DrawStatus, DrawStatus == 1 ? "申请已提交" : "请先绑定微信"));
