@@ -31,7 +31,7 @@ public class FriendsTests
                 "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort);
         }
         server.Stop();
-        string[] rows = screen.Split("friendItem(Clone)/NameText: ");
+        string[] rows = screen.Split("/NameText: ");
         Assert.Equal(3, rows.Length);
         Assert.Contains(rows, r => r.StartsWith("阿橘") && r.Contains("LevelText: 等级6") && r.Contains("<Color=#ff5f27>2.5</Color>元")
             && r.Contains("LastTimeText: <Color=#00e250>在线</Color>"));
