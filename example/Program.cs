@@ -287,6 +287,7 @@ public static partial class Program
         SpriteSheet("ThemeIcon", () => furniture().Where(piece => piece.type == 1).Select(piece => piece.furnitureid));
         SpriteSheet("FurnitureSprites", () => furniture().Select(piece => piece.furnitureid));
         SpriteSheet("PopMsgTitle", () => Enumerable.Range(80001, 5));
+        RegisterFriendsPrefabs();
         RegisterHallPrefabs();
     }
 
