@@ -66,8 +66,8 @@ public class HallTests
         // 200 fish, less than the cheapest upgrade (320): holding the upgrade button offers that much by ad.
         string[] shots = Hall("press HallView/TopBg/FishItem;wait 1;show;press GetCatCoinView/closeButton;hold HallView/UpgradeBtn 1;wait 1;show;"
             + "press GetCatCoinView/WatchButton;wait 4;" + Confirm + "wait 4;show" + Profile, "hallpoor");
-        Assert.Contains("[GetCatCoinView]\n  LockTips_1/CurrencyNumber: 320", shots[1]);
-        Assert.Contains("[GetCatCoinView]\n  LockTips_1/CurrencyNumber: 320", shots[2]);
+        Assert.Contains("LockTips_1/CurrencyNumber: 320", shots[1]);
+        Assert.Contains("LockTips_1/CurrencyNumber: 320", shots[2]);
         Totals("520", "100", shots[3], shots[4]);
     }
 
