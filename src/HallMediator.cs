@@ -419,6 +419,7 @@ public class HallMediator : Mediator
         // then builds on it every 5 seconds until the next refresh.
         oldFishCount = GlobalData.fishCountTotal;
         View.HallView.FishNumberText.text = Tools.UnitConversion(GlobalData.fishCountTotal, 2);
+        View.HallView.CatText.text = GlobalData.catCoinCount.ToString();
         View.HallView.ComfortableText.text = GlobalData.comfortableTotal.ToString();
 
         // Resumes the boost countdown after a login or refresh with remaining time, without

@@ -43,8 +43,13 @@ public class UserDataEditPanel : MonoBehaviour
         btnSure.onClick.AddListener(OnCommitBtnClick);
         btnBack.onClick.AddListener(OnCloseBtnClick);
 
-        // The handler is added on Start and never removed in this class.
+        // The handler is added on Start and removed when the panel goes.
         GameMgr.Instance.AddMsgHandler((MsgNoS2C)MSG_NO, OnResponse);
+    }
+
+    void OnDestroy()
+    {
+        GameMgr.Instance.RemoveMsgHandler((MsgNoS2C)MSG_NO, OnResponse);
     }
 
     private void OnCommitBtnClick()
