@@ -67,7 +67,7 @@ public class ProfileTests
         const string form = "FeedBackView/background/";
         string[] shots = Play("wait 3;press LoginView/startGameBtn;wait 3;press HallView/TopBg/RightButtons/Buttons/feedbackButton;wait 1;"
             + "press " + form + "commitBtn;wait 1;show;press DialogView/background/sureBtn;"
-            + "type " + form + "InputBackground/InputField 猫咪太可爱了 希望多些家具;press " + form + "commitBtn;wait 2;show").Split("[DialogView]");
+            + "choose " + form + "QuestionType/Dropdown 2;type " + form + "InputBackground/InputField 猫咪太可爱了 希望多些家具;press " + form + "commitBtn;wait 2;show").Split("[DialogView]");
         Assert.Contains("反馈内容不能为空喔！", shots[1]);
         Assert.Contains("反馈成功", shots[2]);
     }
@@ -99,8 +99,8 @@ public class ProfileTests
         Assert.Contains("background/TopView/LevelText: 8", screen);
         Assert.Contains("background/TopView/ExpSlider/FillImage [bar] 0.25", screen);
         Assert.Contains("background/MiddleView/CatMoney/catMoneyText: 200", screen);
-        Assert.Contains("item(Clone)/item/resouceNum: 1元", screen);
-        Assert.Contains("item(Clone)/item/catNum: 100万", screen);
+        Assert.Contains("/item/resouceNum: 1元", screen);
+        Assert.Contains("/item/catNum: 100万", screen);
         Assert.Contains("Ruledescription/Content: 每天可申请一次兑换", screen);
     }
 
@@ -116,8 +116,8 @@ public class ProfileTests
         Assert.Contains("当天已申请过一次", shots[2]);
         Assert.Contains("CatMoney/catMoneyText: 15000", shots[2]);
         string records = shots[3].Split("[PersonApplyView]")[1];
-        Assert.Contains("PersonApplyItem(Clone)/title: 1 元", records);
-        Assert.Contains("PersonApplyItem(Clone)/title: 5 元", records);
+        Assert.Contains("/title: 1 元", records);
+        Assert.Contains("/title: 5 元", records);
 
         string poor = Play(Profile + Row + "show", "profile2");
         Assert.Contains("喵币不足", poor);
