@@ -10,7 +10,7 @@ namespace Server
 {
     public partial class Player
     {
-        public List<string> feedbacks = new List<string>();
+        public List<QuestionMsgC2S> feedbacks = new List<QuestionMsgC2S>();
         public List<PersonApplyRecordMsg> applications = new List<PersonApplyRecordMsg>();
     }
 
@@ -47,12 +47,12 @@ namespace Server
 
         private object Feedback(Session s, string body)
         {
-            string content = Read<QuestionMsgC2S>(body).content;
-            if (string.IsNullOrWhiteSpace(content))
+            QuestionMsgC2S question = Read<QuestionMsgC2S>(body);
+            if (string.IsNullOrWhiteSpace(question.content))
             {
                 return new SignMsgS2C { code = 0, data = new SignMsgData { status = 0 }, msg = "反馈内容不能为空" };
             }
-            s.Player.feedbacks.Add(content);
+            s.Player.feedbacks.Add(question);
             return new SignMsgS2C { code = 1, data = new SignMsgData { status = 1 } };
         }
 
