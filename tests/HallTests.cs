@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 // The hall's own jobs from the host example, as a user plays them. hallpoor earns no idle income, so its totals are exact;
