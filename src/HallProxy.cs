@@ -168,7 +168,7 @@ public class HallProxy : Proxy, IProxy
         else
         {
             TipView tipView = UIManager.Instance.ShowUI(UIViewID.TIP_VIEW) as TipView;
-            if(msg.code == 1)
+            if(msg.data.type == 1)
                 tipView.TipStr = "奖励领取失败,请重试！";
             else
                 tipView.TipStr = "奖励删除失败,请重试！";

@@ -172,16 +172,9 @@ public class MailViewMediator : Mediator, IMediator
         showRewardItemObjList.Clear();
         curOpenMailMsgData = mailData[mailCurData];
         View.TitleText.text = curOpenMailMsgData.title;
-        // Every letter 'n' in the mail text is replaced by a line break, not only an escaped "\n".
-        View.ContentText.text = curOpenMailMsgData.detail.Replace("n", "\n");
+        // An escaped "\n" in the mail text is a line break.
+        View.ContentText.text = curOpenMailMsgData.detail.Replace("\\n", "\n");
         View.TimeText.text = curOpenMailMsgData.timedes;
-        // Mail without awards returns here. The button label and reward area keep whatever they
-        // showed for the previous mail.
-        if (curOpenMailMsgData.award.Count == 0)
-        {
-            return;
-        }
-        View.RewardItemContentTransform.gameObject.SetActive(true);
         if (curOpenMailMsgData.isreceive == 1)
         {
             View.GetRewardText.text = "删除邮件";
@@ -190,6 +183,13 @@ public class MailViewMediator : Mediator, IMediator
         {
             View.GetRewardText.text = "立即领取";
         }
+        // Mail without awards returns here. The reward area keeps whatever it showed for the
+        // previous mail.
+        if (curOpenMailMsgData.award.Count == 0)
+        {
+            return;
+        }
+        View.RewardItemContentTransform.gameObject.SetActive(true);
         for (int i = 0; i < curOpenMailMsgData.award.Count; i++)
         {
             // Empty award entries are skipped. Each entry has the form "iconKey-amount", and the

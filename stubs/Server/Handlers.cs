@@ -19,6 +19,8 @@ namespace Server
                 TaskProgress(s, 4);
                 return null;
             };
+            RegisterMail();
+            RegisterTasks();
         }
 
         private static T Read<T>(string body)
