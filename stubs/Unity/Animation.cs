@@ -62,31 +62,45 @@ namespace UnityEngine
             if (!playing.Contains(this)) playing.Add(this);
         }
 
-        // Called once a frame by the player loop.
+        // Called once a frame by the player loop (the Animations' clips too).
         internal static void Advance(float dt)
         {
             foreach (Animator a in playing.ToArray())
-            {
-                if (a.destroyed)
-                {
-                    playing.Remove(a);
-                    continue;
-                }
-                if (!a.enabledField || !a.go.activeInHierarchy) continue;
-                float from = a.clipTime, to = from + dt;
-                a.clipTime = to;
-                foreach (AnimationEvent e in a.clip.eventList.ToArray())
-                    if (e.time >= from && e.time < to)
-                        a.go.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
-                if (to > a.clip.length) playing.Remove(a);
-            }
+                if (Step(a, a.clip, ref a.clipTime, dt)) playing.Remove(a);
+            foreach (Animation a in Animation.playing.ToArray())
+                if (Step(a, a.clip, ref a.clipTime, dt)) Animation.playing.Remove(a);
+        }
+
+        // Moves a clip on by dt, sending the events passed on the way; true once it has ended (or its object is gone).
+        internal static bool Step(Behaviour b, AnimationClip clip, ref float clipTime, float dt)
+        {
+            if (b.destroyed) return true;
+            if (!b.enabledField || !b.go.activeInHierarchy) return false;
+            float from = clipTime, to = from + dt;
+            clipTime = to;
+            foreach (AnimationEvent e in clip.eventList.ToArray())
+                if (e.time >= from && e.time < to)
+                    b.go.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+            return to > clip.length;
         }
     }
 
-    // Nothing is animated here; Play reports the clip started.
+    // Play() plays the default clip; its AnimationEvents go to the object's scripts as its time passes.
     public class Animation : Behaviour
     {
-        public bool Play() => true;
+        internal static readonly List<Animation> playing = new List<Animation>();
+
+        internal float clipTime;
+
+        public AnimationClip clip { get; set; }
+
+        public bool Play()
+        {
+            if (clip == null) return false;
+            clipTime = 0f;
+            if (!playing.Contains(this)) playing.Add(this);
+            return true;
+        }
     }
 
     public class AudioSource : Behaviour
