@@ -60,4 +60,73 @@ public class MailTests
         Assert.DoesNotContain("维护公告", shots[2]);
         Assert.Equal(2, server.Players["mail1"].mails.Count);
     }
+
+    const string Tasks = Hall + "press HallView/TopBg/RightButtons/Buttons/taskButton;wait 2;";
+    const string Claim = "press TaskView/panel/ScrollView/Viewport/Content/TaskViewItem#1/getBtn;wait 2;";
+    const string Sure = "press DoubleRewardView/dialogs/layout/center/sureBtn;";
+    const string SignIn = "press HallView/TopBg/RightButtons/Buttons/SignButton;wait 2;press SignView/bg/signBtn;wait 3;";
+
+    static void HallEqualsServer(string shot, Server.Player p)
+    {
+        Assert.Contains("TopBg/FishItem/Text: " + p.yugan + "\n", shot);
+        Assert.Contains("TopBg/CatItem/Text: " + p.catbi + "\n", shot);
+    }
+
+    [Fact]
+    public void J35_TasksListByTabClaimAtOnceAndDoubleByAd()
+    {
+        // tasks1: daily 抚摸猫咪5次 done (400 fish, 10 coins), achievement 升级猫咪10次 done (3000 fish).
+        Server.GameServer server = new Server.GameServer();
+        string[] shows = Play(server, "tasks1", Tasks + "show;" + Claim + "show;" + Sure + "wait 2;show;" + Sure + "wait 3;"
+            + "press TaskView/yAchieveBtn;wait 1;show;" + Claim + Sure + "wait 3;show").Split("[HallView]");
+        const string Done = "抚摸猫咪5次\n.*progress: 5/5\n(.*rewards.*\n)*";
+        Assert.Matches(Done + ".*getBtn \\[button\\]", shows[1]);
+        Assert.Matches(Done + "  closeBtn", shows[2]);
+        Assert.Contains("sureBtn/Text: 翻倍领取", shows[2]);
+        Assert.Contains("sureBtn/Text: 马上领取", shows[3]);
+        Assert.Contains("desc: 升级猫咪10次", shows[4]);
+        Assert.DoesNotContain("抚摸猫咪5次", shows[4]);
+        Server.Player p = server.Players["tasks1"];
+        Assert.Equal(1000 + 400 + 400 + 3000, p.yugan);
+        Assert.Equal(120, p.catbi);
+        HallEqualsServer(shows[5], p);
+    }
+
+    [Fact]
+    public void J36_AnAdCompletesTheDailyBannerThenTheAchievementWhoseShareAddsItsBonus()
+    {
+        // tasks1: 观看广告1次 (daily) and 观看广告2次 (achievement, 50 coins to share); the sign-in's and a task's doubling are the ads.
+        Server.GameServer server = new Server.GameServer();
+        string[] shows = Play(server, "tasks1", Hall + SignIn + Sure + "wait 2;show;" + Sure + "skip 4;show;"
+            + "press HallView/TopBg/RightButtons/Buttons/taskButton;wait 2;" + Claim + Sure + "wait 2;" + Sure + "wait 3;show;"
+            + "press TaskCompleteTipsView/achieve/center/shareBtn;wait 1;press ShareDetailView/sharePanel/share/wshare;wait 3;show;"
+            + Sure + "wait 2;show").Split("[HallView]");
+        Assert.Contains("task/tips/content: 观看广告1次", shows[1]);
+        Assert.DoesNotContain("[TaskCompleteTipsView]", shows[2]);
+        Assert.Contains("achieve/center/content: 观看广告2次", shows[3]);
+        Assert.Contains("achieve/center/des/num: 50", shows[3]);
+        Assert.Contains("dialogs/layout/grid/item(Clone)/num: 50", shows[4]);
+        Server.Player p = server.Players["tasks1"];
+        Assert.Equal(100 + 10 + 10 + 50, p.catbi);
+        HallEqualsServer(shows[5], p);
+    }
+
+    [Fact]
+    public void J37_SignInShowsSevenDaysSignsOnceAndDoublesByAd()
+    {
+        Server.GameServer server = new Server.GameServer();
+        string[] shows = Play(server, "tasks1", Hall + "press HallView/TopBg/RightButtons/Buttons/SignButton;wait 2;show;press SignView/bg/signBtn;wait 3;show;"
+            + Sure + "wait 2;show;" + Sure + "wait 3;" + SignIn + "show").Split("[HallView]");
+        Assert.Equal(7, shows[1].Split("bg/dailyItems/day").Length - 1);
+        Assert.Contains("day7/Text: 5000", shows[1]);
+        Assert.DoesNotContain("[SignView]", shows[2]);
+        Assert.Contains("sureBtn/Text: 翻倍领取", shows[2]);
+        Assert.Contains("item(Clone)/num: 500", shows[2]);
+        Assert.Contains("sureBtn/Text: 马上领取", shows[3]);
+        Assert.Contains("您今天已经签到了", shows[4]);
+        Server.Player p = server.Players["tasks1"];
+        Assert.Equal(1000 + 500 + 500, p.yugan);
+        Assert.Equal(1, p.signdays);
+        HallEqualsServer(shows[4], p);
+    }
 }
