@@ -61,6 +61,28 @@ public class MailTests
         Assert.Equal(2, server.Players["mail1"].mails.Count);
     }
 
+    [Fact]
+    public void AClaimRefusedByTheServerTellsTheClaimFailed()
+    {
+        // The mail goes from the server (as from another device) once it is read here, before its claim is pressed.
+        Server.GameServer server = new Server.GameServer();
+        DeleteOnceRead(server, server.Players["mail1"]);
+        string screen = Play(server, "mail1", Mail + Row + "2/SeeButton;wait 2;press MailView/mailDetailMsgMask/background/getrewardButton;wait 2;show");
+        Assert.Contains("奖励领取失败,请重试！", screen);
+        Assert.Equal(3000, server.Players["mail1"].plerice);
+    }
+
+    static void DeleteOnceRead(Server.GameServer server, Server.Player p)
+    {
+        server.After(0.1, () =>
+        {
+            if (p.mails.RemoveAll(m => m.id == 3 && m.state == 1) == 0)
+            {
+                DeleteOnceRead(server, p);
+            }
+        });
+    }
+
     const string Tasks = Hall + "press HallView/TopBg/RightButtons/Buttons/taskButton;wait 2;";
     const string Claim = "press TaskView/panel/ScrollView/Viewport/Content/TaskViewItem#1/getBtn;wait 2;";
     const string Sure = "press DoubleRewardView/dialogs/layout/center/sureBtn;";
