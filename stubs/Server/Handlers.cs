@@ -15,6 +15,7 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN] = Login;
             handlers[(int)MsgNoC2S.C2S_PERSONMSG] = PersonMsg;
             handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = AdWatched;
+            RegisterFriends();
             RegisterMail();
             RegisterTasks();
         }
