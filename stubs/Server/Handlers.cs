@@ -16,6 +16,7 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_PERSONMSG] = PersonMsg;
             handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = AdWatched;
             RegisterFriends();
+            RegisterProfile();
             RegisterMail();
             RegisterTasks();
         }
