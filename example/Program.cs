@@ -190,7 +190,15 @@ public static partial class Program
         {
             if (message.type >= 4)
             {
-                UnityEngine.Object.Instantiate(furniture, model).name = "FurnitureControl_" + message.furnitureid;
+                GameObject template = UnityEngine.Object.Instantiate(furniture, model);
+                template.name = "FurnitureControl_" + message.furnitureid;
+                if (message.type == 4)
+                {
+                    // A wall piece keeps others off its wall cells: FloorItem's wall check looks for obstacleGrid on the layer Grid.
+                    GameObject obstacle = template.transform.Find("Root/PanelControl/obstacleRoot/obstacleGrid").gameObject;
+                    obstacle.tag = "obstacleGrid";
+                    obstacle.layer = grid;
+                }
             }
         }
 
@@ -274,6 +282,7 @@ public static partial class Program
             functions.transPersonBtn = RedPointed(view, "TopBg/HeadButton");
             functions.transWorkBtn = RedPointed(view, "WorkBtn");
         };
+        RegisterFurniturePrefabs();
     }
 
     static void Hide(Transform prefab, params string[] paths)

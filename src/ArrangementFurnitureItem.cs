@@ -155,11 +155,13 @@ public class ArrangementFurnitureItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the references set in Awake, so this must be called only after the item has woken. The
-    /// current theme is greyed out.
+    /// Uses the references set in Awake, looked up here when a row made under the hidden view has not
+    /// woken yet. The current theme is greyed out.
     /// </summary>
     public void SetThemeView(ArrangementFurnitureItemData msg)
     {
+        if (!mask)
+            Awake();
         if (msg.furnitureid == MapManager.Instance.GetCurrentThmeID())
         {
             mask.SetActive(true);

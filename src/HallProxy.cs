@@ -530,6 +530,11 @@ public class HallProxy : Proxy, IProxy
             if(ArrangementFurnitureDataDic == null)
             {
                 ArrangementFurnitureDataDic = new Dictionary<int, List<ArrangementFurnitureItemData>>();
+                // FurnitureMagage reads the lists of all six types, owned or not.
+                for (int type = 1; type <= 6; type++)
+                {
+                    ArrangementFurnitureDataDic.Add(type, new List<ArrangementFurnitureItemData>());
+                }
             }
             // Lists are emptied but their keys are kept, so a type absent from this reply maps to
             // an empty list rather than vanishing.
