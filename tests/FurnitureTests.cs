@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Platform.Net;
 using Xunit;
 
 // Furniture jobs run from the host example: the room (J26), the shop (J27), the handbook (J28).
@@ -5,6 +8,40 @@ public class FurnitureTests
 {
     const string Start = "wait 4;press LoginView/startGameBtn;wait 5";
     const string Shop = "GetFurnitureView/background/UiScrollControl/";
+
+    [Fact]
+    public void J26_PiecesArePlacedRotatedMovedAndSavedThenAThemeIsAppliedAndTheRoomCleared()
+    {
+        // furniture2 owns theme 21001 with its pieces, and a second wall piece (23005).
+        const string View = "ArrangementFurnitureView/", Row = ";press " + View + "background/UIScrollControl/Viewport/Content/ArrangementFurnitureItem#";
+        Func<int, string, string> piece = (id, part) => "FurnitureMagage/Scene/FurnitureControl_" + id + "/Root/PanelControl/UI/" + part;
+        Func<int, string> confirm = id => ";wait 0.5;press " + piece(id, "panel/confirmBtn");
+        Func<int, string> move = id => ";press " + piece(id, "Click") + ";wait 0.2;drag " + piece(id, "Move") + " 1.5 -3" + confirm(id);
+        Server.GameServer server = new Server.GameServer();
+        server.Start();
+        string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type4" + Row + "1" + confirm(23001) + Row + "2" + confirm(23005)
+            + ";press " + View + "background/chooseBtns/type5" + Row + "1;wait 0.5;press " + piece(23002, "panel/rotatingBtn") + ";wait 1" + confirm(23002) + Row + "2" + confirm(23003)
+            + move(23002) + move(23003) + ";show FurnitureMagage/Scene;press " + View + "background/Layout/Item2/PreservationBtn;press " + View + "Tip/Save/saveBtn;wait 2;show"
+            + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type1" + Row + "1;wait 0.5;press " + View + "Tip/ThemeTip/confirmBtn;wait 1;press "
+            + View + "background/chooseBtns/type5;wait 0.5;show;press " + View + "background/Layout/Item2/cleanBtn;press " + View + "Tip/Clean/cleanBtn;wait 2;show",
+            "--data", Game.NewFolder(), "--user", "furniture2", "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort).Split("[HallView]");
+        server.Stop();
+        Assert.Equal(4, shots.Length);
+        // each wall piece on its own cell; 猫爬架 moved to a free cell, 软垫猫窝 sent back from the cell it took
+        Assert.Contains("FurnitureControl_23001 <FurnitureControl> at -3.5,0.5", shots[0]);
+        Assert.Contains("FurnitureControl_23005 <FurnitureControl> at -3.5,1.5", shots[0]);
+        Assert.Contains("FurnitureControl_23002 <FurnitureControl> at 1.5,-3", shots[0]);
+        Assert.Contains("FurnitureControl_23003 <FurnitureControl> at 1.5,-1.5", shots[0]);
+        Assert.Contains("布置方案保存成功!", shots[1]);
+        Assert.Matches("猫爬架\n.*\n.*NumberText: 1/1\n.*\n.*软垫猫窝\n.*\n.*NumberText: 2/2", shots[2]);
+        Assert.Contains("已撤销所有家具!", shots[3]);
+        // Cleared: nothing placed, what the save sent kept.
+        List<ArrangementFurnitureItemData> room = server.Players["furniture2"].furniture;
+        Assert.All(room.FindAll(f => f.type >= 4), f => Assert.Equal(0, f.status));
+        ArrangementFurnitureItemData tower = room.Find(f => f.furnitureid == 23002);
+        Assert.Equal("1.5,-3 1", tower.place + " " + tower.direction);
+        Assert.Contains(room, f => f.furnitureid == 23003 && f.place == "1.5,-1.5");
+    }
 
     [Fact]
     public void J27_BuyingTakesThePriceFromTheFundGrantsACompletedThemeAndRefusesWhatTheFundCannotPay()
@@ -30,12 +67,12 @@ public class FurnitureTests
     public void J28_HandbookTabsListTheirFunctionsAndARowOpensItsView()
     {
         string[] shots = Host.Play(Start + ";press HallView/TopBg/RightButtons/Buttons/GuideButton;wait 1;press HandBook/panel/Buttons/type3;wait 0.5;show;"
-            + "press HandBook/panel/ScrollView/Viewport/Content/HandBookItem/bg/Button;wait 1;show", "--data", Game.NewFolder()).Split("[HallView]");
+            + "press HandBook/panel/ScrollView/Viewport/Content/HandBookItem#2/bg/Button;wait 1;show", "--data", Game.NewFolder()).Split("[HallView]");
         Assert.Equal(3, shots.Length);
         Assert.Contains("bg/Des: 使用家具币购买家具和主题套装。", shots[1]);
         Assert.Contains("bg/Des: 自由摆放家具，提升咖啡馆的舒适度。", shots[1]);
         Assert.DoesNotContain("每日任务", shots[1]);
         Assert.DoesNotContain("[HandBook]", shots[2]);
-        Assert.Contains("[GetFurnitureView]", shots[2]);
+        Assert.Contains("[ArrangementFurnitureView]", shots[2]);
     }
 }
