@@ -296,6 +296,7 @@ public static partial class Program
         SpriteSheet("FurnitureSprites", () => furniture().Select(piece => piece.furnitureid));
         SpriteSheet("PopMsgTitle", () => Enumerable.Range(80001, 5));
         RegisterFriendsPrefabs();
+        RegisterProfilePrefabs();
         RegisterFurniturePrefabs();
     }
 
