@@ -46,21 +46,22 @@ public class FurnitureTests
     [Fact]
     public void J27_BuyingTakesThePriceFromTheFundGrantsACompletedThemeAndRefusesWhatTheFundCannotPay()
     {
-        // furniture1 has 50 in the fund and owns all of theme 21002 but one 小花盆 (30); the full 毛线球 sorts last.
+        // furniture1 has 50 in the fund, no theme, and all of theme 21002 but one 小花盆 (30); the full 毛线球 sorts last in the shop.
+        const string Room = "ArrangementFurnitureView/background/";
         string buy = "press " + Shop + "Viewport/Content/FurnitureItemPrefab;wait 0.5;press GetFurnitureView/furnitureMsgView/background/getButton;wait 1;show";
-        string[] shots = Host.Play(Start + ";press HallView/GetFurnitureBtn;wait 1;press " + Shop + "BottomBtnList/type6;wait 0.5;" + buy + ";" + buy
-            + ";press GetFurnitureView/background/TopView/BackButton;press HallView/ArrangementBtn;wait 1;show;press ArrangementFurnitureView/background/chooseBtns/type6;wait 0.5;show",
-            "--data", Game.NewFolder(), "--user", "furniture1").Split("[HallView]");
-        Assert.Equal(5, shots.Length);
-        Assert.Contains("购买成功", shots[1]);
-        Assert.Contains("TopView/accelerateText/Text: 20", shots[1]);
-        Assert.Matches("小花盆\n.*\n.*\n.*数量：2/2", shots[1]);
-        // then 星星抱枕 (60) is first and more than the 20 left
-        Assert.Contains("装修基金不足", shots[2]);
+        string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + Room + "chooseBtns/type6;wait 0.5;show;press " + Room + "getFurnitureBtn;wait 1;press "
+            + Shop + "BottomBtnList/type6;wait 0.5;" + buy + ";" + buy + ";press GetFurnitureView/background/TopView/BackButton;press " + Room + "chooseBtns/type1;wait 0.5;show;press "
+            + Room + "chooseBtns/type6;wait 0.5;show", "--data", Game.NewFolder(), "--user", "furniture1").Split("[HallView]");
+        Assert.Equal(6, shots.Length);
+        Assert.Matches("毛线球\n.*\n.*NumberText: 0/2\n.*\n.*小花盆\n.*\n.*NumberText: 0/1", shots[1]);
+        Assert.Contains("购买成功", shots[2]);
         Assert.Contains("TopView/accelerateText/Text: 20", shots[2]);
-        Assert.Contains("TitleText: 田园风光", shots[3]);
-        Assert.Contains("TitleText: 小花盆", shots[4]);
-        Assert.Matches("小花盆\n.*\n.*NumberText: 0/2", shots[4]);
+        Assert.Matches("小花盆\n.*\n.*\n.*数量：2/2", shots[2]);
+        // then 星星抱枕 (60) is first and more than the 20 left
+        Assert.Contains("装修基金不足", shots[3]);
+        Assert.Contains("TopView/accelerateText/Text: 20", shots[3]);
+        Assert.Contains("TitleText: 田园风光", shots[4]);
+        Assert.Matches("小花盆\n.*\n.*NumberText: 0/2", shots[5]);
     }
 
     [Fact]
