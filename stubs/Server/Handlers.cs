@@ -19,6 +19,7 @@ namespace Server
             RegisterProfile();
             RegisterMail();
             RegisterTasks();
+            RegisterFurniture();
         }
 
         private static T Read<T>(string body)
