@@ -275,6 +275,7 @@ public static partial class Program
             functions.transWorkBtn = RedPointed(view, "WorkBtn");
         };
         RegisterGuidePrefabs();
+        RegisterLotteryPrefabs();
     }
 
     static void Hide(Transform prefab, params string[] paths)

@@ -19,6 +19,7 @@ public class ActivitiesPlayProxy : Proxy, IProxy
     /// Length of the refresh period in seconds, as sent by the server.
     /// </summary>
     private int maxTime;
+    private bool refreshAsked;
     
     //转盘奖励
     public TurnRequestDataS2C LotteryRewardData;
@@ -33,21 +34,19 @@ public class ActivitiesPlayProxy : Proxy, IProxy
                 // Ten free spins is treated as full, so no countdown is shown.
                 if (CurrentFreeNumber == 10)
                     return 0;
-                // A negative value means the refresh period has already passed.
+                // A negative value means the refresh period has already passed: the new count is asked for once.
                 if (nextRefreshTime < 0)
                 {
-                    if (nextRefreshTime > -0.03f)
+                    if (!refreshAsked)
                     {
+                        refreshAsked = true;
                         var msg = new ActivitiesPlayMsgC2S
                         {
                             userid = GlobalData.UserName
                         };
                         NetMgr.Instance.SendBuff(MsgNoC2S.C2S_LOTTERDATE.GetHashCode(), msg);
                     }
-                    else
-                    {
-                        return 0;
-                    }
+                    return 0;
                 }   
                 return nextRefreshTime;
         }
@@ -100,6 +99,7 @@ public class ActivitiesPlayProxy : Proxy, IProxy
         CurrentFreeNumber = msg.times;
         LastTime = msg.time;
         maxTime = msg.tiemdifference;
+        refreshAsked = false;
         if (CurrentFreeNumber > 0)
         {
             SendNotification("MEDI_FUNCTION_RED_POINT",new RedPointInfo(){lottery = 1});

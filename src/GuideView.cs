@@ -298,8 +298,6 @@ public class GuideView : UIView
                     curStep = -1;
                     nextStep = 0;
                     (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(10000, 1);
-                    // This sets the total directly to 10000 rather than adding to it.
-                    GlobalData.fishCountTotal = 10000;
                 });
                 break;
         }

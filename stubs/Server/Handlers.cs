@@ -20,6 +20,7 @@ namespace Server
                 return null;
             };
             RegisterGuide();
+            RegisterLottery();
         }
 
         private static T Read<T>(string body)
