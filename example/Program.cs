@@ -276,6 +276,7 @@ public static partial class Program
         };
         RegisterGuidePrefabs();
         RegisterLotteryPrefabs();
+        RegisterPartTimePrefabs();
     }
 
     static void Hide(Transform prefab, params string[] paths)

@@ -306,9 +306,7 @@ public class PartTimeMediator : Mediator, IMediator
             if (gameObject.activeSelf)
             {
                 newItem = gameObject.transform.GetComponent<PartTimeViewItem>();
-                // Assumes child index i lines up with currentPartTimeData[i]; this holds only
-                // while the first active child is the row of that index.
-                goalData = this.currentPartTimeData[i];
+                goalData = newItem.currentPartTimeData;
                 this.ShowSelectPanel(newItem, goalData);
                 break;
             }

@@ -21,6 +21,7 @@ namespace Server
             };
             RegisterGuide();
             RegisterLottery();
+            RegisterPartTime();
         }
 
         private static T Read<T>(string body)
