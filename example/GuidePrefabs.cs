@@ -1,5 +1,6 @@
 // Host example: what the prefabs of the guides, the level-up popup, the lottery and the part-time jobs hold.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Program
 {
@@ -15,6 +16,12 @@ public static partial class Program
                 step.gameObject.SetActive(false);
             }
             Hide(prefab.transform, "StopTextBtn");
+        };
+        // The level-up popup's tips: the cat's keeps its text up to "(", where the cat's name goes.
+        Resources.PrefabBuilders["Prefab/UI/Hall/UpgradeView"] = prefab =>
+        {
+            prefab.transform.Find("background/content/lockTips/cat").gameObject.AddComponent<Text>().text = "解锁新猫咪()";
+            prefab.transform.Find("background/content/lockTips/func").gameObject.AddComponent<Text>().text = "解锁新功能";
         };
     }
 }
