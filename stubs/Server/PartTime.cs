@@ -94,12 +94,16 @@ namespace Server
             };
         }
 
-        // The player's jobs, a started one turning done (state 2) when its time is out.
+        // The player's jobs (at first one a cat owned, up to three), a started one turning done (state 2) when its time is out.
         private List<PartTimeData> Jobs(Player p)
         {
             if (p.ptjobs == null)
             {
-                p.ptjobs = new List<PartTimeData> { NewJob(p), NewJob(p), NewJob(p) };
+                p.ptjobs = new List<PartTimeData>();
+                while (p.ptjobs.Count < System.Math.Min(3, System.Math.Max(1, p.catcount)))
+                {
+                    p.ptjobs.Add(NewJob(p));
+                }
             }
             foreach (PartTimeData job in p.ptjobs.Where(j => j.state == 1))
             {
