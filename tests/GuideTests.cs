@@ -31,7 +31,7 @@ public class GuideTests
         string screen = Host.Play(Enter + Lottery + "show;" + Draw + "show;press DoubleRewardView/dialogs/closeBtn;wait 3;"
             + Draw + "press DoubleRewardView/dialogs/layout/center/sureBtn;wait 2;show;press DoubleRewardView/dialogs/layout/center/sureBtn;wait 4;show",
             "--data", Game.NewFolder(), "--user", "lottery1");
-        string[] shots = screen.Split("[ActivitiesPlayView]");
+        string[] shots = screen.Split("[HallView]");
         Assert.Contains("CurrentFreeNumberText: 1/10次", shots[1]);
         Assert.Contains("CurrentFreeNumberText: 0/10次", shots[2]);
         Assert.Contains("grid/item(Clone)/num: 800", shots[2]);
@@ -44,9 +44,9 @@ public class GuideTests
     [Fact]
     public void LotteryFreeDrawsComeBackWhenThePeriodEnds()
     {
-        Server.GameServer server = new Server.GameServer { LotteryPeriod = 3 };
+        Server.GameServer server = new Server.GameServer { LotteryPeriod = 8 };
         server.Start();
-        string screen = Host.Play(Enter + Lottery + Draw + "show;wait 5;show", "--data", Game.NewFolder(), "--user", "lottery1",
+        string screen = Host.Play(Enter + Lottery + Draw + "show;wait 6;show", "--data", Game.NewFolder(), "--user", "lottery1",
             "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort);
         server.Stop();
         string[] shots = screen.Split("[ActivitiesPlayView]");
