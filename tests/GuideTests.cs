@@ -70,6 +70,34 @@ public class GuideTests
     }
 
     [Fact]
+    public void J42_PartTimeJobsStartByAutoAndHandPickCancelCollectAndRefresh()
+    {
+        // parttime1's cats: 橘子 (feature 1) and 小白 (feature 2); its jobs need feature 1 (咖啡店帮工, 500 fish, 10 min)
+        // and features 2 and 1 (花店送货); it has one refresh left.
+        string list = "PartTimeView/partTimeList/ScrollView/Viewport/Content/";
+        string pickOrange = "press " + list + "item#2/bg;wait 2;press " + list + "selectItem/item01/add;wait 1;"
+            + "press PartTimeView/selectCatList/bg/ScrollView/Viewport/Content/item#2/icon;press PartTimeView/selectCatList/bg/sureBtn;"
+            + "press " + list + "selectItem/sendBtn;wait 2;";
+        string screen = Host.Play(Enter + "press HallView/WorkBtn;wait 3;"
+            + "press " + list + "item#3/bg;wait 2;press " + list + "selectItem/selectBtn;wait 2;press " + list + "selectItem/sendBtn;wait 2;show;"
+            + pickOrange + "show;press " + list + "item#3/resetBtn;press DialogView/background/sureBtn;wait 2;show;"
+            + pickOrange + "skip 660;wait 1;press " + list + "item#3/bg;wait 2;show;press DoubleRewardView/dialogs/layout/center/sureBtn;"
+            + "press PartTimeView/partTimeList/topBar/refreshBtn;press DialogView/background/sureBtn;wait 3;show;press PartTimeView/partTimeList/topBar/refreshBtn",
+            "--data", Game.NewFolder(), "--user", "parttime1");
+        string[] shots = screen.Split("[HallView]");
+        Assert.Contains("派遣成功", shots[1]);
+        Assert.Contains("item(Clone)#2/state: <color=#f6ff00>剩余 30分钟</color>", shots[1]);
+        // 橘子 is away on 花店送货
+        Assert.Contains("不满足打工要求，无法进行打工", shots[2]);
+        Assert.Contains("撤销成功", shots[3]);
+        Assert.Contains("grid/item(Clone)/num: 500", shots[4]);
+        Assert.Contains("TopBg/FishItem/Text: 2500", shots[4]);
+        Assert.Contains("item(Clone)/content: 书店整理", shots[5]);
+        Assert.Contains("topBar/refreshTimer: 0/3", shots[5]);
+        Assert.Contains("not pressable: press PartTimeView/partTimeList/topBar/refreshBtn", shots[5]);
+    }
+
+    [Fact]
     public void J43_ThePartTimeGuideOpensTheFirstJobsCats()
     {
         // parttime2 has one cat, so one job: the guide's row is the only row.
