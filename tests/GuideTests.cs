@@ -75,13 +75,13 @@ public class GuideTests
         // parttime1's cats: 橘子 (feature 1) and 小白 (feature 2); its jobs need feature 1 (咖啡店帮工, 500 fish, 10 min)
         // and features 2 and 1 (花店送货); it has one refresh left.
         string list = "PartTimeView/partTimeList/ScrollView/Viewport/Content/";
-        string pickOrange = "press " + list + "item#2/bg;wait 2;press " + list + "selectItem/item01/add;wait 1;"
-            + "press PartTimeView/selectCatList/bg/ScrollView/Viewport/Content/item#2/icon;press PartTimeView/selectCatList/bg/sureBtn;"
+        string pickOrange = "press " + list + "item(Clone)/bg;wait 2;press " + list + "selectItem/item01/add;wait 1;"
+            + "press PartTimeView/selectCatList/bg/ScrollView/Viewport/Content/item(Clone)/icon;press PartTimeView/selectCatList/bg/sureBtn;"
             + "press " + list + "selectItem/sendBtn;wait 2;";
         string screen = Host.Play(Enter + "press HallView/WorkBtn;wait 3;"
-            + "press " + list + "item#3/bg;wait 2;press " + list + "selectItem/selectBtn;wait 2;press " + list + "selectItem/sendBtn;wait 2;show;"
-            + pickOrange + "show;press " + list + "item#3/resetBtn;press DialogView/background/sureBtn;wait 2;show;"
-            + pickOrange + "skip 660;wait 1;press " + list + "item#3/bg;wait 2;show;press DoubleRewardView/dialogs/layout/center/sureBtn;"
+            + "press " + list + "item(Clone)#2/bg;wait 2;press " + list + "selectItem/selectBtn;wait 2;press " + list + "selectItem/sendBtn;wait 2;show;"
+            + pickOrange + "show;press " + list + "item(Clone)#2/resetBtn;press DialogView/background/sureBtn;wait 2;show;"
+            + pickOrange + "skip 660;wait 1;press " + list + "item(Clone)#2/bg;wait 2;show;press DoubleRewardView/dialogs/layout/center/sureBtn;"
             + "press PartTimeView/partTimeList/topBar/refreshBtn;press DialogView/background/sureBtn;wait 3;show;press PartTimeView/partTimeList/topBar/refreshBtn",
             "--data", Game.NewFolder(), "--user", "parttime1");
         string[] shots = screen.Split("[HallView]");
