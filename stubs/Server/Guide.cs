@@ -7,7 +7,7 @@ namespace Server
 {
     public partial class Player
     {
-        public TaskCompleteTipsReward sharewages;   // the last level-up's share reward, until it is taken
+        public TaskCompleteTipsReward upgradewages;   // the last level-up's share reward, until it is taken
     }
 
     public partial class GameServer
@@ -41,11 +41,11 @@ namespace Server
                 return;
             }
             p.pleve = level;
-            p.sharewages = new TaskCompleteTipsReward { yugan = 20001, catbi = 20002, catbinum = 10 * level, plerice = 20003 };
+            p.upgradewages = new TaskCompleteTipsReward { yugan = 20001, catbi = 20002, catbinum = 10 * level, plerice = 20003 };
             s.Send((int)MsgNoS2C.S2C_USERUPGRADEMSG, new UserUpgradeMsgS2C
             {
                 data = new UserUpgradeData { loginid = p.loginid, pleve = level.ToString(), yugan = (int)p.yugan, experience = p.plerice },
-                wages = p.sharewages,
+                wages = p.upgradewages,
             });
             PushPerson(s);
             ActivateCats(s);
@@ -54,12 +54,12 @@ namespace Server
         // Sharing the level-up card: its wages once (flown in by the reward popup).
         private object UpgradeShare(Session s, string body)
         {
-            TaskCompleteTipsReward wages = s.Player.sharewages;
+            TaskCompleteTipsReward wages = s.Player.upgradewages;
             if (wages == null)
             {
                 return new TaskCompleteTipsShareMsgS2C { code = 0 };
             }
-            s.Player.sharewages = null;
+            s.Player.upgradewages = null;
             s.Player.yugan += wages.yugannum;
             s.Player.catbi += wages.catbinum;
             GainExp(s, wages.plericenum);

@@ -16,6 +16,10 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_PERSONMSG] = PersonMsg;
             handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = AdWatched;
             RegisterFriends();
+            RegisterProfile();
+            RegisterMail();
+            RegisterTasks();
+            RegisterFurniture();
             RegisterGuide();
             RegisterLottery();
             RegisterPartTime();
