@@ -164,7 +164,7 @@ namespace Server
             Player p = s.Player;
             PartTimeData job = Job(p, body);
             int[] ids;
-            if (job == null || job.state != 0 && job.state != 3 || !p.ptjobcats.TryGetValue(job.ptjobid, out ids))
+            if (job == null || (job.state != 0 && job.state != 3) || !p.ptjobcats.TryGetValue(job.ptjobid, out ids))
             {
                 return new PartTimeOperateResultS2C { code = 0 };
             }
