@@ -274,6 +274,7 @@ public static partial class Program
             functions.transPersonBtn = RedPointed(view, "TopBg/HeadButton");
             functions.transWorkBtn = RedPointed(view, "WorkBtn");
         };
+        RegisterCatsPrefabs();
     }
 
     static void Hide(Transform prefab, params string[] paths)

@@ -115,8 +115,10 @@ public class CatViewMediator : Mediator, IMediator
                 {
                     catDetailView = (CatDetailView)UIManager.Instance.GetUIView(UIViewID.CATDETAIL_VIEW);
                 }
-                CatMessage catMessage = GetCatMessage(catDetailView.GetCurrentCatId());
-                catDetailView.InitView(catMessage, true);
+                if (catDetailView != null)
+                {
+                    catDetailView.InitView(GetCatMessage(catDetailView.GetCurrentCatId()), true);
+                }
                 break;
             case "MEDI_SUCCESS_WATCHADS":
                 SuccussWatchAds();

@@ -216,6 +216,7 @@ public class HallProxy : Proxy, IProxy
     {
         var msg = NetMgr.Instance.DeSerializes<ActivationCatS2C>(bytes);
         if (msg.code == 1){
+            catMessageDataList[catMessageDataList.FindIndex(c => c.catid == msg.data.catid)] = msg.data;
             CatModelManager.Instance.ActivationCatModel(msg.data.catid, msg.data.guaji);
             SendNotification("MEDI_REFREASH_UPGRADENEEDFISH");
         }
@@ -236,6 +237,7 @@ public class HallProxy : Proxy, IProxy
             }
          
             SendNotification("MEDI_UPGRADE_CATDETAILVIEW", msg.data);
+            (UIManager.Instance.GetUIView(UIViewID.CATDETAIL_VIEW) as CatDetailView).RenameCat(msg.data.name);
         }
         else
         {

@@ -19,6 +19,7 @@ namespace Server
                 TaskProgress(s, 4);
                 return null;
             };
+            RegisterCats();
         }
 
         private static T Read<T>(string body)
