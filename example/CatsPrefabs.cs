@@ -1,4 +1,5 @@
 // Host example: what the cat prefabs hold beyond what their code looks up.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,5 +19,27 @@ public static partial class Program
             }
         };
         Resources.PrefabBuilders["Prefab/UI/Hall/CatDetailView"] = prefab => Hide(prefab.transform, "renameView");
+        // The hall's upgrade button is held to upgrade; it redraws the top bar's fish and rate.
+        Action<GameObject> hall = Resources.PrefabBuilders["Prefab/UI/Hall/HallView"];
+        Resources.PrefabBuilders["Prefab/UI/Hall/HallView"] = prefab =>
+        {
+            hall(prefab);
+            AccButtonState upgrade = prefab.transform.Find("UpgradeBtn").gameObject.AddComponent<AccButtonState>();
+            upgrade.top_fishObj = prefab.transform.Find("TopBg/FishItem/Text").gameObject;
+            upgrade.top_fishSpeedObj = prefab.transform.Find("TopBg/accelerateText/Text").gameObject;
+        };
+        // The head guide: a button over the screen and five steps, each with its text, a tip and a hand shown when
+        // the text is written; the second step's head button leads to the profile.
+        Resources.PrefabBuilders["Prefab/UI/Hall/GuideHeadView"] = prefab =>
+        {
+            prefab.AddComponent<Button>();
+            for (int i = 1; i <= 5; i++)
+            {
+                Transform step = prefab.transform.Find("step" + i);
+                step.Find("desBg/des").gameObject.AddComponent<Text>();
+                Hide(step, "tips", "hand");
+            }
+            prefab.transform.Find("step2/headBtn").gameObject.AddComponent<Button>();
+        };
     }
 }

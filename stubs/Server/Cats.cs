@@ -121,8 +121,8 @@ namespace Server
             }
             JToken row = Table("TouchCatTableSc").First(r => (int)r["level"] == cat.catlevel);
             double fish = (double)row["yugannum"];
+            GainExp(s, (double)row["expnum"]);     // a level-up pushes the totals: before the fish, which fly in
             s.Player.yugan += fish;
-            GainExp(s, (double)row["expnum"]);
             TaskProgress(s, 2);
             return new StrokingDataBack { code = 1, data = new StrokingItem { catid = cat.catid, fondleawd = fish } };
         }
