@@ -19,6 +19,21 @@ public static partial class Program
             }
         };
         Resources.PrefabBuilders["Prefab/UI/Hall/CatDetailView"] = prefab => Hide(prefab.transform, "renameView");
+        // The bathing panel: its hand (a trigger box) follows the finger dragged over two areas of the cat, in screen
+        // points as the overlay canvas has them.
+        Resources.PrefabBuilders["Prefab/UI/Hall/InteractiveView"] = prefab =>
+        {
+            Transform handArea = prefab.transform.Find("handArea");
+            HandButton hand = handArea.gameObject.AddComponent<HandButton>();
+            hand.target = handArea.Find("hand");
+            hand.target.gameObject.AddComponent<Hand>();
+            TriggerBox(hand.target, 40);
+            hand.areaParent = Node(handArea, "areas", 0, 0);
+            for (int i = 1; i <= 2; i++)
+            {
+                hand.AreaList.Add(TriggerBox(Node(hand.areaParent, "area" + i, 150 + 200 * i, 600), 100).gameObject);
+            }
+        };
         // The hall's upgrade button is held to upgrade; it redraws the top bar's fish and rate.
         Action<GameObject> hall = Resources.PrefabBuilders["Prefab/UI/Hall/HallView"];
         Resources.PrefabBuilders["Prefab/UI/Hall/HallView"] = prefab =>
@@ -41,5 +56,13 @@ public static partial class Program
             }
             prefab.transform.Find("step2/headBtn").gameObject.AddComponent<Button>();
         };
+    }
+
+    static Transform TriggerBox(Transform node, float size)
+    {
+        BoxCollider2D box = node.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(size, size);
+        return node;
     }
 }
