@@ -127,10 +127,12 @@ namespace Server
             return new StrokingDataBack { code = 1, data = new StrokingItem { catid = cat.catid, fondleawd = fish } };
         }
 
-        // Locked cats whose unlock level in M-猫咪命名表 the player's level reached are activated, one push each.
+        // Locked cats whose unlock level in M-猫咪命名表 the player's level reached are activated, one push each; then the
+        // totals with the new idle rate.
         partial void ActivateCats(Session s)
         {
             Player p = s.Player;
+            int before = p.catcount;
             foreach (JToken row in Table("CatNameTableSc"))
             {
                 CatMessage cat = p.catdata.Find(c => c.catid == (int)row["catid"]);
@@ -138,9 +140,13 @@ namespace Server
                 {
                     cat.state = 1;
                     cat.guaji = (double)UpgradeRow(cat.catid, cat.catlevel)["guaji"];
-                    SumIdleRate(p);
                     s.Send((int)MsgNoS2C.S2C_Activation, new ActivationCatS2C { code = 1, data = cat });
                 }
+            }
+            if (p.catcount > before)
+            {
+                SumIdleRate(p);
+                PushPerson(s);
             }
         }
     }

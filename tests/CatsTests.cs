@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// The cat jobs run from the host example: seed players cats1 (two active cats, 小白 dirty, 煤球 in state 2, two locked;
+// 9000 fish, 3000 coins), cats2 (one cat at level 10) and cats4 (as cats2, an exp grant short of level 9) earn no idle
+// income until a cat changes.
+public class CatsTests
+{
+    const string PressStart = "wait 3;press LoginView/startGameBtn;wait 3";
+    const string Slots = "CatView/background/Scroll View/Viewport/Content/catMsgItem";
+    const string OpenXiaobai = PressStart + ";press HallView/catviewBtn;wait 2;press " + Slots + "2;wait 1";
+    const string Person = ";press HallView/TopBg/HeadButton;wait 2;show HallView/TopBg/FishItem";
+
+    static string Play(string commands, string user)
+    {
+        return Host.Play(commands, "--data", Game.NewFolder(), "--user", user);
+    }
+
+    // The numbers a shown line ends with, in the order the screen shows them.
+    static int[] Values(string screen, string line)
+    {
+        return screen.Split('\n').Where(l => l.Trim().StartsWith(line)).Select(l => int.Parse(l.Split(": ")[1])).ToArray();
+    }
+
+    [Fact]
+    public void J18_CatListShowsTheServersCatsAndASlotOpensItsDetails()
+    {
+        string screen = Play(OpenXiaobai + ";show CatView;show CatDetailView", "cats1");
+        Assert.Contains("catMsgItem1/NameText: 橘子", screen);
+        Assert.Contains("catMsgItem2/catLevelBg/Text: 等级：2", screen);
+        Assert.Contains("catMsgItem3/NameText: 煤球", screen);
+        Assert.Contains("catMsgItem4/NameText: 人物等级9解锁", screen);
+        Assert.Contains("background/TopView/nameText: 小白", screen);
+        Assert.Contains("background/TopView/cleanBg/Text: 清洁度：40%", screen);
+        Assert.Contains("levelUpTips/tipText: 1080", screen);
+        Assert.DoesNotContain("renameView", screen);
+    }
+
+    [Fact]
+    public void J19_LevelUpByTheDetailButtonAndByHoldingTheHallsButtonTakesTheFish()
+    {
+        // 小白 2 -> 3 costs 1080; the cat list's top bar shows the server's total.
+        string button = Play(OpenXiaobai + ";press CatDetailView/background/smallBackground/levelUpButton;wait 1;show CatDetailView;show CatView", "cats1");
+        Assert.Contains("background/TopView/levelText: 等级：3", button);
+        Assert.Contains("levelUpTips/tipText: 1940", button);
+        Assert.Contains("background/TopView/FishItem/Text: 7920", button);
+        // Held past a second: 橘子, the cheapest, 1 -> 2 on press and 2 -> 3 a second later (100 + 180), with the list
+        // opened and closed before, the detail never.
+        string held = Play(PressStart + ";press HallView/catviewBtn;wait 2;press CatView/background/TopView/BackButton;"
+            + "hold HallView/UpgradeBtn 1.5;wait 1;show HallView/UpgradeBtn;press HallView/catviewBtn;wait 2;show CatView", "cats1");
+        Assert.Contains("FishIcon/Text: 320", held);
+        Assert.Contains("catMsgItem1/catLevelBg/Text: 等级：3", held);
+        Assert.Contains("background/TopView/FishItem/Text: 8720", held);
+    }
+
+    [Fact]
+    public void J20_RenameRefusesAnEmptyOrUnchangedNameThenRenamesForACoinCost()
+    {
+        const string rename = "CatDetailView/renameView/background/";
+        string screen = Play(OpenXiaobai + ";press CatDetailView/background/TopView/renameButton;type " + rename + "NameInputField;"
+            + "press " + rename + "BuyButton;wait 0.5;show TipView;type " + rename + "NameInputField 小白;press " + rename + "BuyButton;"
+            + "wait 0.5;show TipView;type " + rename + "NameInputField 雪球;press " + rename + "BuyButton;wait 1;show", "cats1");
+        string[] tips = screen.Split("[TipView");
+        Assert.Contains("panel/Message/Text: 姓名不能为空", tips[1]);
+        Assert.Contains("panel/Message/Text: 猫咪已经是该名字啦", tips[2]);
+        Assert.Contains("panel/Message/Text: 改名成功", tips[3]);
+        Assert.Contains("background/TopView/nameText: 雪球", screen);
+        Assert.Contains("catMsgItem2/NameText: 雪球", screen);
+        Assert.DoesNotContain("renameView", screen);
+        Assert.Contains("TopBg/CatItem/Text: 2000", screen);
+    }
+
+    [Fact]
+    public void J16_PettingInItsWindowFliesTheTablesFishIn()
+    {
+        // The window opens 60-180 s after the hall loads and lasts 30 s: the touch button is tried every 25 s.
+        string tries = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
+        string screen = Play(PressStart + tries + ";wait 4;show HallView/TopBg/FishItem" + Person, "cats2");
+        int[] fish = Values(screen, "Text:");
+        // 500 a petting at level 10, one or two windows; the server holds the same.
+        Assert.True(fish[0] > 1000 && (fish[0] - 1000) % 500 == 0, screen);
+        Assert.Equal(fish[0], fish[1]);
+    }
+
+    [Fact]
+    public void J17_BathingFillsTheSliderCleansTheCatAndTakesTheFish()
+    {
+        // The hand rubs to and fro between the cat's two areas: 20 a second while both were touched within a second.
+        string rub = string.Concat(Enumerable.Repeat(" 350 600 550 600", 5));
+        string screen = Play(OpenXiaobai + ";press CatDetailView/background/smallBackground/cleanButton;wait 1;show InteractiveView;"
+            + "press InteractiveView/background/SureBtn;drag InteractiveView/handArea" + rub + ";show InteractiveView;"
+            + "drag InteractiveView/handArea" + rub + rub + rub + ";wait 3;show CatDetailView;show CatView" + Person, "cats1");
+        Assert.Contains("background/SureBtn/Number: 240", screen);
+        Assert.Contains("background/Slider [slider] 0.2", screen);
+        Assert.Contains("background/TopView/cleanBg/Text: 清洁度：100%", screen);
+        Assert.Contains("background/TopView/FishItem/Text: 8760", screen);
+        Assert.Equal(8760, Values(screen, "Text:").Last());
+    }
+
+    [Fact]
+    public void J24_LoginRedDotsAndTheCatDotOfACatInState2()
+    {
+        string screen = Play(PressStart + ";show HallView;press HallView/catviewBtn;wait 2;press CatView/background/TopView/BackButton;show HallView", "cats1");
+        string[] shots = screen.Split("[HallView");
+        Assert.Contains("mailButton/redPoint [dot]", shots[1]);
+        Assert.Contains("catviewBtn/redPoint [dot]", shots[1]);
+        Assert.Contains("catviewBtn/redPoint [dot]", shots[2]);
+    }
+}
