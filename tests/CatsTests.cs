@@ -74,13 +74,43 @@ public class CatsTests
     [Fact]
     public void J16_PettingInItsWindowFliesTheTablesFishIn()
     {
-        // The window opens 60-180 s after the hall loads and lasts 30 s: the touch button is tried every 25 s.
-        string tries = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
-        string screen = Play(PressStart + tries + ";wait 4;show HallView/TopBg/FishItem" + Person, "cats2");
+        string screen = Play(PressStart + Petting + ";wait 4;show HallView/TopBg/FishItem" + Person, "cats2");
         int[] fish = Values(screen, "Text:");
         // 500 a petting at level 10, one or two windows; the server holds the same.
         Assert.True(fish[0] > 1000 && (fish[0] - 1000) % 500 == 0, screen);
         Assert.Equal(fish[0], fish[1]);
+    }
+
+    // The touch button tried every 25 s: the petting window opens 60-180 s after the hall loads and lasts 30 s.
+    static readonly string Petting = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
+
+    [Fact]
+    public void J21_ACatUnlockedByTheLevelIsActivatedAndCountsForTheNextUpgrade()
+    {
+        // Petting's exp takes cats4 to level 9, which unlocks 咖啡 (10004): 9000 for its next level, below 橘子's 19840.
+        string screen = Play(PressStart + ";show HallView/UpgradeBtn" + Petting + ";wait 2;show HallView;show CatModelManager;"
+            + "press HallView/catviewBtn;wait 2;show CatView", "cats4");
+        Assert.Contains("FishIcon/Text: 1.98万", screen.Split("[HallView")[0]);
+        Assert.Contains("TopBg/LevelText: 9", screen);
+        Assert.Contains("UpgradeBtn/FishIcon/Text: 9000", screen);
+        Assert.Contains("CatModelItem(Clone) <CatModelItem>", screen);
+        Assert.Contains("catMsgItem2/NameText: 咖啡", screen);
+    }
+
+    [Fact]
+    public void J23_Level2RevealsTheTaskButtonAndThePackageWhoseHeadGuideLeadsToTheProfile()
+    {
+        // cats3 is at level 1, an exp grant short of level 2; closing the level-up popup unlocks the task button.
+        string screen = Play(PressStart + ";show HallView" + Petting + ";wait 3;press UpgradeView/background/Button;wait 3;show HallView;"
+            + "press HallView/packageView/background/Button;wait 4;show GuideHeadView;press GuideHeadView;press GuideHeadView;wait 4;"
+            + "press GuideHeadView/step2/headBtn;wait 2;show", "cats3");
+        string[] shots = screen.Split("[HallView");
+        Assert.DoesNotContain("taskButton", shots[1]);
+        Assert.Contains("taskButton/redPoint [dot]", shots[2]);
+        Assert.Contains("packageView/background/Button [button]", shots[2]);
+        Assert.Contains("step1/desBg/des: ", shots[2]);
+        Assert.Contains("[PersonMessageView]", shots[3]);
+        Assert.Contains("background/TopView/LevelText: 2", shots[3]);
     }
 
     [Fact]

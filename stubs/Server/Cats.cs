@@ -127,8 +127,8 @@ namespace Server
             return new StrokingDataBack { code = 1, data = new StrokingItem { catid = cat.catid, fondleawd = fish } };
         }
 
-        // Locked cats whose unlock level in M-猫咪命名表 the player's level reached are activated, one push each; then the
-        // totals with the new idle rate.
+        // Locked cats whose unlock level in M-猫咪命名表 the player's level reached are activated under the table's name, one
+        // push each; then the totals with the new idle rate.
         partial void ActivateCats(Session s)
         {
             Player p = s.Player;
@@ -139,6 +139,7 @@ namespace Server
                 if (cat != null && cat.state == 0 && (int)row["unlocklevel"] <= p.pleve)
                 {
                     cat.state = 1;
+                    cat.name = (string)row["catname"];
                     cat.guaji = (double)UpgradeRow(cat.catid, cat.catlevel)["guaji"];
                     s.Send((int)MsgNoS2C.S2C_Activation, new ActivationCatS2C { code = 1, data = cat });
                 }
