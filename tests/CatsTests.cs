@@ -1,10 +1,9 @@
-using System;
 using System.Linq;
 using Xunit;
 
 // The cat jobs run from the host example: seed players cats1 (two active cats, 小白 dirty, 煤球 in state 2, two locked;
-// 9000 fish, 3000 coins), cats2 (one cat at level 10) and cats4 (as cats2, an exp grant short of level 9) earn no idle
-// income until a cat changes.
+// 9000 fish, 3000 coins), cats2 (one cat at level 10, 咖啡 locked) and cats3 (level 1, an exp grant short of level 2)
+// earn no idle income until a cat changes.
 public class CatsTests
 {
     const string PressStart = "wait 3;press LoginView/startGameBtn;wait 3";
@@ -87,9 +86,11 @@ public class CatsTests
     [Fact]
     public void J21_ACatUnlockedByTheLevelIsActivatedAndCountsForTheNextUpgrade()
     {
-        // Petting's exp takes cats4 to level 9, which unlocks 咖啡 (10004): 9000 for its next level, below 橘子's 19840.
-        string screen = Play(PressStart + ";show HallView/UpgradeBtn" + Petting + ";wait 2;show HallView;show CatModelManager;"
-            + "press HallView/catviewBtn;wait 2;show CatView", "cats4");
+        // The debug panel sets cats2 to level 9, which unlocks 咖啡 (10004): 9000 for its next level, below 橘子's 19840.
+        const string edit = "HallView/UserDataEditPanel/background/";
+        string screen = Play(PressStart + ";show HallView/UpgradeBtn;press HallView/userEditButton;wait 1;type " + edit + "level/InputField 9;"
+            + "type " + edit + "experience/InputField 3600;type " + edit + "yugan/InputField 1000;press " + edit + "commitBtn;wait 2;"
+            + "show HallView;show CatModelManager;press HallView/catviewBtn;wait 2;show CatView", "cats2");
         Assert.Contains("FishIcon/Text: 1.98万", screen.Split("[HallView")[0]);
         Assert.Contains("TopBg/LevelText: 9", screen);
         Assert.Contains("UpgradeBtn/FishIcon/Text: 9000", screen);
