@@ -70,6 +70,9 @@ public class CatsTests
         Assert.Contains("TopBg/CatItem/Text: 2000", screen);
     }
 
+    // The touch button tried every 25 s: the petting window opens 60-180 s after the hall loads and lasts 30 s.
+    static readonly string Petting = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
+
     [Fact]
     public void J16_PettingInItsWindowFliesTheTablesFishIn()
     {
@@ -79,9 +82,6 @@ public class CatsTests
         Assert.True(fish[0] > 1000 && (fish[0] - 1000) % 500 == 0, screen);
         Assert.Equal(fish[0], fish[1]);
     }
-
-    // The touch button tried every 25 s: the petting window opens 60-180 s after the hall loads and lasts 30 s.
-    static readonly string Petting = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
 
     [Fact]
     public void J21_ACatUnlockedByTheLevelIsActivatedAndCountsForTheNextUpgrade()
