@@ -17,6 +17,9 @@ namespace Server
             handlers[(int)MsgNoC2S.C2S_ADSSTATISTICS] = AdWatched;
             RegisterFriends();
             RegisterProfile();
+            RegisterMail();
+            RegisterTasks();
+            RegisterFurniture();
             RegisterCats();
         }
 
