@@ -299,6 +299,7 @@ public static partial class Program
         RegisterProfilePrefabs();
         RegisterMailPrefabs();
         RegisterFurniturePrefabs();
+        RegisterCatsPrefabs();
         RegisterGuidePrefabs();
         RegisterLotteryPrefabs();
         RegisterPartTimePrefabs();

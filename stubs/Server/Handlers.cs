@@ -20,6 +20,7 @@ namespace Server
             RegisterMail();
             RegisterTasks();
             RegisterFurniture();
+            RegisterCats();
             RegisterGuide();
             RegisterLottery();
             RegisterPartTime();
