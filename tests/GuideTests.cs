@@ -13,10 +13,12 @@ public class GuideTests
         // A tap while a line is typing shows it whole; the next tap (or StopTextBtn) moves on.
         string typed = "press GuideView;press GuideView/StopTextBtn;wait 0.5;";
         string screen = Host.Play(Enter + typed + "press GuideView/Step1/Button;wait 0.5;" + typed
-            + "press GuideView/Step3/Button;press GuideView/Step3/Button;wait 0.5;" + typed
+            + "press GuideView/Step3/Button;press GuideView/Step3/Button;wait 1;show CatView;" + typed
             + "press GuideView/Step5/Button;press GuideView/Step5/Button;wait 0.5;" + typed
             + "press GuideView/Step7/Button;wait 5;show", "--data", Game.NewFolder(), "--user", "guide1");
-        Assert.DoesNotContain("[GuideView]", screen);
+        string[] shots = screen.Split("[HallView]");
+        Assert.Contains("catMsgItem1/NameText: 橘子", shots[0]);
+        Assert.DoesNotContain("[GuideView]", shots[1]);
         Assert.Contains("TopBg/LevelText: 2", screen);
         Assert.Contains("background/content/upgradeTips/num: 2", screen);
         Assert.Contains("background/content/lockTips/func: 解锁新功能", screen);
