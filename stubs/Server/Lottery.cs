@@ -74,9 +74,9 @@ namespace Server
 
         private void Grant(Session s, TurnRequestDataS2C prize)
         {
+            GainExp(s, prize.plericenum);     // first: a level-up's push must not hold the prize that flies in
             s.Player.yugan += prize.yugannum;
             s.Player.catbi += (int)prize.catbinum;
-            GainExp(s, prize.plericenum);
         }
 
         // The last prize once more. The doubled popup flies in one prize: the hall gets the first from the push.

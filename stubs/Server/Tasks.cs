@@ -121,11 +121,12 @@ namespace Server
             return new TaskOperateS2C { data = 1 };
         }
 
+        // Exp first: a level-up pushes the totals, which must not hold the fish and coins the claim flies in.
         private void GrantTask(Session s, TaskMsgData task)
         {
+            Grant(s, task.plerice, task.plericenum);
             Grant(s, task.yugan, task.yugannum);
             Grant(s, task.catbi, task.catbinum);
-            Grant(s, task.plerice, task.plericenum);
         }
 
         // Sharing a completed achievement grants its bonus once.
