@@ -299,6 +299,10 @@ public static partial class Program
         RegisterProfilePrefabs();
         RegisterMailPrefabs();
         RegisterFurniturePrefabs();
+        RegisterCatsPrefabs();
+        RegisterGuidePrefabs();
+        RegisterLotteryPrefabs();
+        RegisterPartTimePrefabs();
         RegisterHallPrefabs();
     }
 

@@ -20,6 +20,10 @@ namespace Server
             RegisterMail();
             RegisterTasks();
             RegisterFurniture();
+            RegisterCats();
+            RegisterGuide();
+            RegisterLottery();
+            RegisterPartTime();
             RegisterHall();
         }
 
