@@ -17,7 +17,11 @@ namespace Server
     {
         private void RegisterFurniture()
         {
-            handlers[(int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA] = (s, body) => Arrangement(s.Player);
+            handlers[(int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA] = (s, body) =>
+            {
+                PushLuckyCat(s);    // HallMgr.Start asks for the room: the hall has loaded
+                return Arrangement(s.Player);
+            };
             handlers[(int)MsgNoC2S.C2S_FRESHARRAGEMENTFURNITUREINFO] = SaveArrangement;
             handlers[(int)MsgNoC2S.C2S_FURNITUREVIEWMSG] = (s, body) => HaveFurniture(s.Player);
             handlers[(int)MsgNoC2S.C2S_GETFURNITUREMSG] = BuyFurniture;

@@ -34,38 +34,6 @@ namespace Server
                 s.Player.luckycatguide = 1;
                 return null;
             };
-            Handler login = handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN];
-            handlers[(int)MsgNoC2S.C2S_LOGINSENDTOKEN] = (s, body) =>
-            {
-                Player before = s.Player;
-                HookHallLoaded();
-                LoginMsgS2C reply = (LoginMsgS2C)login(s, body);
-                if (reply.code == 0 && s.Player != before)
-                {
-                    HallLogin(s, s.Player, reply);
-                }
-                return reply;
-            };
-        }
-
-        // The lucky cat is pushed once the hall has loaded, which its furniture request (HallMgr.Start) tells.
-        // That request's handler belongs to the furniture area: it is wrapped at the first login, when all are registered.
-        private bool hallLoadedHooked;
-
-        private void HookHallLoaded()
-        {
-            if (hallLoadedHooked)
-            {
-                return;
-            }
-            hallLoadedHooked = true;
-            Handler furniture;
-            handlers.TryGetValue((int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA, out furniture);
-            handlers[(int)MsgNoC2S.C2S_GETARRAGEMENTFURNITUREDATA] = (s, body) =>
-            {
-                PushLuckyCat(s);
-                return furniture == null ? null : furniture(s, body);
-            };
         }
 
         // A login: a boost left running goes on (or has ended), a gift comes later, a lucky cat waits.

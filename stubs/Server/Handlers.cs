@@ -86,7 +86,8 @@ namespace Server
             {
                 return new LoginMsgS2C { code = 1, msg = "用户不存在" };
             }
-            if (s.Player != p)
+            bool session = s.Player != p;
+            if (session)
             {
                 IdleIncome(s, p);
             }
@@ -95,6 +96,10 @@ namespace Server
             reply.code = 0;
             s.OfflineAward = p.offlineaward;
             p.offlineaward = 0;     // paid once: yugan already holds it
+            if (session)
+            {
+                HallLogin(s, p, reply);
+            }
             return reply;
         }
 
