@@ -357,12 +357,12 @@ public static partial class Program
         }
         // The path is the longest run of words after the command that names an object; the words left are its arguments.
         Transform target = null;
-        int next = words.Length;
-        for (; next > 1 && target == null; next--)
+        int end = words.Length;
+        while (end > 1 && (target = Lookup(string.Join(" ", words, 1, end - 1))) == null)
         {
-            target = Lookup(string.Join(" ", words, 1, next - 1));
+            end--;
         }
-        string[] rest = target == null ? new string[0] : words[(next + 1)..];
+        string[] rest = words[end..];
         if (target == null)
         {
             Console.WriteLine("not found: " + line);
@@ -441,13 +441,17 @@ public static partial class Program
     // the in-process server's clock moving with it.
     static void Run(double seconds, bool realTime)
     {
-        double end = clock.Elapsed.TotalSeconds + seconds;
-        while (realTime && clock.Elapsed.TotalSeconds < end)
+        if (realTime)
         {
-            CatchUp();
-            Thread.Sleep((int)(FrameTime * 1000));
+            double end = clock.Elapsed.TotalSeconds + seconds;
+            while (clock.Elapsed.TotalSeconds < end)
+            {
+                CatchUp();
+                Thread.Sleep((int)(FrameTime * 1000));
+            }
+            return;
         }
-        for (double left = realTime ? 0 : seconds; left > 0; left--)
+        for (double left = seconds; left > 0; left--)
         {
             skipped += Math.Min(1, left);
             server?.Skip(Math.Min(1, left));
