@@ -21,7 +21,8 @@ public class FurnitureTests
         server.Start();
         string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type4" + Row + "1" + confirm(23001) + Row + "2" + confirm(23005)
             + ";press " + View + "background/chooseBtns/type5" + Row + "1;wait 0.5;press " + piece(23002, "panel/rotatingBtn") + ";wait 1" + confirm(23002) + Row + "2" + confirm(23003)
-            + move(23002) + move(23003) + ";show FurnitureMagage/Scene;press " + View + "background/Layout/Item2/PreservationBtn;press " + View + "Tip/Save/saveBtn;wait 2;show"
+            + move(23002) + move(23003) + ";press " + View + "background/chooseBtns/type6" + Row + "1" + confirm(23004)
+            + ";show FurnitureMagage/Scene;press " + View + "background/Layout/Item2/PreservationBtn;press " + View + "Tip/Save/saveBtn;wait 2;show"
             + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type1" + Row + "1;wait 0.5;press " + View + "Tip/ThemeTip/confirmBtn;wait 1;press "
             + View + "background/chooseBtns/type5;wait 0.5;show;press " + View + "background/Layout/Item2/cleanBtn;press " + View + "Tip/Clean/cleanBtn;wait 2;show",
             "--data", Game.NewFolder(), "--user", "furniture2", "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort).Split("[HallView]");
@@ -32,6 +33,8 @@ public class FurnitureTests
         Assert.Contains("FurnitureControl_23005 <FurnitureControl> at -3.5,1.5", shots[0]);
         Assert.Contains("FurnitureControl_23002 <FurnitureControl> at 1.5,-3", shots[0]);
         Assert.Contains("FurnitureControl_23003 <FurnitureControl> at 1.5,-1.5", shots[0]);
+        // 毛线球 from the list goes to a free floor cell
+        Assert.Contains("FurnitureControl_23004 <FurnitureControl> at -0.5,-1.5", shots[0]);
         Assert.Contains("布置方案保存成功!", shots[1]);
         Assert.Matches("猫爬架\n.*\n.*NumberText: 1/1\n.*\n.*软垫猫窝\n.*\n.*NumberText: 2/2", shots[2]);
         Assert.Contains("已撤销所有家具!", shots[3]);
@@ -41,6 +44,7 @@ public class FurnitureTests
         ArrangementFurnitureItemData tower = room.Find(f => f.furnitureid == 23002);
         Assert.Equal("1.5,-3 1", tower.place + " " + tower.direction);
         Assert.Contains(room, f => f.furnitureid == 23003 && f.place == "1.5,-1.5");
+        Assert.Contains(room, f => f.furnitureid == 23004 && f.place == "-0.5,-1.5");
     }
 
     [Fact]

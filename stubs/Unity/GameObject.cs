@@ -80,13 +80,13 @@ namespace UnityEngine
             return null;
         }
 
-        // On a blank placeholder a missing component is added on first lookup.
+        // On a blank placeholder a missing component is added on first lookup, as the prefab's serializer gives it.
         public T GetComponent<T>()
         {
             Type type = typeof(T);
             Component c = Find(type);
             if (c == null && blank && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-                c = AddComponent(type);
+                Deserialize(c = AddComponent(type));
             return (T)(object)c;
         }
 

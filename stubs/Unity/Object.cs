@@ -120,6 +120,24 @@ namespace UnityEngine
             return list;
         }
 
+        // A [Serializable] class goes through Unity's serializer: a copy of its fields, where a null string comes out "".
+        static bool IsSerializedClass(object v) => v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is IEnumerable);
+
+        // A component that a prefab holds comes out of the serializer.
+        internal static void Deserialize(Component c)
+        {
+            foreach (FieldInfo f in FieldsOf(c.GetType()))
+                if (f.GetValue(c) is object v && IsSerializedClass(v)) f.SetValue(c, CloneSerialized(v));
+        }
+
+        static object CloneSerialized(object v)
+        {
+            object c = Activator.CreateInstance(v.GetType(), true);
+            foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                f.SetValue(c, f.FieldType == typeof(string) ? f.GetValue(v) ?? "" : f.GetValue(v));
+            return c;
+        }
+
         // Field values go over to the copy; references into the copied hierarchy point at the copies.
         // Other reference objects that the copy's constructor made itself (events, lists) stay the copy's own.
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
@@ -154,6 +172,8 @@ namespace UnityEngine
                         foreach (object e in srcList)
                             dstList.Add(e is Object eo && map.TryGetValue(eo, out var me) ? me : e);
                     }
+                    else if (IsSerializedClass(v))
+                        f.SetValue(dst, CloneSerialized(v));
                 }
                 else
                     f.SetValue(dst, v);
