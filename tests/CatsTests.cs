@@ -135,6 +135,7 @@ public class CatsTests
         string screen = Play(PressStart + ";show HallView;press HallView/catviewBtn;wait 2;press CatView/background/TopView/BackButton;show HallView", "cats1");
         string[] shots = screen.Split("[HallView");
         Assert.Contains("mailButton/redPoint [dot]", shots[1]);
+        Assert.Contains("luckButton/redPoint [dot]", shots[1]);
         Assert.Contains("catviewBtn/redPoint [dot]", shots[1]);
         Assert.Contains("catviewBtn/redPoint [dot]", shots[2]);
     }

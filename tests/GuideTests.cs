@@ -41,6 +41,8 @@ public class GuideTests
         Assert.Contains("sureBtn/Text: 马上领取", shots[3]);
         Assert.Contains("TopBg/FishItem/Text: 1800", shots[4]);
         Assert.Contains("TopBg/CatItem/Text: 180", shots[4]);
+        // no free draw left: the doubling's push keeps the dot out
+        Assert.DoesNotContain("luckButton/redPoint [dot]", shots[4]);
     }
 
     [Fact]
@@ -83,7 +85,9 @@ public class GuideTests
         string screen = Host.Play(Enter + "press HallView/WorkBtn;wait 3;"
             + "press " + list + "item(Clone)#2/bg;wait 2;press " + list + "selectItem/selectBtn;wait 2;press " + list + "selectItem/sendBtn;wait 2;show;"
             + pickOrange + "show;press " + list + "item(Clone)#2/resetBtn;press DialogView/background/sureBtn;wait 2;show;"
-            + pickOrange + "skip 660;wait 1;press " + list + "item(Clone)#2/bg;wait 2;show;press DoubleRewardView/dialogs/layout/center/sureBtn;"
+            + pickOrange + "skip 660;wait 1;press PartTimeView/partTimeList/closeBtn;press HallView/TopBg/HeadButton;wait 2;show HallView/WorkBtn;"
+            + "press PersonMessageView/background/BackButton;press HallView/WorkBtn;wait 3;press " + list + "item(Clone)/bg;wait 2;show;"
+            + "press DoubleRewardView/dialogs/layout/center/sureBtn;"
             + "press PartTimeView/partTimeList/topBar/refreshBtn;press DialogView/background/sureBtn;wait 3;show;press PartTimeView/partTimeList/topBar/refreshBtn",
             "--data", Game.NewFolder(), "--user", "parttime1");
         string[] shots = screen.Split("[HallView]");
@@ -92,6 +96,8 @@ public class GuideTests
         // 橘子 is away on 花店送货
         Assert.Contains("不满足打工要求，无法进行打工", shots[2]);
         Assert.Contains("撤销成功", shots[3]);
+        // the profile's push lights WorkBtn's dot while the finished job waits
+        Assert.Contains("[WorkBtn]\n  redPoint [dot]", shots[3]);
         Assert.Contains("grid/item(Clone)/num: 500", shots[4]);
         Assert.Contains("TopBg/FishItem/Text: 2500", shots[4]);
         Assert.Contains("item(Clone)/content: 书店整理", shots[5]);

@@ -35,16 +35,20 @@ public class MailTests
     }
 
     [Fact]
-    public void J33_ClaimedAttachmentReachesTheHallsCounts()
+    public void J33_ClaimedAttachmentReachesTheHallsCountsAndTheLastClaimPutsOutTheMailDot()
     {
+        // 开业礼包 (third) pays fish and coins; then 维护公告 is read, and 补偿's exp is claimed.
+        const string Claim = "/SeeButton;wait 1;press MailView/mailDetailMsgMask/background/getrewardButton;wait 2;press DoubleRewardView/dialogs/layout/center/sureBtn;wait 3;";
         Server.GameServer server = new Server.GameServer();
-        string screen = Play(server, "mail1", Mail + Row + "3/SeeButton;wait 1;press MailView/mailDetailMsgMask/background/getrewardButton;wait 2;"
-            + "press DoubleRewardView/dialogs/layout/center/sureBtn;wait 3;show");
+        string screen = Play(server, "mail1", Mail + Row + "3" + Claim + Row + "1/SeeButton;wait 1;press MailView/mailDetailMsgMask/background/closeBtn;"
+            + Row + "1" + Claim + "show");
         Server.Player p = server.Players["mail1"];
         Assert.Equal(1300, p.yugan);
         Assert.Equal(120, p.catbi);
         Assert.Contains("TopBg/FishItem/Text: 1300", screen);
         Assert.Contains("TopBg/CatItem/Text: 120", screen);
+        Assert.Equal(3050, p.plerice);
+        Assert.DoesNotContain("mailButton/redPoint [dot]", screen);
     }
 
     [Fact]

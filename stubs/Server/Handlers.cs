@@ -39,9 +39,18 @@ namespace Server
         }
 
         // The hall and the profile read fish and coins from S2C_PERSONMSG: pushed after changes that no fly-in carries.
-        private static void PushPerson(Session s)
+        private void PushPerson(Session s)
         {
-            s.Send((int)MsgNoS2C.S2C_PERSONMSG, s.Player.To<PersonMsgS2C>());
+            s.Send((int)MsgNoS2C.S2C_PERSONMSG, PersonMsg(s, null));
+        }
+
+        // The red points that follow the player's state when they are sent: free draws left, a mail unread or with an
+        // unclaimed attachment, a started job done and not collected; the others are kept where their areas set them.
+        private void RedPoints(Player p)
+        {
+            p.lottery = LotteryDate(p).times > 0 ? 1 : 0;
+            p.mail = p.mails.Exists(m => m.state == 0 || (m.isreceive == 0 && m.award != null && m.award.Count > 0)) ? 1 : 0;
+            p.ptjob = p.ptjobs != null && Jobs(p).Exists(j => j.state == 2) ? 1 : 0;
         }
 
         // Hooks between the areas (each written by the area that owns it; a call does nothing until then):
@@ -92,6 +101,7 @@ namespace Server
                 IdleIncome(s, p);
             }
             s.Player = p;
+            RedPoints(p);
             LoginMsgS2C reply = p.To<LoginMsgS2C>();
             reply.code = 0;
             s.OfflineAward = p.offlineaward;
@@ -117,6 +127,7 @@ namespace Server
 
         private object PersonMsg(Session s, string body)
         {
+            RedPoints(s.Player);
             return s.Player.To<PersonMsgS2C>();
         }
     }
