@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -65,7 +66,7 @@ public class Game : IDisposable
 [CollectionDefinition("game")]
 public class GameCollection : ICollectionFixture<Game> { }
 
-// The host example run as a user runs it: typed commands in, the screen out.
+// The host example run as a user runs it: typed commands in, the screen out, then the exceptions the game logged.
 public static class Host
 {
     public static string Play(string commands, params string[] args)
@@ -85,11 +86,19 @@ public static class Host
         {
             host.StandardInput.Write(commands.Replace(';', '\n') + "\nquit\n");
             host.StandardInput.Close();
-            host.ErrorDataReceived += (s, e) => { };
+            StringBuilder errors = new StringBuilder();
+            host.ErrorDataReceived += (s, e) =>
+            {
+                if (e.Data != null && e.Data.StartsWith("[Unity Exception]"))
+                {
+                    errors.AppendLine(e.Data);
+                }
+            };
             host.BeginErrorReadLine();
             string screen = host.StandardOutput.ReadToEnd();
             Assert.True(host.WaitForExit(60000));
-            return screen;
+            host.WaitForExit();
+            return screen + errors;
         }
     }
 }

@@ -22,7 +22,10 @@ public class ProfileTests
     [Fact]
     public void J5_LogOutReturnsToTheLoginScreenAndStartEntersAgain()
     {
-        string[] shots = Play(Profile + Logout + "show;press LoginView/startGameBtn;wait 3;show").Split("[LoginView]");
+        // The first hall's looping car goes with it; its tweens would otherwise run their callbacks on destroyed objects.
+        string screen = Play(Profile + Logout + "show;press LoginView/startGameBtn;wait 3;show;skip 200");
+        Assert.DoesNotContain("[Unity Exception]", screen);
+        string[] shots = screen.Split("[LoginView]");
         Assert.Equal(2, shots.Length);
         string login = shots[1].Split("[HallView]")[0];
         Assert.Contains("startGameBtn [button]", login);

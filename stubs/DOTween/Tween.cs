@@ -28,6 +28,12 @@ namespace DG.Tweening
 
         internal virtual void Restart() { }
 
+        // Safe mode: a tween whose target has been destroyed (Unity's fake null) is killed, with the sequence that holds it.
+        internal virtual bool TargetDestroyed()
+        {
+            return target is UnityEngine.Object o && o == null;
+        }
+
         internal float Eased(float pos)
         {
             float t = duration > 0f ? pos / duration : 1f;
@@ -43,6 +49,11 @@ namespace DG.Tweening
         {
             if (killed || isComplete || !isPlaying)
             {
+                return;
+            }
+            if (TargetDestroyed())
+            {
+                killed = true;
                 return;
             }
             if (delayElapsed < delay)
@@ -227,6 +238,11 @@ namespace DG.Tweening
                     }
                 }
             }
+        }
+
+        internal override bool TargetDestroyed()
+        {
+            return items.Exists(item => item.tween != null && item.tween.TargetDestroyed());
         }
 
         internal override void Restart()
