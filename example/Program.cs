@@ -587,7 +587,7 @@ public static partial class Program
         return screen.ToString();
     }
 
-    // With behaviours, the objects that carry the game's own behaviours are listed with their place (scene objects).
+    // With behaviours, the objects that carry the game's own behaviours, or else a sprite, are listed with their place (scene objects).
     static void Describe(Transform node, string path, StringBuilder screen, bool behaviours = false)
     {
         Dictionary<string, int> seen = new Dictionary<string, int>();
@@ -649,6 +649,10 @@ public static partial class Program
                     {
                         own.Add(behaviour.GetType().Name);
                     }
+                }
+                if (own.Count == 0 && Existing<SpriteRenderer>(child) != null)
+                {
+                    own.Add("SpriteRenderer");
                 }
                 if (own.Count > 0)
                 {

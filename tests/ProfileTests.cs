@@ -23,8 +23,11 @@ public class ProfileTests
     public void J5_LogOutReturnsToTheLoginScreenAndStartEntersAgain()
     {
         // The first hall's looping car goes with it; its tweens would otherwise run their callbacks on destroyed objects.
-        string screen = Play(Profile + Logout + "show;press LoginView/startGameBtn;wait 3;show;skip 200");
+        // The new hall's car drives on.
+        string screen = Play(Profile + Logout + "show;press LoginView/startGameBtn;wait 3;show;show hallScene/CarItem;skip 1;show hallScene/CarItem;skip 200");
         Assert.DoesNotContain("[Unity Exception]", screen);
+        string[] car = screen.Split("[CarItem]");
+        Assert.NotEqual(car[1].Split("Car <SpriteRenderer>")[1].Split('\n')[0], car[2].Split("Car <SpriteRenderer>")[1].Split('\n')[0]);
         string[] shots = screen.Split("[LoginView]");
         Assert.Equal(2, shots.Length);
         string login = shots[1].Split("[HallView]")[0];
