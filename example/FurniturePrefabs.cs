@@ -10,12 +10,13 @@ public static partial class Program
         {
             Tabs(prefab.transform.Find("background/chooseBtns"), 6);
             Transform sort = prefab.transform.Find("background/SortToggleGroup");
-            sort.gameObject.AddComponent<ToggleGroup>();
+            ToggleGroup group = sort.gameObject.AddComponent<ToggleGroup>();
             for (int i = 0; i < 3; i++)
             {
-                Node(sort, "Toggle" + i, 0, 0).gameObject.AddComponent<Toggle>();
+                Toggle toggle = Node(sort, "Toggle" + i, 0, 0).gameObject.AddComponent<Toggle>();
+                toggle.isOn = i == 0;
+                toggle.group = group;
             }
-            sort.gameObject.SetActive(false);
         };
         Resources.PrefabBuilders["Prefab/UI/Hall/GetFurnitureView"] = prefab =>
         {

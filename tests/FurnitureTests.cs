@@ -19,7 +19,9 @@ public class FurnitureTests
         Func<int, string> move = id => ";press " + piece(id, "Click") + ";wait 0.2;drag " + piece(id, "Move") + " 1.5 -3" + confirm(id);
         Server.GameServer server = new Server.GameServer();
         server.Start();
-        string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type4" + Row + "1" + confirm(23001) + Row + "2" + confirm(23005)
+        string sort = ";press " + View + "background/sortBtn", choose = ";toggle " + View + "background/SortToggleGroup/Toggle";
+        string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type5" + sort + choose + "1 on;wait 0.5;show" + choose
+            + "2 on;wait 0.5;show" + sort + ";wait 0.5;show;press " + View + "background/chooseBtns/type4" + Row + "1" + confirm(23001) + Row + "2" + confirm(23005)
             + ";press " + View + "background/chooseBtns/type5" + Row + "1;wait 0.5;press " + piece(23002, "panel/rotatingBtn") + ";wait 1" + confirm(23002) + Row + "2" + confirm(23003)
             + move(23002) + move(23003) + ";press " + View + "background/chooseBtns/type6" + Row + "1" + confirm(23004)
             + ";show FurnitureMagage/Scene;press " + View + "background/Layout/Item2/PreservationBtn;press " + View + "Tip/Save/saveBtn;wait 2;show"
@@ -27,7 +29,16 @@ public class FurnitureTests
             + View + "background/chooseBtns/type5;wait 0.5;show;press " + View + "background/Layout/Item2/cleanBtn;press " + View + "Tip/Clean/cleanBtn;wait 2;show",
             "--data", Game.NewFolder(), "--user", "furniture2", "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort).Split("[HallView]");
         server.Stop();
-        Assert.Equal(4, shots.Length);
+        Assert.Equal(7, shots.Length);
+        // sorted by comfort (15 before 30), then by amount (1 before 2); the second sort press hides the toggles and sorts by id
+        Assert.Matches("软垫猫窝\n.*\n.*\n.*\n.*猫爬架", shots[1]);
+        Assert.Matches("猫爬架\n.*\n.*\n.*\n.*软垫猫窝", shots[2]);
+        Assert.Contains("Toggle2 [toggle] on", shots[2]);
+        Assert.DoesNotContain("Toggle1 [toggle] on", shots[2]);
+        Assert.Matches("猫爬架\n.*\n.*\n.*\n.*软垫猫窝", shots[3]);
+        Assert.DoesNotContain("SortToggleGroup", shots[3]);
+        Assert.DoesNotContain("[Unity Exception]", shots[6]);
+        shots = shots[3..];
         // each wall piece on its own cell; 猫爬架 moved to a free cell, 软垫猫窝 sent back from the cell it took
         Assert.Contains("FurnitureControl_23001 <FurnitureControl> at -3.5,0.5", shots[0]);
         Assert.Contains("FurnitureControl_23005 <FurnitureControl> at -3.5,1.5", shots[0]);

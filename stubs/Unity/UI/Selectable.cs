@@ -65,6 +65,8 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
+        public ToggleGroup group;
+
         public bool isOn
         {
             get { return isOnField; }
@@ -75,6 +77,17 @@ namespace UnityEngine.UI
                     return;
                 }
                 isOnField = value;
+                // Turned on in an active group, it first turns off the group's other toggles.
+                if (value && group != null && group.isActiveAndEnabled)
+                {
+                    foreach (Toggle other in group.GetComponentsInChildren<Toggle>())
+                    {
+                        if (other != this && other.group == group)
+                        {
+                            other.isOn = false;
+                        }
+                    }
+                }
                 onValueChanged.Invoke(value);
             }
         }
