@@ -12,6 +12,10 @@ public class AboutAppView : UIView
     {
         viewRoot = LaunchUIView("Prefab/UI/Hall/AboutAppView");
         btnBack = viewRoot.transform.Find("background/BackButton").GetComponent<Button>();
+        btnUseragreement = viewRoot.transform.Find("background/UseragreementButton").GetComponent<Button>();
+        btnUseragreement.onClick.AddListener(delegate () {
+            UIManager.Instance.ShowUI(UIViewID.USERAGREEMENT_VIEW);
+        });
 
         // Registered after btnBack is found, because the mediator's OnRegister attaches its
         // listener to that button.

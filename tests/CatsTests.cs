@@ -96,6 +96,11 @@ public class CatsTests
         Assert.Contains("UpgradeBtn/FishIcon/Text: 9000", screen);
         Assert.Contains("CatModelItem(Clone) <CatModelItem>", screen);
         Assert.Contains("catMsgItem2/NameText: 咖啡", screen);
+        // Level 12 unlocks 奶糖 (10005) besides 咖啡 for cats1: two more cats in the hall.
+        screen = Play(PressStart + ";press HallView/userEditButton;wait 1;type " + edit + "level/InputField 12;press " + edit + "commitBtn;wait 2;"
+            + "show CatModelManager;press HallView/catviewBtn;wait 2;show CatView", "cats1");
+        Assert.Contains("CatModelItem(Clone)#3 <CatModelItem>", screen);
+        Assert.Contains("catMsgItem5/NameText: 奶糖", screen);
     }
 
     [Fact]

@@ -50,10 +50,13 @@ public class ProfileTests
     [Fact]
     public void J7_AboutOpensAndCloses()
     {
-        string[] shots = Play(Profile + Bottom + "aboutAppButton;wait 1;show;press AboutAppView/background/BackButton;wait 1;show")
-            .Split("[HallView]");
+        string[] shots = Play(Profile + Bottom + "aboutAppButton;wait 1;show;press AboutAppView/background/UseragreementButton;wait 1;show;"
+            + "press UseragreementView/BackButton;wait 1;show;press AboutAppView/background/BackButton;wait 1;show").Split("[HallView]");
         Assert.Contains("[AboutAppView]", shots[1]);
-        Assert.DoesNotContain("[AboutAppView]", shots[2]);
+        Assert.Contains("[UseragreementView]", shots[2]);
+        Assert.DoesNotContain("[UseragreementView]", shots[3]);
+        Assert.Contains("[AboutAppView]", shots[3]);
+        Assert.DoesNotContain("[AboutAppView]", shots[4]);
     }
 
     [Fact]
