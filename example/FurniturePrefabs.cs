@@ -1,4 +1,4 @@
-// Host example: the furniture views' prefab parts (tabs, sort toggles, the shop's popups) and what they keep hidden.
+// Host example: the furniture views' prefab parts (tabs, sort toggles, the lists' ScrollControl, the shop's popups) and what they keep hidden.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,6 +9,7 @@ public static partial class Program
         Resources.PrefabBuilders["Prefab/UI/Hall/ArrangementFurnitureView"] = prefab =>
         {
             Tabs(prefab.transform.Find("background/chooseBtns"), 6);
+            prefab.transform.Find("background/UIScrollControl").gameObject.AddComponent<ScrollControl>();
             Transform sort = prefab.transform.Find("background/SortToggleGroup");
             ToggleGroup group = sort.gameObject.AddComponent<ToggleGroup>();
             for (int i = 0; i < 3; i++)
@@ -21,6 +22,7 @@ public static partial class Program
         Resources.PrefabBuilders["Prefab/UI/Hall/GetFurnitureView"] = prefab =>
         {
             Tabs(prefab.transform.Find("background/UiScrollControl/BottomBtnList"), 6);
+            prefab.transform.Find("background/UiScrollControl").gameObject.AddComponent<ScrollControl>();
             prefab.transform.Find("furnitureMsgView").gameObject.AddComponent<FurnitureMsgView>().gameObject.SetActive(false);
             prefab.transform.Find("themeMsgView").gameObject.AddComponent<ThemeMsgView>().gameObject.SetActive(false);
         };

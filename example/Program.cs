@@ -347,6 +347,12 @@ public static partial class Program
             case "skip":
                 Run(Number(words[1]), false);
                 return true;
+            case "wheel":
+                // The mouse wheel turned for one frame.
+                Input.mouseScrollWheel = (float)Number(words[1]);
+                Frame();
+                Input.mouseScrollWheel = 0;
+                return true;
             case "show":
                 if (words.Length == 1)
                 {
@@ -371,7 +377,9 @@ public static partial class Program
         switch (words[0])
         {
             case "show":
-                StringBuilder screen = new StringBuilder("[" + target.name + "]" + Environment.NewLine);
+                Vector3 place = target.position;
+                StringBuilder screen = new StringBuilder("[" + target.name + "] at " + place.x.ToString("0.##", CultureInfo.InvariantCulture) + ","
+                    + place.y.ToString("0.##", CultureInfo.InvariantCulture) + "," + place.z.ToString("0.##", CultureInfo.InvariantCulture) + Environment.NewLine);
                 Describe(target, "", screen, true);
                 Console.Write(screen);
                 break;
@@ -470,7 +478,8 @@ public static partial class Program
         {
             root = root.parent;
         }
-        if (root != UIManager.Instance.UiRoot.transform)
+        EventSystem.current.pointerOnUI = root == UIManager.Instance.UiRoot.transform;
+        if (!EventSystem.current.pointerOnUI)
         {
             GameObject sceneCamera = GameObject.Find("Camera");
             camera = sceneCamera != null ? sceneCamera.GetComponent<Camera>() : Camera.main;
@@ -479,6 +488,8 @@ public static partial class Program
         PointerEventData pointer = new PointerEventData();
         Vector3 from = target.position;
         Pointer(camera, from);
+        // The left button is held from the first frame, pressed on it, and let go at the end.
+        Input.mouseHeld = Input.mouseDown = true;
         foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
         {
             handler.OnBeginDrag(pointer);
@@ -496,6 +507,7 @@ public static partial class Program
                 }
                 Fire(trigger, EventTriggerType.Drag, pointer);
                 Frame();
+                Input.mouseDown = false;
                 Thread.Sleep((int)(FrameTime * 1000));
             }
             from = to;
@@ -505,6 +517,7 @@ public static partial class Program
             handler.OnEndDrag(pointer);
         }
         Fire(trigger, EventTriggerType.EndDrag, pointer);
+        Input.mouseHeld = Input.mouseDown = false;
     }
 
     static void Pointer(Camera camera, Vector3 world)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The hall's own jobs from the host example, as a user plays them. hallpoor earns no idle income, so its totals are exact;
@@ -104,5 +105,17 @@ public class HallTests
         string[] shots = Hall("press HallView/TopBg/ComfortableNumBtn;show;press HallView/comfortableMaskButton;show", "abc123");
         Assert.Contains("舒适度：40 当前挂机收益+200%", shots[1]);
         Assert.DoesNotContain("舒适度", shots[2]);
+    }
+
+    [Fact]
+    public void J46_TheRoomPansAndZoomsButHoldsUnderTheMailAndWhileTheShopListIsDragged()
+    {
+        const string Pan = "drag hallScene 2 0 4 0;wait 1;show Camera;";
+        string[] places = Host.Play(Enter + "wait 2;show Camera;press HallView/TopBg/RightButtons/Buttons/mailButton;wait 1;" + Pan
+            + "press MailView/BackButton;press HallView/GetFurnitureBtn;wait 1;drag GetFurnitureView/background/UiScrollControl 0 300;wait 1;show Camera;"
+            + "press GetFurnitureView/background/TopView/BackButton;" + Pan + "wheel 20;wait 1;show Camera", "--data", Game.NewFolder(), "--user", "abc123")
+            .Split("[Camera] at ")[1..].Select(line => line.Split('\n')[0]).ToArray();
+        // held twice; then panned to x's limit at depth 30, and the wheel's 20 zooms in as far as depth 1
+        Assert.Equal(new[] { "0,0,-30", "0,0,-30", "0,0,-30", "7,0,-30", "7,0,-1" }, places);
     }
 }

@@ -92,6 +92,6 @@ public class JobTests
 
     static string[] Fish(string screen)
     {
-        return System.Array.ConvertAll(screen.Split("[FishItem]")[1..], shot => shot.Trim().Split('\n')[0]);
+        return System.Array.ConvertAll(screen.Split("[FishItem]")[1..], shot => shot.Split('\n')[1].Trim());
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input and Touch: there is no touch screen here, so no touches and no mouse presses (the Unity engine is not available here).
+// Stand-in for UnityEngine.Input and Touch: there is no touch screen here, so no touches; the mouse is the pointer that the host drives (the Unity engine is not available here).
 using System;
 
 namespace UnityEngine
@@ -23,8 +23,12 @@ namespace UnityEngine
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
         public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static float GetAxis(string axisName) => 0f;
+        // Set by the host: the left button held, pressed on this frame, and the wheel turned on this frame.
+        public static bool mouseHeld { get; set; }
+        public static bool mouseDown { get; set; }
+        public static float mouseScrollWheel { get; set; }
+        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
+        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
+        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? mouseScrollWheel : 0f;
     }
 }

@@ -29,10 +29,13 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        // There is no touch screen or mouse here, so no pointer is ever over a UI object.
+        // Set by the host: whether the pointer is on an object under the UI root.
+        public bool pointerOnUI { get; set; }
+
+        // Only the held pointer is over anything.
         public bool IsPointerOverGameObject()
         {
-            return false;
+            return Input.GetMouseButton(0) && pointerOnUI;
         }
     }
 
