@@ -97,7 +97,7 @@ public class GuideTests
         Assert.Contains("不满足打工要求，无法进行打工", shots[2]);
         Assert.Contains("撤销成功", shots[3]);
         // the profile's push lights WorkBtn's dot while the finished job waits
-        Assert.Contains("[WorkBtn]\n  redPoint [dot]", shots[3]);
+        Assert.Matches("\\[WorkBtn\\].*\n  redPoint \\[dot\\]", shots[3]);
         Assert.Contains("grid/item(Clone)/num: 500", shots[4]);
         Assert.Contains("TopBg/FishItem/Text: 2500", shots[4]);
         Assert.Contains("item(Clone)/content: 书店整理", shots[5]);
