@@ -378,8 +378,7 @@ public static partial class Program
         {
             case "show":
                 Vector3 place = target.position;
-                StringBuilder screen = new StringBuilder("[" + target.name + "] at " + place.x.ToString("0.##", CultureInfo.InvariantCulture) + ","
-                    + place.y.ToString("0.##", CultureInfo.InvariantCulture) + "," + place.z.ToString("0.##", CultureInfo.InvariantCulture) + Environment.NewLine);
+                StringBuilder screen = new StringBuilder("[" + target.name + "] at " + Place(place.x, place.y, place.z) + Environment.NewLine);
                 Describe(target, "", screen, true);
                 Console.Write(screen);
                 break;
@@ -518,6 +517,12 @@ public static partial class Program
         }
         Fire(trigger, EventTriggerType.EndDrag, pointer);
         Input.mouseHeld = Input.mouseDown = false;
+    }
+
+    // A place as show prints it: its coordinates to two decimals.
+    static string Place(params float[] coordinates)
+    {
+        return string.Join(",", coordinates.Select(c => c.ToString("0.##", CultureInfo.InvariantCulture)));
     }
 
     static void Pointer(Camera camera, Vector3 world)
@@ -670,8 +675,7 @@ public static partial class Program
                 if (own.Count > 0)
                 {
                     Vector3 at = child.position;
-                    screen.AppendLine("  " + childPath + " <" + string.Join(",", own) + "> at "
-                        + at.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + at.y.ToString("0.##", CultureInfo.InvariantCulture));
+                    screen.AppendLine("  " + childPath + " <" + string.Join(",", own) + "> at " + Place(at.x, at.y));
                 }
             }
             Describe(child, childPath + "/", screen, behaviours);

@@ -26,8 +26,8 @@ public class ProfileTests
         // The new hall's car drives on.
         string screen = Play(Profile + Logout + "show;press LoginView/startGameBtn;wait 3;show;show hallScene/CarItem;skip 1;show hallScene/CarItem;skip 200");
         Assert.DoesNotContain("[Unity Exception]", screen);
-        string[] car = screen.Split("[CarItem]");
-        Assert.NotEqual(car[1].Split("Car <SpriteRenderer>")[1].Split('\n')[0], car[2].Split("Car <SpriteRenderer>")[1].Split('\n')[0]);
+        string[] car = System.Array.ConvertAll(screen.Split("[CarItem]")[1..], shot => shot.Split("Car <SpriteRenderer>")[1].Split('\n')[0]);
+        Assert.NotEqual(car[0], car[1]);
         string[] shots = screen.Split("[LoginView]");
         Assert.Equal(2, shots.Length);
         string login = shots[1].Split("[HallView]")[0];
