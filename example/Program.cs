@@ -122,6 +122,7 @@ public static partial class Program
     static void BuildHall()
     {
         Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        camera.orthographic = false;
         camera.gameObject.AddComponent<CameraMove>();
         int wall = LayerMask.NameToLayer("Wall");
         int grid = LayerMask.NameToLayer("Grid");
@@ -468,7 +469,8 @@ public static partial class Program
     }
 
     // Begin drag, then the pointer goes through each world point (X Y pairs) in turn, a few frames each, then end drag.
-    // Input.mousePosition is the screen point: under the Canvas screen and world are one, in a scene the Camera maps them.
+    // Input.mousePosition is the screen point: under the Canvas screen and world are one, in a scene the Camera maps them
+    // as it stands when the drag begins, as a finger's place on the screen does not move with the camera.
     static void Drag(Transform target, string[] points)
     {
         Camera camera = null;
@@ -485,31 +487,39 @@ public static partial class Program
         }
         EventTrigger trigger = Existing<EventTrigger>(target);
         PointerEventData pointer = new PointerEventData();
-        Vector3 from = target.position;
-        Pointer(camera, from);
-        // The left button is held from the first frame, pressed on it, and let go at the end.
+        List<Vector3> screen = new List<Vector3> { target.position };
+        for (int p = 0; p + 1 < points.Length; p += 2)
+        {
+            screen.Add(new Vector3((float)Number(points[p]), (float)Number(points[p + 1]), target.position.z));
+        }
+        if (camera != null)
+        {
+            screen = screen.ConvertAll(camera.WorldToScreenPoint);
+        }
+        // The left button is pressed on a frame of its own at the first point, held through the drag and let go at the end.
+        Input.mousePosition = screen[0];
         Input.mouseHeld = Input.mouseDown = true;
+        Frame();
+        Input.mouseDown = false;
+        Thread.Sleep((int)(FrameTime * 1000));
         foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
         {
             handler.OnBeginDrag(pointer);
         }
         Fire(trigger, EventTriggerType.BeginDrag, pointer);
-        for (int p = 0; p + 1 < points.Length; p += 2)
+        for (int p = 1; p < screen.Count; p++)
         {
-            Vector3 to = new Vector3((float)Number(points[p]), (float)Number(points[p + 1]), from.z);
             for (int step = 1; step <= 6; step++)
             {
-                Pointer(camera, Vector3.Lerp(from, to, step / 6f));
+                Input.mousePosition = Vector3.Lerp(screen[p - 1], screen[p], step / 6f);
                 foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
                 {
                     handler.OnDrag(pointer);
                 }
                 Fire(trigger, EventTriggerType.Drag, pointer);
                 Frame();
-                Input.mouseDown = false;
                 Thread.Sleep((int)(FrameTime * 1000));
             }
-            from = to;
         }
         foreach (IEndDragHandler handler in target.GetComponents<IEndDragHandler>())
         {
@@ -523,11 +533,6 @@ public static partial class Program
     static string Place(params float[] coordinates)
     {
         return string.Join(",", coordinates.Select(c => c.ToString("0.##", CultureInfo.InvariantCulture)));
-    }
-
-    static void Pointer(Camera camera, Vector3 world)
-    {
-        Input.mousePosition = camera == null ? world : camera.WorldToScreenPoint(world);
     }
 
     static void Fire(EventTrigger trigger, EventTriggerType type, BaseEventData data)

@@ -113,9 +113,9 @@ public class HallTests
         const string Pan = "drag hallScene 2 0 4 0;wait 1;show Camera;";
         string[] places = Host.Play(Enter + "wait 2;show Camera;press HallView/TopBg/RightButtons/Buttons/mailButton;wait 1;" + Pan
             + "press MailView/BackButton;press HallView/GetFurnitureBtn;wait 1;drag GetFurnitureView/background/UiScrollControl 0 300;wait 1;show Camera;"
-            + "press GetFurnitureView/background/TopView/BackButton;" + Pan + "wheel 20;wait 1;show Camera", "--data", Game.NewFolder(), "--user", "abc123")
-            .Split("[Camera] at ")[1..].Select(line => line.Split('\n')[0]).ToArray();
-        // held twice; then panned to x's limit at depth 30, and the wheel's 20 zooms in as far as depth 1
-        Assert.Equal(new[] { "0,0,-30", "0,0,-30", "0,0,-30", "7,0,-30", "7,0,-1" }, places);
+            + "press GetFurnitureView/background/TopView/BackButton;" + Pan + "drag hallScene 0 0 0 1;wait 1;show Camera;wheel 5;wait 1;show Camera;wheel 20;wait 1;show Camera",
+            "--data", Game.NewFolder(), "--user", "abc123").Split("[Camera] at ")[1..].Select(line => line.Split('\n')[0]).ToArray();
+        // held twice; then the room follows the pointer by its own length, the wheel's 5 zooms in to depth 20 and its 20 as far as depth 1
+        Assert.Equal(new[] { "0,0,-30", "0,0,-30", "0,0,-30", "-4,0,-30", "-4,-1,-30", "-4,-1,-20", "-4,-1,-1" }, places);
     }
 }

@@ -1,9 +1,12 @@
 // Stand-in for UnityEngine's Camera, Canvas, CanvasGroup, Renderer and SpriteRenderer: nothing is drawn (the Unity engine is not available here).
 namespace UnityEngine
 {
-    // An orthographic camera looking along +z: screen pixels map linearly to world units around its position.
+    // A camera looking along +z. Orthographic, screen pixels map linearly to world units around its position;
+    // perspective (as a scene's camera is unless set otherwise), they shrink with the depth from it by its fieldOfView.
     public class Camera : Behaviour
     {
+        public bool orthographic { get; set; } = true;
+        public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
         public RenderTexture targetTexture { get; set; }
 
@@ -22,17 +25,22 @@ namespace UnityEngine
 
         int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
-        float unitsPerPixel => 2f * orthographicSize / pixelHeight;
+
+        // World units per pixel at a depth from the camera.
+        float UnitsPerPixel(float depth) =>
+            (orthographic ? orthographicSize : depth * (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f)) * 2f / pixelHeight;
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
+            float unitsPerPixel = UnitsPerPixel(p.z - c.z);
             return new Vector3((p.x - c.x) / unitsPerPixel + pixelWidth / 2f, (p.y - c.y) / unitsPerPixel + pixelHeight / 2f, p.z - c.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 s)
         {
             Vector3 c = transform.position;
+            float unitsPerPixel = UnitsPerPixel(s.z);
             return new Vector3(c.x + (s.x - pixelWidth / 2f) * unitsPerPixel, c.y + (s.y - pixelHeight / 2f) * unitsPerPixel, c.z + s.z);
         }
 
