@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine's Camera, Canvas, CanvasGroup, Renderer and SpriteRenderer: nothing is drawn (the Unity engine is not available here).
 namespace UnityEngine
 {
-    // A camera looking along +z. Orthographic, screen pixels map linearly to world units around its position;
-    // perspective (as a scene's camera is unless set otherwise), they shrink with the depth from it by its fieldOfView.
+    // A camera looking along +z. Orthographic (here unless set otherwise), screen pixels map linearly to world units
+    // around its position; perspective (Unity's default), they shrink with the depth from it by its fieldOfView.
     public class Camera : Behaviour
     {
         public bool orthographic { get; set; } = true;
