@@ -57,7 +57,7 @@ public class ApplicationFacade : Facade
         RegisterProxy(new PersonApplyRecordProxy(Proxys.PERSONAPPLYRECORD_PROXY));
         RegisterProxy(new ActivitiesPlayProxy(Proxys.LOTTER_PROXY));
         RegisterProxy(new UpgradeProxy(Proxys.UPGRADE_PROXY));
-        RegisterProxy(new PartTimeProxy (Proxys.UPGRADE_PROXY));
+        RegisterProxy(new PartTimeProxy (Proxys.PARTTIME_PROXY));
         RegisterProxy(new ShareViewProxy(Proxys.SHAREVIEW_PROXY));
     }
 

@@ -87,12 +87,6 @@ public class GameMgr : MonoBehaviour
                 if (configVersion != GlobalData.severVersion)
                 {
 
-                    string filePath = System.IO.Path.Combine(Application.persistentDataPath, "JsonData/gamejson_" + GlobalData.severVersion);
-                    if (System.IO.Directory.Exists(filePath))
-                    {
-                        DeleteDirectory(filePath);
-                    }
-
                     yield return new WaitForEndOfFrame();
                     string Zipurl = "http://" + CustomData.WebServer + "/user/downLoadZipFile/gameConfigs?type=0";
                     StartCoroutine(Wait_GetRes("JsonData", Zipurl));
@@ -110,7 +104,7 @@ public class GameMgr : MonoBehaviour
         Uri uri = new Uri(url);
         UnityWebRequest uwr = UnityWebRequest.Get(uri);
         uwr.timeout = 5;
-        uwr.SendWebRequest();
+        yield return uwr.SendWebRequest();
         if (uwr.isHttpError || uwr.isNetworkError)
         {
             Debug.LogError(uwr.isNetworkError);
@@ -147,7 +141,7 @@ public class GameMgr : MonoBehaviour
                 pathToZip = theEntry.Name;
 
                 if (pathToZip != "")
-                    directoryName = Path.GetDirectoryName(pathToZip) + "\\";
+                    directoryName = Path.GetDirectoryName(pathToZip) + "/";
 
                 string fileName = Path.GetFileName(pathToZip);
 
@@ -243,7 +237,7 @@ public class GameMgr : MonoBehaviour
         Uri uri = new Uri(url);
         UnityWebRequest uwr = UnityWebRequest.Get(uri);
         uwr.timeout = 5;
-        uwr.SendWebRequest();
+        yield return uwr.SendWebRequest();
         if (uwr.isHttpError || uwr.isNetworkError)
         {
             Debug.LogError(uwr.isNetworkError);
@@ -261,6 +255,12 @@ public class GameMgr : MonoBehaviour
             if (!ZipUtility.SaveZip(ZipID, gamejson, null))
             {
                 yield break;
+            }
+
+            string filePath = System.IO.Path.Combine(Application.persistentDataPath, "JsonData/gamejson_" + GlobalData.severVersion);
+            if (System.IO.Directory.Exists(filePath))
+            {
+                DeleteDirectory(filePath);
             }
 
             //更新版本号
@@ -392,8 +392,9 @@ public class GameMgr : MonoBehaviour
                         {
                             msgWithIndexHandleDic[msgNo][i](reciveMsgVO.bytes);
                         }
-                        catch (Exception)
+                        catch (Exception e)
                         {
+                            Debug.LogError(e);
                         }
                     }
 

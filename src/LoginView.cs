@@ -223,12 +223,6 @@ public class LoginView : UIView
                 Debug.LogError("服务器版本为：  " + version + "  本地版本为：  " + GlobalData.severVersion);
                 if (version != GlobalData.severVersion)
                 {
-                    var dPath = Application.persistentDataPath + "/JsonData/gamejson_" + GlobalData.severVersion;
-                    if (System.IO.Directory.Exists(dPath))
-                    {
-                        Debug.LogError("删除文件夹：" + dPath);
-                        DeleteDirectory(dPath);
-                    }
                     string downLoadRul = "http://" + CustomData.WebServer + "/user/downLoadZipFile/gameConfigs?channel=" + channelStr;
                     GameMgr.Instance.StartCoroutine(Wait_LoadDown("JsonData", downLoadRul));
                 }
@@ -287,6 +281,12 @@ public class LoginView : UIView
         if (uwr.isDone)
         {
             ZipUtility.SaveZip(ZipID, uwr.downloadHandler.data, null);
+            var dPath = Application.persistentDataPath + "/JsonData/gamejson_" + GlobalData.severVersion;
+            if (System.IO.Directory.Exists(dPath))
+            {
+                Debug.LogError("删除文件夹：" + dPath);
+                DeleteDirectory(dPath);
+            }
             PlayerPrefs.SetString(PrefsKey.VERSION, version);
             GlobalData.severVersion = version;
             startGameBtn.interactable = true;

@@ -31,9 +31,9 @@ public class PartTimeMediator : Mediator, IMediator
     public override void OnRegister()
     {
         base.OnRegister();
-        // The proxy is looked up under "UPGRADE_PROXY" and cast to PartTimeProxy; if that name
+        // The proxy is looked up under "PARTTIME_PROXY" and cast to PartTimeProxy; if that name
         // holds another type, the cast yields null and every later proxy call throws.
-        this.proxy = (base.Facade.RetrieveProxy("UPGRADE_PROXY") as PartTimeProxy);
+        this.proxy = (base.Facade.RetrieveProxy("PARTTIME_PROXY") as PartTimeProxy);
         this._view.ButtonAddListening(this._view.btnClose, new UnityEngine.Events.UnityAction(this.OnCloseBtnClick));
         this._view.ButtonAddListening(this._view.refreshBtn, new UnityEngine.Events.UnityAction(this.OnRefreshBtnClick));
         this._view.ButtonAddListening(this._view.headBtn, new UnityEngine.Events.UnityAction(this.OnHeadBtnClick));

@@ -46,7 +46,7 @@ public class Proxys
     /// <summary>
     /// 兼职界面
     /// </summary>
-    public const string PARTTIME_PROXY = "UPGRADE_PROXY";
+    public const string PARTTIME_PROXY = "PARTTIME_PROXY";
 
     /// <summary>
     /// 分享界面

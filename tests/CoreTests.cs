@@ -46,6 +46,7 @@ public class CoreTests
         Assert.Equal("橘子", ResourcesMgr.Instance.GetCatNameMessage(10001).catname);
         Assert.Null(ResourcesMgr.Instance.GetCatNameMessage(1));
         Assert.Equal("温馨小屋", ResourcesMgr.Instance.GetFurnitureMessage(21001).name);
+        Assert.Null(ResourcesMgr.Instance.GetFurnitureMessage(1));
     }
 
     [Fact]
@@ -61,6 +62,9 @@ public class CoreTests
         ApplicationFacade.Instance.RemoveMediator("TEST_OTHER");
         Assert.Equal(new[] { "TEST_PING:7" }, wants.Heard);
         Assert.Empty(other.Heard);
+        // Each proxy is found under its own name.
+        Assert.IsType<UpgradeProxy>(ApplicationFacade.Instance.RetrieveProxy(Proxys.UPGRADE_PROXY));
+        Assert.IsType<PartTimeProxy>(ApplicationFacade.Instance.RetrieveProxy(Proxys.PARTTIME_PROXY));
     }
 
     [Fact]

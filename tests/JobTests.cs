@@ -42,6 +42,14 @@ public class JobTests
         Assert.True(File.Exists(Path.Combine(data, "JsonData", "gamejson_" + server.ConfigVersion, "S-升级互动表.json")));
         Assert.Contains("\"VERSION\": \"" + server.ConfigVersion + "\"", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
         Assert.Contains("UpgradeBtn/FishIcon/Text: 777", screen);
+
+        // A newer version whose download fails (404, no body) keeps the saved version and its tables.
+        server = new Server.GameServer { ConfigVersion = "1.0.2", TableDir = Path.Combine(tables, "gone") };
+        server.Start();
+        screen = Host.Play(PressStart, "--data", data, "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort);
+        server.Stop();
+        Assert.Contains("\"VERSION\": \"1.0.1\"", File.ReadAllText(Path.Combine(data, "playerprefs.json")));
+        Assert.Contains("UpgradeBtn/FishIcon/Text: 777", screen);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the game server: the HTTP routes (config version, config zip, game server address).
+// Stand-in for the game server: the HTTP routes (config version, config zip, game server address); without its
+// table folder the zip route answers 404.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -72,7 +73,7 @@ namespace Server
             {
                 body = Json(new { code = "200", data = new { version = ConfigVersion, fileName = "gamejson_" + ConfigVersion } });
             }
-            else if (path == "/user/downLoadZipFile/gameConfigs")
+            else if (path == "/user/downLoadZipFile/gameConfigs" && Directory.Exists(TableDir))
             {
                 body = ConfigZip();
                 ctx.Response.ContentType = "application/zip";

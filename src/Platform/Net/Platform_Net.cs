@@ -44,7 +44,7 @@ namespace Platform.Net
         public int state;//":0,
         public string title;//":"标题",
         public int isreceive;//":0,
-        public List<string> award;//":[{"id":10001,"count":10}],
+        public List<string> award;//":["10001-10"],
         public int type;//":0
     }
 

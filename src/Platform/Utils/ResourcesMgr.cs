@@ -628,12 +628,11 @@ namespace Platform.Utils
             }
             if (furnitureTable != null)
             {
-                // Once the map exists, lookups go straight to it; an unknown id throws
-                // KeyNotFoundException.
+                // Once the map exists, lookups go straight to it; an unknown id gives null.
                 if (GetFurnitureMessagedDic != null)
                 {
                     //如果字典中存在该家具ID 直接拿
-                    GetFurnitureMessagedDic.ContainsKey(furnitureId);
+                    if (!GetFurnitureMessagedDic.ContainsKey(furnitureId)) return null;
                     return GetFurnitureMessagedDic[furnitureId];
                 }
                 //如果字典中不存在,循环家私表得数据进行储存
@@ -650,6 +649,7 @@ namespace Platform.Utils
                         GetFurnitureMessagedDic[furnitureMessage.furnitureid] = furnitureMessage;
                     }
                 }
+                if (!GetFurnitureMessagedDic.ContainsKey(furnitureId)) return null;
                 return GetFurnitureMessagedDic[furnitureId];
             }
             return null;
