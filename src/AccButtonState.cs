@@ -237,6 +237,7 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
         };
         NetMgr.Instance.SendBuff(MsgNoC2S.C2S_LEVELUPCATMSG.GetHashCode(), msg);
         catUpgradeConsumeDic.Clear();
+        needUpgradeCatDic.Clear();
     }
     #endregion
 
