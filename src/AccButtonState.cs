@@ -171,7 +171,7 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
             // 300 is the level cap.
             if (catId == int.MaxValue || catMessageDataList[catId].catlevel >= 300)
             {
-                return 0;
+                return returnCatNumber;
             }
             upgradeNeedFishText.text = Tools.UnitConversion(GetUpgradeCatNeedFish(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel), 2);
             // Spending needs the cost to be strictly below the current total; an equal amount ends
