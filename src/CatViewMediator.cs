@@ -47,8 +47,10 @@ public class CatViewMediator : Mediator, IMediator
     private void OnBackBtnClick()
     {
         UIManager.Instance.HideUI(UIViewID.CAT_VIEW);
-        // catMessageList is only set by InitCatView or GetCatMessage. Going back before any data
-        // arrives would fail on a null list.
+        // Going back before this view's data arrives reads the proxy's list, set at login; it is
+        // unset only while no cat has come, and then the red dot is left as it is.
+        catMessageList = ((HallProxy)ApplicationFacade.Instance.RetrieveProxy("HALL_PROXY")).catMessageDataList;
+        if (catMessageList == null) return;
         CheckRedPoint();
     }
 

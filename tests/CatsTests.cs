@@ -137,7 +137,10 @@ public class CatsTests
     [Fact]
     public void J24_LoginRedDotsAndTheCatDotOfACatInState2()
     {
-        string screen = Play(PressStart + ";show HallView;press HallView/catviewBtn;wait 2;press CatView/background/TopView/BackButton;show HallView", "cats1");
+        // The first time back is pressed at once, before the cat list's reply.
+        string screen = Play(PressStart + ";press HallView/catviewBtn;press CatView/background/TopView/BackButton;show HallView;press HallView/catviewBtn;"
+            + "wait 2;press CatView/background/TopView/BackButton;show HallView", "cats1");
+        Assert.DoesNotContain("[Unity Exception]", screen);
         string[] shots = screen.Split("[HallView");
         Assert.Contains("mailButton/redPoint [dot]", shots[1]);
         Assert.Contains("luckButton/redPoint [dot]", shots[1]);
