@@ -60,7 +60,7 @@ public class HandBookItem : MonoBehaviour
     public void SetHandBookItem(FunctionalModuleMessage msg)
     {
         functionalModuleMessage = msg;
-        desText.text = msg.content.Replace("n","\n");
+        desText.text = msg.content.Replace("\\n","\n");
         int tempIndex = msg.moduleid == 60012 ? 60001 : msg.moduleid;
         iconImage.overrideSprite = Platform.Utils.ResourcesMgr.Instance.GetFunctionSprite(tempIndex.ToString());
         if (msg.functionid == 0)

@@ -57,7 +57,7 @@ public class HandBookViewMediator : Mediator
             string[] typeIdArray = GetTypeArray(FunctionModuleMessage[i].type);
             if (typeIdArray == null)
             {
-                return;
+                continue;
             }
             for (int j = 0; j < typeIdArray.Length; j++)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Platform.Net;
 using Xunit;
 
@@ -90,5 +91,13 @@ public class FurnitureTests
         Assert.DoesNotContain("每日任务", shots[1]);
         Assert.DoesNotContain("[HandBook]", shots[2]);
         Assert.Contains("[ArrangementFurnitureView]", shots[2]);
+        // Tables downloaded at an earlier start: the first module is in no tab, a text holds an escaped line break.
+        string version = new Server.GameServer().ConfigVersion, data = Game.NewFolder();
+        string tables = Directory.CreateDirectory(Path.Combine(data, "JsonData", "gamejson_" + version)).FullName;
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"VERSION\": \"" + version + "\"}");
+        File.WriteAllText(Path.Combine(tables, "G-功能模块表.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "TableData",
+            "FunctionalModuleTableSc.json")).Replace("\"type\":\"1\",\"content\":\"完成", "\"type\":\"\",\"content\":\"完成").Replace("舒适度。", "舒适度。\\\\n每周一次Bonus。"));
+        string screen = Host.Play(Start + ";press HallView/TopBg/RightButtons/Buttons/GuideButton;wait 1;press HandBook/panel/Buttons/type3;wait 0.5;show HandBook", "--data", data);
+        Assert.Contains("bg/Des: 自由摆放家具，提升咖啡馆的舒适度。 每周一次Bonus。", screen);
     }
 }
