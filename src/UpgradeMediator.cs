@@ -87,6 +87,7 @@ public class UpgradeMediator : Mediator, IMediator
 
                     if (currentUpgradeData.wages != null)
                     {
+                        _upgradeView.ImageShareGetIcon.transform.parent.gameObject.SetActive(true);
                         // Only the first positive currency, in pet coin, yugan, plerice order, is
                         // shown as the share reward.
                         int index = 0;
