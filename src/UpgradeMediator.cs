@@ -206,12 +206,6 @@ public class UpgradeMediator : Mediator, IMediator
                 {
                     GetCatMessageC2S c2SMsg = new GetCatMessageC2S() { userid = GlobalData.UserName };
                     NetMgr.Instance.SendBuff<GetCatMessageC2S>(MsgNoC2S.C2S_UPGRADE_SHARE_REWARDMSG.GetHashCode(), c2SMsg);
-                    // OnCloseBtnClick below sends the same unlock notification again when the
-                    // feature tip is visible.
-                    if (_upgradeView.TextFuncTips.gameObject.activeSelf)
-                    {
-                        ApplicationFacade.Instance.SendNotification("MEDI_USER_UNLOCKFUNCMSG");
-                    }
                 }
                 OnCloseBtnClick();
             }
