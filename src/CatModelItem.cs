@@ -736,6 +736,7 @@ public class CatModelItem : MonoBehaviour
                 upgradeTextAniObj = GameObject.Instantiate(upgradeTextPrefab, transform);
                 upgradeTextAniObj.transform.position = upgradeTextPrefab.transform.position;
             }
+            upgradeTextAniObj.transform.localScale = Vector3.one;
             upgradeTextAniObj.transform.DOScale(Vector3.one * 2, 2).OnComplete(delegate ()
             {
                 upgradeTextAniObj.SetActive(false);
