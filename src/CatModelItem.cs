@@ -577,6 +577,11 @@ public class CatModelItem : MonoBehaviour
     private void OnDestroy()
     {
         Timer.Instance.CancelTimer(DetectionCatStateTimeId);
+        // A cat destroyed while talking releases the shared flag, or no cat would ever talk again.
+        if (isPlayingTalk)
+        {
+            GlobalData.isCatTalking = false;
+        }
         if (tipPosition_camera)
         {
             Destroy(tipPosition_camera.gameObject);
