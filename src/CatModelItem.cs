@@ -564,14 +564,15 @@ public class CatModelItem : MonoBehaviour
         // Probes one collider radius ahead along the current heading for anything on the Wall
         // layer.
         Vector2 target = new Vector2(position.x + radius * GetCosAngle(currentAngle) * 1, position.y + radius * GetSinAngle(currentAngle) * 1);
-        // The cat's own collider is disabled so the linecast does not hit itself; on a hit it is
-        // re-enabled, but with no hit it stays disabled.
+        // The cat's own collider is disabled so the linecast does not hit itself, and re-enabled
+        // after it, hit or not.
         circleCollider2D.enabled = false;
         if (Physics2D.Linecast(position, target, 1 << LayerMask.NameToLayer("Wall")).transform != null)
         {
             circleCollider2D.enabled = true;
             return true;
         }
+        circleCollider2D.enabled = true;
         return false;
     }
     private void OnDestroy()
