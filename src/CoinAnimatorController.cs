@@ -108,8 +108,8 @@ public class CoinAnimatorController {
     }
 
     private double round(double number) {
-        // Cuts the text at the decimal point, which truncates toward zero.
-        return double.Parse(number.ToString().Split('.')[0]); ;
+        // Truncates toward zero.
+        return System.Math.Truncate(number);
     }
 
     private void callBack(double number) {
