@@ -153,7 +153,7 @@ public class LuckyCatMediator : Mediator
 
     private void GetLuckyCatReward()
     {
-        if (rewardList[0].num < 1)
+        if (rewardList.Count == 0 || rewardList[0].num < 1)
         {
             TipView view = UIManager.Instance.ShowUI(UIViewID.TIP_VIEW) as TipView;
             view.TipStr = "招财猫奖励不能为空！";
