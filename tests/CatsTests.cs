@@ -73,10 +73,15 @@ public class CatsTests
     // The touch button tried every 25 s: the petting window opens 60-180 s after the hall loads and lasts 30 s.
     static readonly string Petting = string.Concat(Enumerable.Repeat(";skip 25;press CatModelManager/CatModelItem_10001/Canvas/Btns/touchBtn", 9));
 
+    // Logged out while the cat talks (9-10 s after the hall loads), then in again: the new hall's cat talks within 16 s.
+    static readonly string Relogin = ";skip 4.3;press HallView/TopBg/HeadButton;wait 2;press PersonMessageView/background/BottomView/quitGameButton;"
+        + "wait 1;press DialogView/background/sureBtn;wait 3;" + PressStart + string.Concat(Enumerable.Repeat(";skip 2;show CatModelManager/CatModelItem_10001/Canvas", 8));
+
     [Fact]
     public void J16_PettingInItsWindowFliesTheTablesFishIn()
     {
-        string screen = Play(PressStart + Petting + ";wait 4;show HallView/TopBg/FishItem" + Person, "cats2");
+        string screen = Play(PressStart + Relogin + Petting + ";wait 4;show HallView/TopBg/FishItem" + Person, "cats2");
+        Assert.Contains("TalkBg/Text: ", screen);
         int[] fish = Values(screen, "Text:");
         // 500 a petting at level 10, one or two windows; the server holds the same.
         Assert.True(fish[0] > 1000 && (fish[0] - 1000) % 500 == 0, screen);
