@@ -217,7 +217,9 @@ public class CameraMove : MonoBehaviour
 
     public void SetCameraPos(Vector3 worldPos)
     {
+        // The target's screen point is dragged to the screen's centre, so the pivot moves onto it.
         var screenPos = m_Camera.WorldToScreenPoint(worldPos);
-        MoveCamera(-screenPos);
+        lastSingleTouchPosition = screenPos;
+        MoveCamera(new Vector3(Screen.width / 2f, Screen.height / 2f));
     }
 }
