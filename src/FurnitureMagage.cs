@@ -430,6 +430,8 @@ public class FurnitureMagage : MonoBehaviour
 		if (message.type == 4 || message.type == 5 || message.type == 6)
 		{
 			itemData = GetFreeFurniture(furnitureid);
+			// Every owned item of this id is in use, so there is none to place.
+			if (itemData == null) return;
 		}
 		switch (message.type)
 		{
@@ -499,6 +501,7 @@ public class FurnitureMagage : MonoBehaviour
 				case 1://中间装修
 					// Centre decoration only records a used pending entry and builds no model.
 					ArrangementFurnitureItemData data1 = GetFreeFurniture(themdeGood[i].furnitureId);
+					if (data1 == null) break;
 					data1.status = 1;
 					AddFurnitureModify(data1);
 					break;
@@ -600,6 +603,8 @@ public class FurnitureMagage : MonoBehaviour
 	public void SetFurniture(ThemeData data)
 	{
 		ArrangementFurnitureItemData data2 = GetFreeFurniture(data.furnitureId);
+		// With no free item of this id the theme's piece is left out.
+		if (data2 == null) return;
 		GameObject myFurniture = GetFurnitureModel(data.furnitureId, data2.id);
 		myFurniture.SetActive(true);
 		FurnitureControl mydata = myFurniture.GetComponent<FurnitureControl>();
@@ -648,10 +653,11 @@ public class FurnitureMagage : MonoBehaviour
 	/// <summary>
 	/// Builds a new T and copies every public field of the same name from the input. Properties and
 	/// non-public fields are not copied. Field values are copied as they are, so a reference field
-	/// ends up shared by both objects.
+	/// ends up shared by both objects. A null input gives null, as when no item is found.
 	/// </summary>
 	public T CopyAttribute<T>(T tIn)
 	{
+		if (tIn == null) return default(T);
 		T tOut = Activator.CreateInstance<T>();
 		Type tp = tIn.GetType();
 		FieldInfo[] fis = tOut.GetType().GetFields();
@@ -773,6 +779,7 @@ public class FurnitureMagage : MonoBehaviour
 			}
 			RecyclingFurnitureModel(FurnitureScene.GetChild(0).gameObject);
 		}
+		UsedFurnitureDic.Clear();
 	}
 
 	/// <summary>
@@ -934,13 +941,17 @@ public class FurnitureMagage : MonoBehaviour
 					{
 						int _furnitureid = int.Parse(Arry[0]);
 						int _id = int.Parse(Arry[1]);
-						FurnitureControl Control = UsedFurnitureDic[_furnitureid].Find(p =>
+						FurnitureControl Control = !UsedFurnitureDic.ContainsKey(_furnitureid) ? null : UsedFurnitureDic[_furnitureid].Find(p =>
 						{
 							return p.furnitureMessage.id == _id;
 						});
 						if (Control == null)
 						{
 							Debug.Log("没有家具：" + _furnitureid + "  id:" + _id);
+							// Without its parent the item is left out of the room, as an item with no model is.
+							RecyclingFurnitureModel(hitModel);
+							RemoveFurnitureModel(itemData.furnitureid, furnitureData);
+							continue;
 						}
 						furnitureData.view.furnitureMove.currentPartsControl = Control.view.partsControl;
 						Control.view.partsControl.AddModel(furnitureData);
