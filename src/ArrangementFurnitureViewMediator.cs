@@ -169,9 +169,8 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
     /// <param name="obj"></param>
     private void InitThemeItemView(int index, GameObject obj)
     {
-        // Indexes category 1 directly rather than topicId, so row i shows the i-th category 1
-        // entry, not the i-th matched topic.
-        ArrangementFurnitureItemData itemData = arrangementDataDic[1][index];
+        // Row i shows the category 1 entry of the i-th matched topic.
+        ArrangementFurnitureItemData itemData = arrangementDataDic[1].Find(p => p.furnitureid == topicId[index]);
         obj.GetComponent<ArrangementFurnitureItem>().SetThemeView(itemData);
     }
 
@@ -232,9 +231,8 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
     /// </summary>
     void RefreshUI()
     {
-        // Passes the category value as the sort type: category 1 sorts by comfort, 2 by amount, 3
-        // leaves the order unchanged.
-        SortFurnitureData(oldFlag);
+        // Sorts again by the option the user last chose.
+        SortFurnitureData(oldToggleIsOnId);
     }
     /// <summary>
     /// 根据id排序
