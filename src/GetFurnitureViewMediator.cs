@@ -88,6 +88,12 @@ public class GetFurnitureViewMediator : Mediator, IMediator
             var outBody = new GetHaveFurnitureDataC2S { userid = GlobalData.UserName };
             NetMgr.Instance.SendBuff(MsgNoC2S.C2S_FURNITUREVIEWMSG.GetHashCode(), outBody, 0, false);
         }
+        else if (haveFurnituresNumDic == null)
+        {
+            // A mediator made after the reply, as when the view is built again, takes the proxy's
+            // counts.
+            RefreshFurnitureView();
+        }
     }
 
     /// <summary>
@@ -305,7 +311,12 @@ public class GetFurnitureViewMediator : Mediator, IMediator
         // fresh data.
         haveFurnituresNumDic = hallProxy.haveFurnitureNumDic;
 
-        // Rebuilds the tab showing now; throws if that category has no entries.
+        // Rebuilds the tab showing now; a start tab with no entries stays empty, as in the first
+        // build.
+        if (!furnitureTypeMsgDic.ContainsKey(oldFlag))
+        {
+            return;
+        }
         List<FurnitureMessage> messageList = furnitureTypeMsgDic[oldFlag];
         currentFurniteMessageList = furnitureTypeMsgDic[oldFlag];
         SortFurnitursData();

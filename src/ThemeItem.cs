@@ -68,8 +68,9 @@ public class ThemeItem : MonoBehaviour
         }
         else
         {
-            // With no count data the collected icon shows, and isCanClick keeps its earlier value.
+            // With no count data the collected icon shows, and the item is not clickable.
             haveGatherIconObj.SetActive(true);
+            isCanClick = false;
         }
     }
 }

@@ -177,9 +177,14 @@ public class ThemeMsgView : MonoBehaviour
                 return -1;
             }
 
-            // Every other pair returns 1, even for the same element, so the comparer is not
-            // consistent and List.Sort may order ties unpredictably or throw.
-            return 1;
+            // The reverse pair returns 1 and every other pair, the same element too, is equal.
+            if (haveFurnitureNumDic.ContainsKey(a.furnitureid) && haveFurnitureNumDic.ContainsKey(b.furnitureid) &&
+                haveFurnitureNumDic[a.furnitureid].havenumber == haveFurnitureNumDic[a.furnitureid].totalnumber &&
+                haveFurnitureNumDic[b.furnitureid].havenumber != haveFurnitureNumDic[b.furnitureid].totalnumber)
+            {
+                return 1;
+            }
+            return 0;
         });
     }
 
