@@ -138,6 +138,7 @@ public class HallMgr : MonoBehaviour
     void OnDestroy()
     {
         ApplicationFacade.Instance.RemoveMediator("HALL_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator("USERUPGRADE_MEDIATOR");
         if (UIManager.Instance.Background != null)
         {
             UIManager.Instance.Background.gameObject.SetActive(false);

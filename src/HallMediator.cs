@@ -402,6 +402,7 @@ public class HallMediator : Mediator
             View.HallView.AccelerateingObj.SetActive(false);
             View.HallView.AccelerateText.text = Tools.UnitConversion(GlobalData.fishAddCountPerFive, 2) + "/秒";
             Timer.Instance.CancelTimer(accTimeId);
+            accTimeId = 0;
         }
         CatModelManager.Instance.SetItemsPopText(GlobalData.isAccState);
     }

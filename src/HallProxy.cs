@@ -140,9 +140,10 @@ public class HallProxy : Proxy, IProxy
                 for (int i = 0; i < msg.data.award.Count; i++)
                 {
                     // Each award string is "id-amount". For example, "3-120.5" gives id 3 and
-                    // amount 120.5. A string without a dash, or with a non-numeric part, throws.
+                    // amount 120.5, whatever the device's locale. A string without a dash, or with a
+                    // non-numeric part, throws.
                     string[] texts = msg.data.award[i].Split('-');
-                    rewardList.Add(new DoubleRewardItemData(int.Parse(texts[0]), double.Parse(texts[1])));
+                    rewardList.Add(new DoubleRewardItemData(int.Parse(texts[0]), double.Parse(texts[1], System.Globalization.CultureInfo.InvariantCulture)));
                 }
                 DoubleRewardMsgVO doubleRewardMsgVO = new DoubleRewardMsgVO { IsDoubleReward = false, rewardList = rewardList };
                 GameMgr.Instance.ShowDoubleRewardView(doubleRewardMsgVO);
