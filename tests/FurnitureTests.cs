@@ -26,7 +26,7 @@ public class FurnitureTests
             + move(23002) + move(23003) + ";press " + View + "background/chooseBtns/type6" + Row + "1" + confirm(23004)
             + ";show FurnitureMagage/Scene;press " + View + "background/Layout/Item2/PreservationBtn;press " + View + "Tip/Save/saveBtn;wait 2;show"
             + ";press HallView/ArrangementBtn;wait 1;press " + View + "background/chooseBtns/type1" + Row + "1;wait 0.5;press " + View + "Tip/ThemeTip/confirmBtn;wait 1;press "
-            + View + "background/chooseBtns/type5;wait 0.5;show;press " + View + "background/Layout/Item2/cleanBtn;press " + View + "Tip/Clean/cleanBtn;wait 2;show",
+            + View + "background/chooseBtns/type5;wait 0.5;show" + Row + "2;wait 1;show Camera;press " + View + "background/Layout/Item2/cleanBtn;press " + View + "Tip/Clean/cleanBtn;wait 2;show",
             "--data", Game.NewFolder(), "--user", "furniture2", "--server", "127.0.0.1:" + server.TcpPort + ":" + server.HttpPort).Split("[HallView]");
         server.Stop();
         Assert.Equal(7, shots.Length);
@@ -48,6 +48,8 @@ public class FurnitureTests
         Assert.Contains("FurnitureControl_23004 <FurnitureControl> at -0.5,-1.5", shots[0]);
         Assert.Contains("布置方案保存成功!", shots[1]);
         Assert.Matches("猫爬架\n.*\n.*NumberText: 1/1\n.*\n.*软垫猫窝\n.*\n.*NumberText: 2/2", shots[2]);
+        // the full 软垫猫窝's row selects the theme's second one, and the camera centres on it
+        Assert.Contains("[Camera] at -0.2,-1.6,-30", shots[2]);
         Assert.Contains("已撤销所有家具!", shots[3]);
         // Cleared: nothing placed, what the save sent kept.
         List<ArrangementFurnitureItemData> room = server.Players["furniture2"].furniture;
@@ -66,8 +68,10 @@ public class FurnitureTests
         string buy = "press " + Shop + "Viewport/Content/FurnitureItemPrefab;wait 0.5;press GetFurnitureView/furnitureMsgView/background/getButton;wait 1;show";
         string[] shots = Host.Play(Start + ";press HallView/ArrangementBtn;wait 1;press " + Room + "chooseBtns/type6;wait 0.5;show;press " + Room + "getFurnitureBtn;wait 1;press "
             + Shop + "BottomBtnList/type6;wait 0.5;" + buy + ";" + buy + ";press GetFurnitureView/background/TopView/BackButton;press " + Room + "chooseBtns/type1;wait 0.5;show;press "
-            + Room + "chooseBtns/type6;wait 0.5;show", "--data", Game.NewFolder(), "--user", "furniture1").Split("[HallView]");
-        Assert.Equal(6, shots.Length);
+            + Room + "chooseBtns/type6;wait 0.5;show;press HallView/TopBg/HeadButton;wait 2;press PersonMessageView/background/BottomView/quitGameButton;wait 1;press "
+            + "DialogView/background/sureBtn;wait 3;press LoginView/startGameBtn;wait 5;press HallView/GetFurnitureBtn;wait 1;press " + Shop + "BottomBtnList/type6;wait 0.5;show",
+            "--data", Game.NewFolder(), "--user", "furniture1").Split("[HallView]");
+        Assert.Equal(7, shots.Length);
         Assert.Matches("毛线球\n.*\n.*NumberText: 0/2\n.*\n.*小花盆\n.*\n.*NumberText: 0/1", shots[1]);
         Assert.Contains("购买成功", shots[2]);
         Assert.Contains("TopView/accelerateText/Text: 20", shots[2]);
@@ -77,6 +81,8 @@ public class FurnitureTests
         Assert.Contains("TopView/accelerateText/Text: 20", shots[3]);
         Assert.Contains("TitleText: 田园风光", shots[4]);
         Assert.Matches("小花盆\n.*\n.*NumberText: 0/2", shots[5]);
+        // the shop built again after logging in again shows the counts
+        Assert.Matches("小花盆\n.*\n.*\n.*数量：2/2", shots[6]);
     }
 
     [Fact]
