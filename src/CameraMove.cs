@@ -116,9 +116,9 @@ public class CameraMove : MonoBehaviour
         }
         else if (Input.touchCount > 1)
         {
-            // On the first two-finger frame, seed the old positions so the first pinch delta
-            // starts from the current spread.
-            if (m_IsSingleFinger)
+            // On the first two-finger frame, or when a finger touches down, seed the old positions
+            // so the first pinch delta starts from the current spread.
+            if (m_IsSingleFinger || Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
             {
                 oldPosition1 = Input.GetTouch(0).position;
                 oldPosition2 = Input.GetTouch(1).position;
