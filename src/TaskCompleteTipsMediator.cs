@@ -132,6 +132,7 @@ public class TaskCompleteTipsMediator : Mediator, IMediator
         else
         {
             _view.transAchievePanel.gameObject.SetActive(true);
+            _view.imageCompShareReward.transform.parent.gameObject.SetActive(true);
             _view.textCompAchieveContent.text = _msgData.data.taskdesc;
             if (_msgData.wages != null)
             {

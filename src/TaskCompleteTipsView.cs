@@ -101,7 +101,6 @@ public class TaskCompleteTipsView : UIView
     /// </summary>
     public override void OnHide()
     {
-        base.OnHide();
         //隐藏动画
         UIManager.Instance.HidenDOTween(transAchievePanelCenter, base.OnHide);
     }

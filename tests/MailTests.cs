@@ -122,19 +122,24 @@ public class MailTests
     public void J36_AnAdCompletesTheDailyBannerThenTheAchievementWhoseShareAddsItsBonus()
     {
         // tasks1: 观看广告1次 (daily) and 观看广告2次 (achievement, 50 coins to share); the sign-in's and a task's doubling are the ads.
+        // An achievement with no wages completes with 观看广告2次, just before it.
         Server.GameServer server = new Server.GameServer();
+        server.Players["tasks1"].tasks.Insert(3, new Platform.Net.TaskMsgData { id = 202, taskid = 202, tasktype = 2, type = 4, target = 2, taskdesc = "观看广告两次" });
         string[] shows = Play(server, "tasks1", Hall + SignIn + Sure + "wait 2;show;" + Sure + "skip 4;show;"
             + "press HallView/TopBg/RightButtons/Buttons/taskButton;wait 2;" + Claim + Sure + "wait 2;" + Sure + "wait 3;show;"
-            + "press TaskCompleteTipsView/achieve/center/shareBtn;wait 1;press ShareDetailView/sharePanel/share/wshare;wait 3;show;"
+            + "press TaskCompleteTipsView/achieve/center/shareBtn;show;wait 1;press ShareDetailView/sharePanel/share/wshare;wait 3;show;"
             + Sure + "wait 2;show").Split("[HallView]");
         Assert.Contains("task/tips/content: 观看广告1次", shows[1]);
         Assert.DoesNotContain("[TaskCompleteTipsView]", shows[2]);
         Assert.Contains("achieve/center/content: 观看广告2次", shows[3]);
         Assert.Contains("achieve/center/des/num: 50", shows[3]);
-        Assert.Contains("dialogs/layout/grid/item(Clone)/num: 50", shows[4]);
+        // the share hides the popup, which shrinks away first
+        Assert.Contains("[TaskCompleteTipsView]", shows[4]);
+        Assert.DoesNotContain("[TaskCompleteTipsView]", shows[5]);
+        Assert.Contains("dialogs/layout/grid/item(Clone)/num: 50", shows[5]);
         Server.Player p = server.Players["tasks1"];
         Assert.Equal(100 + 10 + 10 + 50, p.catbi);
-        HallEqualsServer(shows[5], p);
+        HallEqualsServer(shows[6], p);
     }
 
     [Fact]
