@@ -69,7 +69,7 @@ public class GuideHeadView : UIView
     {
         GuideMessage msg = ResourcesMgr.Instance.GetGuideMessage(guideIndex + 10);
         if (msg != null)
-            return msg.dialoguecontent.Replace("n", "\n");
+            return msg.dialoguecontent.Replace("\\n", "\n");
 
         Debug.LogError("新手他引导配置表数据异常");
         return guideItemContentList[guideIndex];

@@ -67,7 +67,7 @@ public class GuidePartTimeView : UIView
     {
         GuideMessage msg = Platform.Utils.ResourcesMgr.Instance.GetGuideMessage(guideIndex + 15);
         if (msg != null)
-            return msg.dialoguecontent.Replace("n", "\n");
+            return msg.dialoguecontent.Replace("\\n", "\n");
 
         Debug.LogError("新手他引导配置表数据异常");
         return guideItemContentList[guideIndex];

@@ -115,9 +115,8 @@ public class GuideView : UIView
 
     string GetGuideText()
     {
-        // Every letter "n" in the stored text becomes a line break, not only escaped "\n"
-        // sequences.
-        return ResourcesMgr.Instance.GetGuideMessage(curStep).dialoguecontent.Replace("n", "\n");
+        // Escaped "\n" sequences in the stored text become line breaks.
+        return ResourcesMgr.Instance.GetGuideMessage(curStep).dialoguecontent.Replace("\\n", "\n");
     }
 
     float GetTextShowTime(string str)
@@ -255,7 +254,7 @@ public class GuideView : UIView
                         isPlayingText = false;
                         StepObjs[curStep].transform.Find("TextBg/Text").GetComponent<Text>().DOPause();
                         StepObjs[curStep].transform.Find("TextBg/Text").GetComponent<Text>().text = GetGuideText();
-                        stopTextBtn.gameObject.SetActive(true);
+                        StepObjs[curStep].transform.Find("Hand").gameObject.SetActive(true);
                         isClickBtnCutOutText = true;
                     }
                     if (isCanClickHandBtn)
