@@ -154,13 +154,13 @@ public class PartTimeViewItem : MonoBehaviour
         requestItem01_num.text = goalData.recount1.ToString();
         if (goalData.recount2 > 0)
         {
+            requestItem02_trans.gameObject.SetActive(true);
             requestItem02_icon.sprite =
                 ResourcesMgr.Instance.GetCatFeatureIcon(goalData.refeature2.ToString());
             requestItem02_num.text = goalData.recount2.ToString();
         }
         else
         {
-            // Hidden rows are not reactivated when a later job has a second requirement or reward.
             requestItem02_trans.gameObject.SetActive(false);
         }
 
@@ -168,6 +168,7 @@ public class PartTimeViewItem : MonoBehaviour
         rewardItem01_num.text = goalData.wagescount1.ToString();
         if (goalData.wagescount2 > 0)
         {
+            rewardItem02_trans.gameObject.SetActive(true);
             rewardItem02_icon.sprite = GetRewardIcon(goalData.wages2);
             rewardItem02_num.text = goalData.wagescount2.ToString();
         }
