@@ -214,9 +214,8 @@ public class PartTimeMediator : Mediator, IMediator
 
     private bool GetRefreshBtnState()
     {
-        // Throws if no job list has arrived yet, because currentPartTimeData is still null before
-        // the first GETLISTMSG.
-        int num = this.currentPartTimeData.Length;
+        // No job list yet (currentPartTimeData is null before the first GETLISTMSG) counts as none.
+        int num = (this.currentPartTimeData == null) ? 0 : this.currentPartTimeData.Length;
         if (num > 0)
         {
             for (int i = 0; i < num; i++)

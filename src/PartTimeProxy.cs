@@ -43,13 +43,17 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 	}
 
 	/// <summary>
-	/// The reward reply is forwarded first, then the rewarded job is dropped from the cached list
-	/// whatever the reply code; operateID is left unchanged.
+	/// The reward reply is forwarded first, then on success the rewarded job is dropped from the
+	/// cached list; operateID is left unchanged.
 	/// </summary>
 	private void GetRewardResponse(byte[] bytes)
 	{
 		PartTimeOperateResultS2C partTimeOperateResultS2C = NetMgr.Instance.DeSerializes<PartTimeOperateResultS2C>(bytes);
 		ApplicationFacade.Instance.SendNotification("MEDI_PARTTIMEVIEW_GETREWARD", partTimeOperateResultS2C);
+		if (partTimeOperateResultS2C.code != 1)
+		{
+			return;
+		}
 		List<PartTimeData> list = new List<PartTimeData>();
 		// Throws if no list has been received yet, because currentPartTimeMsgS2C is null until
 		// then.
@@ -101,7 +105,7 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 
 	/// <summary>
 	/// Orders jobs by state group: state 2 first, then states 0 and 3, then state 1. Within a group
-	/// the first sort by ascending ptjobid is meant to hold.
+	/// jobs keep ascending ptjobid.
 	/// </summary>
 	private PartTimeMsgS2C SortData(PartTimeMsgS2C data)
 	{
@@ -110,9 +114,7 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 		{
 			list.Add(data.data[i]);
 		}
-		// List.Sort is not stable, so the ptjobid order from this pass is not guaranteed to
-		// survive the second sort.
-		list.Sort((PartTimeData a, PartTimeData b) => (a.ptjobid <= b.ptjobid) ? -1 : 1);
+		list.Sort((PartTimeData a, PartTimeData b) => a.ptjobid.CompareTo(b.ptjobid));
 		list.Sort(delegate(PartTimeData a, PartTimeData b)
 		{
 			int num = 0;
@@ -142,8 +144,8 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 			{
 				num2 = 12;
 			}
-			// A higher rank comes first; equal ranks compare as 0.
-			return (num <= num2) ? ((num != num2) ? 1 : 0) : -1;
+			// A higher rank comes first; equal ranks keep ascending ptjobid, as List.Sort is not stable.
+			return (num <= num2) ? ((num != num2) ? 1 : a.ptjobid.CompareTo(b.ptjobid)) : -1;
 		});
 		data.data = list.ToArray();
 		return data;
