@@ -540,7 +540,7 @@ public class PersonMessageViewMediator
             int needs = getResMessage == null ? goalMsg.needs : getResMessage.needs;
             if (GlobalData.catCoinCount >= needs)
             {
-                string content = "是否消耗" + goalMsg.resource + "万喵币兑换" + goalMsg.resource + _personView.word.text + "？";
+                string content = "是否消耗" + Utils.Tools.UnitConversion(needs) + "喵币兑换" + goalMsg.resource + _personView.word.text + "？";
                 GameMgr.Instance.ShowMsgDialogView(DialogType.ALERT, "", content,
                 () =>
                 {
