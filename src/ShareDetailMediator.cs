@@ -113,6 +113,8 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
     {
         _view.go_share_panel.SetActive(false);
         _view.transSelectSharePanel.gameObject.SetActive(true);
+        if (tex_share_result != null)
+            UnityEngine.Object.Destroy(tex_share_result);
         tex_share_result = null;
     }
 
@@ -170,7 +172,9 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
     private void ReadScreenPixels()
     {
         var rect = new Rect(0, 0, Screen.width, Screen.height);
-        // RGB24 without mipmaps, sized to the full screen.
+        // RGB24 without mipmaps, sized to the full screen; the last share's texture is destroyed.
+        if (tex_share_result != null)
+            UnityEngine.Object.Destroy(tex_share_result);
         tex_share_result = new Texture2D((int) rect.width, (int) rect.height, TextureFormat.RGB24, false);
         tex_share_result.ReadPixels(rect, 0, 0);
         tex_share_result.Apply();

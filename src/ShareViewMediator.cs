@@ -160,6 +160,8 @@ public class ShareViewMediator : Mediator, IMediator
 
             if (notifyContentList.Count > 0)
             {
+                // A refresh may have left a shorter list than the saved index.
+                cacheIndex %= notifyContentList.Count;
                 msg = notifyContentList[cacheIndex];
 
                 // 回到开始位置
