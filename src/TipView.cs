@@ -73,6 +73,7 @@ public class TipView : UIView
             Utils.Timer.Instance.PauseTimer(updateTimer);
             while (activeMessageList.Count > 0)
             {
+                activeMessageList[0].item.SetActive(false);
                 receiveMessageList.Add(activeMessageList[0]);
                 activeMessageList.RemoveAt(0);
             }
@@ -80,7 +81,8 @@ public class TipView : UIView
         else
         {
             if (activeMessageList.Count <= 0) return;
-            for (int i = 0; i < activeMessageList.Count; i++)
+            // Backwards, as a message that fades out removes itself from the list.
+            for (int i = activeMessageList.Count - 1; i >= 0; i--)
             {
                 activeMessageList[i].update(0.05f);
             }
