@@ -1,6 +1,6 @@
 using LitJson;
 
-namespace LANLAZA.Data.LtiJson
+namespace LANLAZA.Data.LitJson
 {
 	internal enum Condition
 	{
