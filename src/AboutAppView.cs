@@ -19,13 +19,13 @@ public class AboutAppView : UIView
 
         // Registered after btnBack is found, because the mediator's OnRegister attaches its
         // listener to that button.
-        ApplicationFacade.Instance.RegisterMediator(new AboutAppMediator("ABOUTAPP_MEDIATOR", this));
+        ApplicationFacade.Instance.RegisterMediator(new AboutAppMediator(Mediators.ABOUTAPP_MEDIATOR, this));
     }
     public override void OnDestroy()
     {
         base.OnDestroy();
         // Must use the same name as the registration in OnInit.
-        ApplicationFacade.Instance.RemoveMediator("ABOUTAPP_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.ABOUTAPP_MEDIATOR);
     }
 
 

@@ -34,8 +34,8 @@ public class BindAccountMediator : Mediator, IMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add("SDK_GET_USER_INFO_MSG");
-        list.Add("SDK_BIND_INFO_RESULT_MSG");
+        list.Add(NotificationConstant.SDK_GET_USER_INFO_MSG);
+        list.Add(NotificationConstant.SDK_BIND_INFO_RESULT_MSG);
         return list;
     }
     /// 处理监听
@@ -43,7 +43,7 @@ public class BindAccountMediator : Mediator, IMediator
     {
         switch (notification.Name)
         {
-            case "SDK_GET_USER_INFO_MSG":
+            case NotificationConstant.SDK_GET_USER_INFO_MSG:
                 {
                     // Body must be an SDK_UserInfoBackMsg; bindw equal to "1" means the social
                     // account is linked.
@@ -76,7 +76,7 @@ public class BindAccountMediator : Mediator, IMediator
                     }
                     break;
                 }
-            case "SDK_BIND_INFO_RESULT_MSG":
+            case NotificationConstant.SDK_BIND_INFO_RESULT_MSG:
                 {
                     // After a bind result, user info is requested again so the screen updates
                     // through SDK_GET_USER_INFO_MSG.

@@ -38,8 +38,8 @@ public class BindAccountView : UIView
         TextWName.text = TextPhone.text = "未绑定";
         // The mediator is registered here and removed in OnDestroy under the same name; both must
         // match.
-        ApplicationFacade.Instance.RegisterMediator(new BindAccountMediator("BINDACCOUNT_MEDIATOR", this));
-        mediator = ApplicationFacade.Instance.RetrieveMediator("BINDACCOUNT_MEDIATOR") as BindAccountMediator;
+        ApplicationFacade.Instance.RegisterMediator(new BindAccountMediator(Mediators.BINDACCOUNT_MEDIATOR, this));
+        mediator = ApplicationFacade.Instance.RetrieveMediator(Mediators.BINDACCOUNT_MEDIATOR) as BindAccountMediator;
     }
 
     public override void LoadUI()
@@ -50,7 +50,7 @@ public class BindAccountView : UIView
     public override void OnDestroy()
     {
         base.OnDestroy();
-        ApplicationFacade.Instance.RemoveMediator("BINDACCOUNT_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.BINDACCOUNT_MEDIATOR);
     }
 
     public override void OnShow()

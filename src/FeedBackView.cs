@@ -95,7 +95,7 @@ public class FeedBackView : UIView
         }
         // Registered after all controls are found, so the mediator can wire them in OnRegister. It
         // is removed under the same name in OnDestroy.
-        ApplicationFacade.Instance.RegisterMediator(new FeedBackViewMediator("FEEDBACKVIEW_MEDIATOR", this));
+        ApplicationFacade.Instance.RegisterMediator(new FeedBackViewMediator(Mediators.FEEDBACKVIEW_MEDIATOR, this));
     }
 
     public override void LoadUI()
@@ -106,6 +106,6 @@ public class FeedBackView : UIView
     public override void OnDestroy()
     {
         base.OnDestroy();
-        ApplicationFacade.Instance.RemoveMediator("FEEDBACKVIEW_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.FEEDBACKVIEW_MEDIATOR);
     }
 }

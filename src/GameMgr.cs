@@ -42,7 +42,7 @@ public class GameMgr : MonoBehaviour
     void Start()
     {
         Application.targetFrameRate = 30;
-        ApplicationFacade.Instance.SendNotification("COMM_GAMEMGR_INIT");
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.COMM_GAMEMGR_INIT);
         SetScreeSize();
         StartCoroutine(GetSeverVersion());
     }
@@ -317,7 +317,7 @@ public class GameMgr : MonoBehaviour
 
     void OnDestroy()
     {
-        ApplicationFacade.Instance.RemoveMediator("GAMEMGR_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.GAMEMGR_MEDIATOR);
         NetMgr.Instance.OnDisable();
     }
 
@@ -341,7 +341,7 @@ public class GameMgr : MonoBehaviour
 
         msgHandleDic = new Dictionary<MsgNoS2C, List<MsgHandlerFun>>();
         msgWithIndexHandleDic = new Dictionary<MsgNoS2C, List<MsgWithIndexHandlerFun>>();
-        ApplicationFacade.Instance.RegisterMediator(new GameMgrMediator("GAMEMGR_MEDIATOR", this));
+        ApplicationFacade.Instance.RegisterMediator(new GameMgrMediator(Mediators.GAMEMGR_MEDIATOR, this));
         InitPrefsKey();
     }
 

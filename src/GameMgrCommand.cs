@@ -8,12 +8,12 @@ public class GameMgrCommand : SimpleCommand
     {
         string name = notification.Name;
 
-        if (name == "COMM_GAMEMGR_INIT")
+        if (name == NotificationConstant.COMM_GAMEMGR_INIT)
         {
             // Only the init notification is handled; it loads the login scene synchronously and
             // replaces every loaded scene.
             LoadSceneInfo info = new LoadSceneInfo(ESceneID.SCENE_LOGIN, LoadSceneType.SYNC, UnityEngine.SceneManagement.LoadSceneMode.Single);
-            SendNotification("MEDI_GAMEMGR_LOADSCENE", info);
+            SendNotification(NotificationConstant.MEDI_GAMEMGR_LOADSCENE, info);
 		}
     }
 }

@@ -11,12 +11,12 @@ public class LoginMgr : MonoBehaviour
 {
     void Awake()
     {
-        ApplicationFacade.Instance.RegisterMediator(new LoginMgrMediator("LOGIN_MEDIATOR", this));
+        ApplicationFacade.Instance.RegisterMediator(new LoginMgrMediator(Mediators.LOGIN_MGR_MEDIATOR, this));
         AudioSystem.Instance.PlayBgm("MusicRes/bgm");
     }
 
     void OnDestroy()
     {
-        ApplicationFacade.Instance.RemoveMediator("LOGIN_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.LOGIN_MGR_MEDIATOR);
     }
 }

@@ -26,10 +26,10 @@ public class LoginMgrMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add("MEDI_LOGIN_SWITCHHALLSCENE");
-        list.Add("MEDI_LOGIN_TOKENBACK");
-        list.Add("MEDI_LOGIN_LOADINGHALLSENCE");
-        list.Add("MEDI_LOGIN_SETTITLE");
+        list.Add(NotificationConstant.MEDI_LOGIN_SWITCHHALLSCENE);
+        list.Add(NotificationConstant.MEDI_LOGIN_TOKENBACK);
+        list.Add(NotificationConstant.MEDI_LOGIN_LOADINGHALLSENCE);
+        list.Add(NotificationConstant.MEDI_LOGIN_SETTITLE);
         return list;
     }
 
@@ -37,7 +37,7 @@ public class LoginMgrMediator : Mediator
     {
         base.OnRegister();
         View = UIManager.Instance.ShowUI(UIViewID.LOGIN_VIEW) as LoginView;
-        loginProxy = this.Facade.RetrieveProxy("LOGIN_PROXY") as LoginProxy;
+        loginProxy = this.Facade.RetrieveProxy(Proxys.LOGIN_PROXY) as LoginProxy;
         View.ButtonAddListening(View.StartGameBtn, ClickStartGame);
     }
 
@@ -62,17 +62,17 @@ public class LoginMgrMediator : Mediator
     {
         switch (notification.Name)
         {
-            case "MEDI_LOGIN_SWITCHHALLSCENE":
+            case NotificationConstant.MEDI_LOGIN_SWITCHHALLSCENE:
                 LoadSceneInfo hallSceneInfo = new LoadSceneInfo(ESceneID.SCENE_HALL, LoadSceneType.ASYNC, UnityEngine.SceneManagement.LoadSceneMode.Additive);
-                ApplicationFacade.Instance.SendNotification("MEDI_GAMEMGR_LOADSCENE", hallSceneInfo);
+                ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_GAMEMGR_LOADSCENE, hallSceneInfo);
                 break;
-            case "MEDI_LOGIN_TOKENBACK":
+            case NotificationConstant.MEDI_LOGIN_TOKENBACK:
                 GameMgr.Instance.StartCoroutine(GetLoginAddress());
                 break;
-            case "MEDI_LOGIN_LOADINGHALLSENCE":
+            case NotificationConstant.MEDI_LOGIN_LOADINGHALLSENCE:
                 LoadHallSence();
                 break;
-            case "MEDI_LOGIN_SETTITLE":
+            case NotificationConstant.MEDI_LOGIN_SETTITLE:
                 SetLoginTitle();
                 break;
         }
@@ -111,9 +111,9 @@ public class LoginMgrMediator : Mediator
             LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
             if (jd["code"].ToString() == "200")
             {
-                string[] st = jd["data"]["socketAdr"].ToString().Split(':');
-                CustomData.LoginServer = st[0];
-                CustomData.LoginPort = int.Parse(st[1]);
+                string[] address = jd["data"]["socketAdr"].ToString().Split(':');
+                CustomData.LoginServer = address[0];
+                CustomData.LoginPort = int.Parse(address[1]);
                 GlobalData.isCommit = int.Parse(jd["data"]["decenter"].ToString()) == 0;
                 if (jd["data"]["appAddress"] != null)
                 {
@@ -186,6 +186,6 @@ public class LoginMgrMediator : Mediator
     public void LoadHallSence()
     {
         LoadSceneInfo hallSceneInfo = new LoadSceneInfo(ESceneID.SCENE_HALL, LoadSceneType.SYNC, UnityEngine.SceneManagement.LoadSceneMode.Single);
-        SendNotification("MEDI_GAMEMGR_LOADSCENE", hallSceneInfo);
+        SendNotification(NotificationConstant.MEDI_GAMEMGR_LOADSCENE, hallSceneInfo);
     }
 }

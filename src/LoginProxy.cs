@@ -44,7 +44,7 @@ public class LoginProxy : PureMVC.Patterns.Proxy
 			// separately; for example, yugan 500 with offlineaward 120 stores 380.
 			GlobalData.fishCountTotal = loginMsgS2C.yugan - loginMsgS2C.offlineaward;
 			GlobalData.furnitureCountTotal = loginMsgS2C.furniturefund;
-			HallProxy hallProxy = ApplicationFacade.Instance.RetrieveProxy("HALL_PROXY") as HallProxy;
+			HallProxy hallProxy = ApplicationFacade.Instance.RetrieveProxy(Proxys.HALL_PROXY) as HallProxy;
 			// A missing or empty cat list is only logged; HallProxy keeps whatever list it already
 			// held.
 			if (loginMsgS2C.catdata == null || loginMsgS2C.catdata.Count == 0)
@@ -75,9 +75,9 @@ public class LoginProxy : PureMVC.Patterns.Proxy
 			// Outside the Hall scene this is a fresh login, so the hall is loaded and ENTER_GAME
 			// is reported to the SDK; inside Hall it is a re-login and only the coin display is
 			// refreshed.
-			if (SceneManager.GetActiveScene().name != "Hall")
+			if (SceneManager.GetActiveScene().name != SceneName.HALL)
 			{
-				this.SendNotification("MEDI_LOGIN_LOADINGHALLSENCE");
+				this.SendNotification(NotificationConstant.MEDI_LOGIN_LOADINGHALLSENCE);
 				AndroidSdkInterface.GameDataManager(json);
 			}
 			else
@@ -86,7 +86,7 @@ public class LoginProxy : PureMVC.Patterns.Proxy
 				{
 					type = 20002
 				};
-				ApplicationFacade.Instance.SendNotification("COMMON_ADDCOIN", vo);
+				ApplicationFacade.Instance.SendNotification(NotificationConstant.COMMON_ADDCOIN, vo);
 			}
 			// New users are reported a second time as CREATE_ROLE, reusing the same message with
 			// only the type changed.
@@ -108,7 +108,7 @@ public class LoginProxy : PureMVC.Patterns.Proxy
 			// Reset only after a successful login.
 			NetMgr.Instance.connectTimes = 0;
 		}
-		else if (SceneManager.GetActiveScene().name == "Hall")
+		else if (SceneManager.GetActiveScene().name == SceneName.HALL)
 		{
 			// Set before stopping the connection so the stop is treated as a deliberate exit.
 			GlobalData.isInitiativeExitGame = true;
@@ -116,7 +116,7 @@ public class LoginProxy : PureMVC.Patterns.Proxy
 			GameMgr.Instance.ShowMsgDialogView(DialogType.ALERT, "温馨提示", loginMsgS2C.msg, delegate
 			{
 				LoadSceneInfo vo = new LoadSceneInfo(ESceneID.SCENE_LOGIN, LoadSceneType.SYNC, LoadSceneMode.Single);
-				ApplicationFacade.Instance.SendNotification("MEDI_GAMEMGR_LOADSCENE", vo);
+				ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_GAMEMGR_LOADSCENE, vo);
 			}, null, "", false);
 		}
 		else

@@ -151,7 +151,7 @@ public class LoginView : UIView
         ButtonAddListening(watchAdsButton, () =>
         {
             string onestep = viewRoot.transform.Find("Debuglogin/AdsInputField").GetComponent<InputField>().text;
-            AndroidSdkInterface.watchAds( AdsUseId.GetCatHouse,4);
+            AndroidSdkInterface.watchAds( AdsUseId.GetCatHouse,GameAdsType.AD_ASSIST);
         });
         sdkloginToggle.isOn = false;
         sdkloginToggle.onValueChanged.AddListener(isOn =>
@@ -218,7 +218,7 @@ public class LoginView : UIView
             LitJson.JsonData jd = LitJson.JsonMapper.ToObject(webRequest.downloadHandler.text);
             if (jd["code"].ToString() == "200")
             {
-                string st = jd["data"]["fileName"].ToString();
+                string fileName = jd["data"]["fileName"].ToString();
                 version = jd["data"]["version"].ToString();
                 Debug.LogError("服务器版本为：  " + version + "  本地版本为：  " + GlobalData.severVersion);
                 if (version != GlobalData.severVersion)

@@ -35,7 +35,7 @@ public class SDKManage : MonoBehaviour
         GlobalData.phoneband = msg.phoneband;
 
         //进入游戏账号
-        ApplicationFacade.Instance.SendNotification("MEDI_LOGIN_TOKENBACK");
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_LOGIN_TOKENBACK);
     }
     #endregion
     #region 观看广告结果返回
@@ -48,7 +48,7 @@ public class SDKManage : MonoBehaviour
         SDK_watchAds msg = JsonUtility.FromJson<SDK_watchAds>(str);
         // Only this exact code and type pair counts as a finished ad; anything else is handled as
         // a failure.
-        if (msg.adCode == 8046&&msg.type==4)
+        if (msg.adCode == 8046&&msg.type==GameAdsType.AD_ASSIST)
         {
             AdsInfo adInfo = new AdsInfo
             {
@@ -61,7 +61,7 @@ public class SDKManage : MonoBehaviour
             // notification is sent.
             NetMgr.Instance.SendBuff<AdsInfo>(MsgNoC2S.C2S_ADSSTATISTICS.GetHashCode(), adInfo, 0, true);
             Debug.LogError("看广告成功返回======="+GlobalData.currentAdsID);
-            ApplicationFacade.Instance.SendNotification("MEDI_SUCCESS_WATCHADS");
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_SUCCESS_WATCHADS);
         }
         else
         {
@@ -86,8 +86,8 @@ public class SDKManage : MonoBehaviour
         {
             title = "申请成功";
             content = "我们将尽快为您处理";
-            CoinItem item = new CoinItem { type = 2, value = 0 };
-            ApplicationFacade.Instance.SendNotification("COMMON_ADDCOIN", item);
+            CoinItem item = new CoinItem { type = CatCoinType.CATBI, value = 0 };
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.COMMON_ADDCOIN, item);
         }
         else
         {
@@ -114,19 +114,19 @@ public class SDKManage : MonoBehaviour
     private void bindWechatBack(string str)
     {
         SDK_BackMsg msg = JsonUtility.FromJson<SDK_BackMsg>(str);
-        string t_str = "";
+        string tipText = "";
         // Only status 1 notifies listeners; any other status shows the SDK's own message.
         if (msg.status == 1)
         {
-            t_str = "绑定成功";
-            ApplicationFacade.Instance.SendNotification("SDK_BIND_INFO_RESULT_MSG");
+            tipText = "绑定成功";
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.SDK_BIND_INFO_RESULT_MSG);
         }
         else
         {
-            t_str = "绑定失败";
-            t_str = msg.msg;
+            tipText = "绑定失败";
+            tipText = msg.msg;
         }
-        ((TipView)UIManager.Instance.ShowUI(UIViewID.TIP_VIEW)).TipStr = t_str;
+        ((TipView)UIManager.Instance.ShowUI(UIViewID.TIP_VIEW)).TipStr = tipText;
     }
     #endregion
     #region 绑定手机号回调
@@ -137,18 +137,18 @@ public class SDKManage : MonoBehaviour
     private void bindPhoneBack(string str)
     {
         SDK_BackMsg msg = JsonUtility.FromJson<SDK_BackMsg>(str);
-        string t_str = "";
+        string tipText = "";
         if (msg.status == 1)
         {
-            t_str = "绑定成功！";
-            ApplicationFacade.Instance.SendNotification("SDK_BIND_INFO_RESULT_MSG");
+            tipText = "绑定成功！";
+            ApplicationFacade.Instance.SendNotification(NotificationConstant.SDK_BIND_INFO_RESULT_MSG);
         }
         else
         {
-            t_str = "绑定失败！";
-            t_str = msg.msg;
+            tipText = "绑定失败！";
+            tipText = msg.msg;
         }
-        ((TipView)UIManager.Instance.ShowUI(UIViewID.TIP_VIEW)).TipStr = t_str;
+        ((TipView)UIManager.Instance.ShowUI(UIViewID.TIP_VIEW)).TipStr = tipText;
     }
     #endregion
     #region 通知服务器重新分享回调 分享到微信
@@ -191,7 +191,7 @@ public class SDKManage : MonoBehaviour
     {
         // The parsed message is passed as the notification body.
         SDK_UserInfoBackMsg msg = JsonUtility.FromJson<SDK_UserInfoBackMsg>(str);
-        ApplicationFacade.Instance.SendNotification("SDK_GET_USER_INFO_MSG", msg);
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.SDK_GET_USER_INFO_MSG, msg);
     }
     #endregion
 
@@ -230,7 +230,7 @@ public class SDKManage : MonoBehaviour
         Texture2D tx = new Texture2D(213, 90);
         tx.LoadImage(imgBytes);
         GameMgr.Instance.LoginTitle = Sprite.Create(tx, new Rect(0, 0, tx.width, tx.height), new Vector2(.5f, .5f));
-        ApplicationFacade.Instance.SendNotification("MEDI_LOGIN_SETTITLE");
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_LOGIN_SETTITLE);
     }
     #endregion 
 
