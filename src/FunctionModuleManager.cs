@@ -95,10 +95,10 @@ public class FunctionModuleManager : MonoBehaviour
         foreach (var functionalMsg in functionalModules)
         {
             // Module ids with no matching icon return null and are skipped.
-            Transform transform = GetFunctionIconByID(functionalMsg.moduleid.ToString());
-            if (transform != null)
+            Transform icon = GetFunctionIconByID(functionalMsg.moduleid.ToString());
+            if (icon != null)
             {
-                transform.gameObject.SetActive(true);
+                icon.gameObject.SetActive(true);
             }
         }
     }
@@ -162,13 +162,13 @@ public class FunctionModuleManager : MonoBehaviour
         // id must be numeric, or int.Parse throws; unknown ids return null.
         switch (int.Parse(id))
         {
-            case 60001:
+            case FuntionModuleId.dailyTask:
                 trans = transTaskBtn;
                 break;
-            case 60002:
+            case FuntionModuleId.dailySign:
                 trans = transSignBtn;
                 break;
-            case 60003:
+            case FuntionModuleId.lottery:
                 trans = transLuckyBtn;
                 break;
         }

@@ -19,14 +19,14 @@ public class ObjectPoolingManage
         }
     }
     Dictionary<string, PoolItem> keyValuePairs = new Dictionary<string, PoolItem>();
-    object obj = new object();
+    object syncRoot = new object();
     private ObjectPoolingManage()
     {
         Init();
     }
     public GameObject GetObj(string name,Transform root)
     {
-        lock (obj)
+        lock (syncRoot)
         {
             if (keyValuePairs.ContainsKey(name))
             {
@@ -114,9 +114,9 @@ public class PoolItem
         else
         {
             // An empty list loads and instantiates a new copy under root.
-            GameObject gameObj = Resources.Load<GameObject>(path);
-            game = GameObject.Instantiate<GameObject>(gameObj, root);
-            game.name = gameObj.name;
+            GameObject prefab = Resources.Load<GameObject>(path);
+            game = GameObject.Instantiate<GameObject>(prefab, root);
+            game.name = prefab.name;
         }
         return game;
     }

@@ -31,15 +31,15 @@ public class ParMove : MonoBehaviour
 
     void Start()
     {
-        Vector3 vector = this.transform.position;
+        Vector3 position = this.transform.position;
         //target距离屏幕的坐标
         Vector3 endpos = Camera.main.ScreenToViewportPoint(target.position);
         //物体距离camera的深度
-        Vector3 thisScreenPos = _camera.WorldToViewportPoint(new Vector3(0, 0, vector.z));
+        Vector3 thisScreenPos = _camera.WorldToViewportPoint(new Vector3(0, 0, position.z));
         //把物体离屏幕的距离与z轴深度传给摄像机
         Vector3 viewportPoint = _camera.ViewportToWorldPoint(new Vector3(endpos.x, endpos.y, thisScreenPos.z));
         // Keeps this object's own z so particles move within their plane.
-        viewportPos = new Vector3(viewportPoint.x, viewportPoint.y, vector.z);
+        viewportPos = new Vector3(viewportPoint.x, viewportPoint.y, position.z);
     }
 
     // Update is called once per frame

@@ -23,7 +23,7 @@ public class TipView : UIView
 
     private Text tipText;
     private CanvasGroup canvasGroup;
-    private object obj = new object();
+    private object syncRoot = new object();
 
     private int timeId;
 
@@ -101,7 +101,7 @@ public class TipView : UIView
 
     void SendTip(string str)
     {
-        lock (obj)
+        lock (syncRoot)
         {
             MessageItem message;
             if (receiveMessageList.Count > 0)
@@ -137,7 +137,7 @@ public class MessageItem
     public string txt
     {
         get { return text.text; }
-        set { text.text = text1.text = value; }
+        set { text.text = itemText.text = value; }
     }
 
     public float alphaValue
@@ -159,9 +159,9 @@ public class MessageItem
     private List<MessageItem> receiveMessageList;
     private List<MessageItem> activeMessageList;
 
-    private float _currentTime;
+    private float fadePerSecond;
     private Text text;
-    private Text text1;
+    private Text itemText;
     public CanvasGroup group;
     Tweener tweener;
     public MessageItem(float maxTime, CanvasGroup group, List<MessageItem> activeMessageList, List<MessageItem> receiveMessageList)
@@ -170,8 +170,8 @@ public class MessageItem
         item.SetActive(false);
         this.item = item;
         text = item.transform.Find("Text").GetComponent<Text>();
-        text1 = item.GetComponent<Text>();
-        _currentTime = 1 / maxTime;
+        itemText = item.GetComponent<Text>();
+        fadePerSecond = 1 / maxTime;
         this.group = item.GetComponent<CanvasGroup>();
         this.activeMessageList = activeMessageList;
         this.receiveMessageList = receiveMessageList;
@@ -192,7 +192,7 @@ public class MessageItem
     public void update(float time)
     {
         if (!item.activeSelf) return;
-        alphaValue -= _currentTime * time;
+        alphaValue -= fadePerSecond * time;
     }
 
     public void move()
