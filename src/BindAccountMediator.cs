@@ -47,10 +47,10 @@ public class BindAccountMediator : Mediator, IMediator
                 {
                     // Body must be an SDK_UserInfoBackMsg; bindw equal to "1" means the social
                     // account is linked.
-                    SDK_UserInfoBackMsg bm = (SDK_UserInfoBackMsg)notification.Body;
-                    if (bm.bindw == "1")
+                    SDK_UserInfoBackMsg userInfo = (SDK_UserInfoBackMsg)notification.Body;
+                    if (userInfo.bindw == "1")
                     {
-                        View.TextWName.text = bm.wname;
+                        View.TextWName.text = userInfo.wname;
                         View.WBindBtn.gameObject.SetActive(false);
                         View.GoWNameBinded.gameObject.SetActive(true);
                     }
@@ -62,7 +62,7 @@ public class BindAccountMediator : Mediator, IMediator
                     }
                     // An empty phone string means unlinked; a null phone is treated as linked and
                     // shown as empty text.
-                    if (bm.phone == "")
+                    if (userInfo.phone == "")
                     {
                         View.TextPhone.text = "未绑定";
                         View.PhoneBindBtn.gameObject.SetActive(true);
@@ -70,7 +70,7 @@ public class BindAccountMediator : Mediator, IMediator
                     }
                     else
                     {
-                        View.TextPhone.text = bm.phone;
+                        View.TextPhone.text = userInfo.phone;
                         View.PhoneBindBtn.gameObject.SetActive(false);
                         View.GoPhoneBinded.gameObject.SetActive(true);
                     }

@@ -39,7 +39,7 @@ public class ConcurrentLinkedQueue<T>
     }
     public void Enqueue(T item)
     {
-        Node nn = new Node(item, null);
+        Node newNode = new Node(item, null);
         while (true)
         {
             Node t = _tail;
@@ -53,13 +53,13 @@ public class ConcurrentLinkedQueue<T>
 
                     // Link the new node only if t.Next is still null; if another thread linked
                     // first, retry from a fresh tail.
-                    if (Interlocked.CompareExchange<Node>(ref t.Next, nn, n) != n)
+                    if (Interlocked.CompareExchange<Node>(ref t.Next, newNode, n) != n)
                     {
                         continue;
                     }
                     // This may fail harmlessly: if another thread already moved _tail, it is left
                     // as is.
-                    Interlocked.CompareExchange<Node>(ref _tail, nn, t);
+                    Interlocked.CompareExchange<Node>(ref _tail, newNode, t);
                     break;
                 }
                 else
@@ -119,10 +119,10 @@ public class ConcurrentLinkedQueue<T>
     {
         using (TextReader reader = File.OpenText(fileName))
         {
-            string s;
-            while ((s = reader.ReadLine()) != null)
+            string line;
+            while ((line = reader.ReadLine()) != null)
             {
-                yield return s;
+                yield return line;
             }
         }
     }
@@ -130,9 +130,9 @@ public class ConcurrentLinkedQueue<T>
 
     private void GetFileText(string fileName)
     {
-        foreach (string s in ReadLines(fileName))
+        foreach (string line in ReadLines(fileName))
         {
-            Debug.LogError(s);
+            Debug.LogError(line);
         }
     }
 

@@ -131,10 +131,10 @@ public class GameMgr : MonoBehaviour
         }
         if (!strDirectory.EndsWith("/"))
             strDirectory += "/";
-        using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipedFile)))
+        using (ZipInputStream zipStream = new ZipInputStream(File.OpenRead(zipedFile)))
         {
             ZipEntry theEntry;
-            while ((theEntry = s.GetNextEntry()) != null)
+            while ((theEntry = zipStream.GetNextEntry()) != null)
             {
                 string directoryName = "";
                 string pathToZip = "";
@@ -161,7 +161,7 @@ public class GameMgr : MonoBehaviour
                             byte[] data = new byte[2048];
                             while (true)
                             {
-                                size = s.Read(data, 0, data.Length);
+                                size = zipStream.Read(data, 0, data.Length);
                                 if (size > 0)
                                 {
 
@@ -177,7 +177,7 @@ public class GameMgr : MonoBehaviour
                     }
                 }
             }
-            s.Close();
+            zipStream.Close();
         }
     }
 

@@ -79,8 +79,7 @@ public class UserDataEditPanel : MonoBehaviour
         // Yugan is parsed as double, so it accepts fractions; the other fields must be whole
         // numbers within int range.
         EditDataC2S c2SMsg = new EditDataC2S() {level=int.Parse(inputField_level.text),experience=int.Parse(inputField_exp.text),yugan=double.Parse(inputField_y.text),coin=int.Parse(inputField_c.text)};
-        // GetHashCode of an int returns the same value, so this sends under 1001.
-        NetMgr.Instance.SendBuff<EditDataC2S>(MSG_NO.GetHashCode(), c2SMsg);
+        NetMgr.Instance.SendBuff<EditDataC2S>(MSG_NO, c2SMsg);
 
     }
 

@@ -337,7 +337,7 @@ namespace Platform.Utils
             }
         }
         //根据等级获取其下的功能表
-        public FunctionalModuleMessage GetFunctionalModuleByGrade(string num)
+        public FunctionalModuleMessage GetFunctionalModuleByGrade(string level)
         {
             if (functionalModuleTable == null)
             {
@@ -351,9 +351,9 @@ namespace Platform.Utils
 
             foreach (var item in functionalModuleTable.DataList)
             {
-                // Compares as text, so num must match the printed unlock level exactly, for
+                // Compares as text, so level must match the printed unlock level exactly, for
                 // example "5" but not "05".
-                if (item.unlocklevel.ToString() == num)
+                if (item.unlocklevel.ToString() == level)
                 {
                     return item;
                 }
@@ -363,7 +363,7 @@ namespace Platform.Utils
         }
 
         //根据等级获取小于等于该等级的功能表
-        public List<FunctionalModuleMessage> GetUnlockFunctionalListByGrade(int num)
+        public List<FunctionalModuleMessage> GetUnlockFunctionalListByGrade(int level)
         {
             if (functionalModuleTable == null)
             {
@@ -378,8 +378,8 @@ namespace Platform.Utils
             var list = new List<FunctionalModuleMessage>();
             foreach (var item in functionalModuleTable.DataList)
             {
-                // Includes every module whose unlock level is at or below num, in table order.
-                if (item.unlocklevel <= num)
+                // Includes every module whose unlock level is at or below level, in table order.
+                if (item.unlocklevel <= level)
                 {
                     list.Add(item);
                 }
@@ -435,7 +435,7 @@ namespace Platform.Utils
         }
 
         //根据等级猫咪的名字信息
-        public CatNameMessage GetCatNameByGrade(string num)
+        public CatNameMessage GetCatNameByGrade(string level)
         {
             if (catNameTable == null)
             {
@@ -449,7 +449,7 @@ namespace Platform.Utils
             }
             foreach (var item in catNameTable.DataList)
             {
-                if (item.unlocklevel.ToString() == num)
+                if (item.unlocklevel.ToString() == level)
                 {
                     return item;
                 }
