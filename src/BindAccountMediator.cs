@@ -34,8 +34,8 @@ public class BindAccountMediator : Mediator, IMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add("SDK_GET_USER_INFO_MSG");
-        list.Add("SDK_BIND_INFO_RESULT_MSG");
+        list.Add(NotificationConstant.SDK_GET_USER_INFO_MSG);
+        list.Add(NotificationConstant.SDK_BIND_INFO_RESULT_MSG);
         return list;
     }
     /// 处理监听
@@ -43,14 +43,14 @@ public class BindAccountMediator : Mediator, IMediator
     {
         switch (notification.Name)
         {
-            case "SDK_GET_USER_INFO_MSG":
+            case NotificationConstant.SDK_GET_USER_INFO_MSG:
                 {
                     // Body must be an SDK_UserInfoBackMsg; bindw equal to "1" means the social
                     // account is linked.
-                    SDK_UserInfoBackMsg bm = (SDK_UserInfoBackMsg)notification.Body;
-                    if (bm.bindw == "1")
+                    SDK_UserInfoBackMsg userInfo = (SDK_UserInfoBackMsg)notification.Body;
+                    if (userInfo.bindw == "1")
                     {
-                        View.TextWName.text = bm.wname;
+                        View.TextWName.text = userInfo.wname;
                         View.WBindBtn.gameObject.SetActive(false);
                         View.GoWNameBinded.gameObject.SetActive(true);
                     }
@@ -62,7 +62,7 @@ public class BindAccountMediator : Mediator, IMediator
                     }
                     // An empty phone string means unlinked; a null phone is treated as linked and
                     // shown as empty text.
-                    if (bm.phone == "")
+                    if (userInfo.phone == "")
                     {
                         View.TextPhone.text = "未绑定";
                         View.PhoneBindBtn.gameObject.SetActive(true);
@@ -70,13 +70,13 @@ public class BindAccountMediator : Mediator, IMediator
                     }
                     else
                     {
-                        View.TextPhone.text = bm.phone;
+                        View.TextPhone.text = userInfo.phone;
                         View.PhoneBindBtn.gameObject.SetActive(false);
                         View.GoPhoneBinded.gameObject.SetActive(true);
                     }
                     break;
                 }
-            case "SDK_BIND_INFO_RESULT_MSG":
+            case NotificationConstant.SDK_BIND_INFO_RESULT_MSG:
                 {
                     // After a bind result, user info is requested again so the screen updates
                     // through SDK_GET_USER_INFO_MSG.

@@ -42,7 +42,7 @@ public class GameMgr : MonoBehaviour
     void Start()
     {
         Application.targetFrameRate = 30;
-        ApplicationFacade.Instance.SendNotification("COMM_GAMEMGR_INIT");
+        ApplicationFacade.Instance.SendNotification(NotificationConstant.COMM_GAMEMGR_INIT);
         SetScreeSize();
         StartCoroutine(GetSeverVersion());
     }
@@ -131,10 +131,10 @@ public class GameMgr : MonoBehaviour
         }
         if (!strDirectory.EndsWith("/"))
             strDirectory += "/";
-        using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipedFile)))
+        using (ZipInputStream zipStream = new ZipInputStream(File.OpenRead(zipedFile)))
         {
             ZipEntry theEntry;
-            while ((theEntry = s.GetNextEntry()) != null)
+            while ((theEntry = zipStream.GetNextEntry()) != null)
             {
                 string directoryName = "";
                 string pathToZip = "";
@@ -161,7 +161,7 @@ public class GameMgr : MonoBehaviour
                             byte[] data = new byte[2048];
                             while (true)
                             {
-                                size = s.Read(data, 0, data.Length);
+                                size = zipStream.Read(data, 0, data.Length);
                                 if (size > 0)
                                 {
 
@@ -177,7 +177,7 @@ public class GameMgr : MonoBehaviour
                     }
                 }
             }
-            s.Close();
+            zipStream.Close();
         }
     }
 
@@ -317,7 +317,7 @@ public class GameMgr : MonoBehaviour
 
     void OnDestroy()
     {
-        ApplicationFacade.Instance.RemoveMediator("GAMEMGR_MEDIATOR");
+        ApplicationFacade.Instance.RemoveMediator(Mediators.GAMEMGR_MEDIATOR);
         NetMgr.Instance.OnDisable();
     }
 
@@ -341,7 +341,7 @@ public class GameMgr : MonoBehaviour
 
         msgHandleDic = new Dictionary<MsgNoS2C, List<MsgHandlerFun>>();
         msgWithIndexHandleDic = new Dictionary<MsgNoS2C, List<MsgWithIndexHandlerFun>>();
-        ApplicationFacade.Instance.RegisterMediator(new GameMgrMediator("GAMEMGR_MEDIATOR", this));
+        ApplicationFacade.Instance.RegisterMediator(new GameMgrMediator(Mediators.GAMEMGR_MEDIATOR, this));
         InitPrefsKey();
     }
 
