@@ -10,7 +10,7 @@ public class GuideMessage
     public int id;
 
     /// <summary>
-    /// 对话内容 ("n" marks a line break)
+    /// 对话内容 ("\n" marks a line break)
     /// </summary>
     public string dialoguecontent;
 }
