@@ -116,7 +116,7 @@ public class HallMgr : MonoBehaviour
             Invoke("DelayInitCatMode", 0.5f);
             // Sends a coin notification with value 0 and type 2.
             CoinItem coin = new CoinItem();
-            coin.type = 2;
+            coin.type = CatCoinType.CATBI;
             coin.value = 0;
             ApplicationFacade.Instance.SendNotification(NotificationConstant.COMMON_ADDCOIN, coin);
             
@@ -228,8 +228,8 @@ public class HallMgr : MonoBehaviour
         Timer.Instance.AddTimer(0f, 1, 0.5f, delegate ()
         {
             CoinAnimatView view = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-            var v3 = camera.WorldToScreenPoint(point);
-            view.SetView(v3, 1, number);
+            var screenPoint = camera.WorldToScreenPoint(point);
+            view.SetView(screenPoint, BonusType.YUGAN, number);
         });
     }
 
@@ -304,21 +304,21 @@ public class HallMgr : MonoBehaviour
         {
             return;
         }
-        Vector3 wastePoint = GridControl.Instance.GetSpaceLocal(new Vector2(2, 2));
-        if (wastePoint == new Vector3(0, 0, 1))
+        Vector3 giftPoint = GridControl.Instance.GetSpaceLocal(new Vector2(2, 2));
+        if (giftPoint == new Vector3(0, 0, 1))
         {
             return;
         }
         GameObject giftObj = ObjectPoolingManage.instance.GetObj("giftEffect", hallSceneRoot);
-        giftObj.transform.position = wastePoint;
+        giftObj.transform.position = giftPoint;
 
         // The gift prefab nests its UI one level deeper ("giftEffect/UI") than the litter prefab
         // does.
-        Camera wasteCamera = giftObj.transform.Find("giftEffect/UI").GetComponent<Canvas>().worldCamera;
+        Camera giftCamera = giftObj.transform.Find("giftEffect/UI").GetComponent<Canvas>().worldCamera;
         Button btn = giftObj.transform.Find("giftEffect/UI/ClickBtn").GetComponent<Button>();
         // Same pooled-instance rule as for litter: the camera and listener are set up only on
         // first use.
-        if (wasteCamera == null)
+        if (giftCamera == null)
         {
             giftObj.transform.Find("giftEffect/UI").GetComponent<Canvas>().worldCamera = camera;
             HallView.ButtonAddListening(btn,
@@ -396,8 +396,8 @@ public class HallMgr : MonoBehaviour
     {
 
         CoinAnimatView view = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-        var v3 = camera.WorldToScreenPoint(point);
-        view.SetView(v3, 2, number);
+        var screenPoint = camera.WorldToScreenPoint(point);
+        view.SetView(screenPoint, 2, number);
     }
 
     /// <summary>
@@ -413,8 +413,8 @@ public class HallMgr : MonoBehaviour
         NetMgr.Instance.SendBuff(MsgNoC2S.C2S_GETGIFTREWARDDOUBLE.GetHashCode(), requestData);
 
         CoinAnimatView view = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-        var v3 = camera.WorldToScreenPoint(point);
-        view.SetView(v3, 2, number * 2);
+        var screenPoint = camera.WorldToScreenPoint(point);
+        view.SetView(screenPoint, 2, number * 2);
     }
 
 
@@ -431,7 +431,7 @@ public class HallMgr : MonoBehaviour
         };
 
         ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_HALL_GIFTADSBACK, adsCallBack);
-        AndroidSdkInterface.watchAds(AdsUseId.GiftReward, 4);
+        AndroidSdkInterface.watchAds(AdsUseId.GiftReward, GameAdsType.AD_ASSIST);
     }
 
     private void GiftWatchAdsCallBack(List<DoubleRewardItemData> rewardList, Vector3 point)
