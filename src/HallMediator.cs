@@ -174,7 +174,7 @@ public class HallMediator : Mediator
     private void OnofflineawardBtnClick()
     {
         View.HallView.OfflineawardObj.SetActive(false);
-        (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(offlineaward, 1);
+        (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(offlineaward, BonusType.YUGAN);
         // closeOfflineViewTimeId is only nonzero after ShowOfflineAward has run once. Both timers
         // are cancelled so the auto-close cannot fire after a manual choice and grant the reward
         // again.
@@ -183,7 +183,7 @@ public class HallMediator : Mediator
             Timer.Instance.CancelTimer(offlineTextTimeId);
             Timer.Instance.CancelTimer(closeOfflineViewTimeId);
         }
-        AndroidSdkInterface.watchAds(AdsUseId.OfflineRewardDouble,4);
+        AndroidSdkInterface.watchAds(AdsUseId.OfflineRewardDouble,GameAdsType.AD_ASSIST);
 
         
     }
@@ -194,8 +194,8 @@ public class HallMediator : Mediator
         // view instead of being added to fishCountTotal here. The 5-second auto-close timer also
         // calls this method.
         GlobalData.offsetFishCount = offlineaward;
-        CoinAnimatView p = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-        p.SetView(offlineaward, 1);
+        CoinAnimatView coinView = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
+        coinView.SetView(offlineaward, BonusType.YUGAN);
 
         View.HallView.OfflineawardObj.SetActive(false);
         if (closeOfflineViewTimeId != 0)
@@ -282,10 +282,10 @@ public class HallMediator : Mediator
                 View.HallView.PackageView.SetActive(true);
                 break;
             case "MEDI_HALL_GIFTADSBACK":
-                GiftAdsCallBack c = notification.Body as GiftAdsCallBack;
+                GiftAdsCallBack adsCallBack = notification.Body as GiftAdsCallBack;
                 // Keeps only the latest callback. SuccussWatchAds runs it once for a GiftReward ad
                 // and then clears it.
-                this.GiftAdsCallBack = c.callBack;
+                this.GiftAdsCallBack = adsCallBack.callBack;
                 break;
             case "MEDI_INIT_ARRANGEMENTFURNITUREVIEW":
                 FurnitureMagage.Instance.RefreshFurnitureValue();
@@ -324,11 +324,11 @@ public class HallMediator : Mediator
         }
         View.HallView.UpgradeFishCountTs.gameObject.SetActive(true);
         int idex = GetLowUpgradeId();
-        string temp = Tools.UnitConversion(GetUpgradeCatNeedFish(catMessages[idex].catid, catMessages[idex].catlevel), 2);
+        string needFishText = Tools.UnitConversion(GetUpgradeCatNeedFish(catMessages[idex].catid, catMessages[idex].catlevel), 2);
         // Moves the hint left by 5 units per character so longer values stay clear of the anchor.
         // A 4-character value sits at x = -30.
-        View.HallView.UpgradeFishCountTs.localPosition = new Vector2(-10 - 5 * temp.Length, View.HallView.UpgradeFishCountTs.localPosition.y);
-        View.HallView.UpgradeNeedFish.text = temp;
+        View.HallView.UpgradeFishCountTs.localPosition = new Vector2(-10 - 5 * needFishText.Length, View.HallView.UpgradeFishCountTs.localPosition.y);
+        View.HallView.UpgradeNeedFish.text = needFishText;
     }
 
     /* 返回已解锁未满级的最低等级猫的下标
@@ -461,16 +461,16 @@ public class HallMediator : Mediator
     /// </summary>
     void CheckRedPoint()
     {
-        bool tempValue = true;
+        bool noRedPoint = true;
         int unlockCatNum = 0;
         for (int i = 0; i < catMessages.Count; i++)
         {
             if (catMessages[i].state == 1)
                 unlockCatNum++;
-            tempValue &= catMessages[i].state != 2;
+            noRedPoint &= catMessages[i].state != 2;
         }
-        tempValue |= unlockCatNum >= GlobalData.catHouseCount;
-        if (tempValue)
+        noRedPoint |= unlockCatNum >= GlobalData.catHouseCount;
+        if (noRedPoint)
         {
             ApplicationFacade.Instance.SendNotification("MEDI_FUNCTION_RED_POINT", new RedPointInfo() { cat = 0 });
         }
@@ -562,12 +562,12 @@ public class HallMediator : Mediator
         if (GlobalData.currentAdsID == AdsUseId.AddSpeed)
         {
             GlobalData.currentAdsID = AdsUseId.NONE;
-            long getsswh = TimeHandle.Instance.GetTimeStamp();
+            long startTimeStamp = TimeHandle.Instance.GetTimeStamp();
             QuilkMsgC2S t = new QuilkMsgC2S();
             t.userid = GlobalData.UserName;
             // The boost start time goes to the server as a timestamp string. The boost itself
             // begins only when the MEDI_QUILKBACK_INFO reply arrives.
-            t.starttime = getsswh.ToString();
+            t.starttime = startTimeStamp.ToString();
             NetMgr.Instance.SendBuff<QuilkMsgC2S>(MsgNoC2S.C2S_QUICK.GetHashCode(), t, 0);
             UIManager.Instance.HideUI(UIViewID.GETCATCOIN_VIEW);
         }
@@ -583,11 +583,11 @@ public class HallMediator : Mediator
             data.rewardList.Add(new DoubleRewardItemData(20001, offlineaward));
             data.confirmCallBack = delegate ()
             {
-                CoinAnimatView p = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-                p.SetView(offlineaward, 1);
+                CoinAnimatView coinView = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
+                coinView.SetView(offlineaward, BonusType.YUGAN);
             };
-            DoubleRewardView p2 = UIManager.Instance.ShowUI(UIViewID.DOUBLEREWARD_VIEW) as DoubleRewardView;
-            p2.data = data;
+            DoubleRewardView doubleRewardView = UIManager.Instance.ShowUI(UIViewID.DOUBLEREWARD_VIEW) as DoubleRewardView;
+            doubleRewardView.data = data;
         }
         else if (GlobalData.currentAdsID == AdsUseId.GiftReward)
         {
@@ -605,7 +605,7 @@ public class HallMediator : Mediator
     {
         switch (item.type)
         {
-            case 1:
+            case CatCoinType.YUGAN:
                 // Type 1 means fish: the landed part is credited and the pending offset cleared.
                 // Type 2 means cat coins.
                 GlobalData.offsetFishCount = 0;
@@ -614,7 +614,7 @@ public class HallMediator : Mediator
                 View.HallView.FishNumberText.text = Tools.UnitConversion(oldFishCount, 2);
                 View.HallView.TextAnimator.SetTrigger("play");
                 break;
-            case 2:
+            case CatCoinType.CATBI:
                 GlobalData.catCoinCount += (int)item.value;
                 View.HallView.CatText.text = GlobalData.catCoinCount.ToString();
                 View.HallView.CatText.GetComponent<Animator>().SetTrigger("play");
