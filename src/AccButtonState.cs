@@ -55,15 +55,15 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
     {
         // This is an index into catMessageDataList, or int.MaxValue when no active cat below level
         // 300 remains.
-        int catId = GetLowUpgradeId();//获取可以升级的猫咪id 
-        if (catId == int.MaxValue)
+        int catIndex = GetLowUpgradeId();//获取可以升级的猫咪id 
+        if (catIndex == int.MaxValue)
         {
             ((TipView)UIManager.Instance.ShowUI(UIViewID.TIP_VIEW)).TipStr = "猫咪已达到最高等级！";
             return;
         }
 
         // Too little fish stops the hold before any timer starts.
-        if (GetUpgradeCatNeedFish(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel) > GlobalData.fishCountTotal)
+        if (GetUpgradeCatNeedFish(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].catlevel) > GlobalData.fishCountTotal)
         {
             ((GetCatCoinView)(UIManager.Instance.ShowUI(UIViewID.GETCATCOIN_VIEW))).SetWatchType(AdsUseId.InsufficientRes, GetFishType.COIN_INSUFFICIENT);
             return;
@@ -94,7 +94,7 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
                 // One button animation per upgrade, spread across the second; e.g. 4 upgrades →
                 // 0.25 apart.
                 float duration = 1.0f / number;
-                animationTimeId = Timer.Instance.AddTimer((float)duration, number, 0f, () =>
+                animationTimeId = Timer.Instance.AddTimer(duration, number, 0f, () =>
                  {
                      upgradeAnimator.SetTrigger("play");
                  });
@@ -118,21 +118,21 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
     {
         // Sums the output of active cats (state 1) from config, scaled by cleanliness.
         catMessageDataList = new List<CatMessage>(hallProxy.catMessageDataList);//排序过的猫咪数据
-        double tempNumber = 0;
+        double fishSpeed = 0;
         for (int cat = 0; cat < catMessageDataList.Count; cat++)
         {
             if (catMessageDataList[cat].state == 1)
             {
                 // Cleanliness works as a percentage: guaji 200 with cleanliness 50 adds 100.
-                tempNumber += ResourcesMgr.Instance.GetUpgradeMessage(catMessageDataList[cat].catid, catMessageDataList[cat].catlevel).guaji * catMessageDataList[cat].cleanliness * 0.01d;
+                fishSpeed += ResourcesMgr.Instance.GetUpgradeMessage(catMessageDataList[cat].catid, catMessageDataList[cat].catlevel).guaji * catMessageDataList[cat].cleanliness * 0.01d;
             }
         }
         // The floor is 1, and the stored value never decreases: a lower sum keeps the previous
         // fishAddCountPerFive.
-        tempNumber = tempNumber < 1 ? 1 : tempNumber;
-        tempNumber = tempNumber > GlobalData.fishAddCountPerFive ? tempNumber : GlobalData.fishAddCountPerFive;
-        GlobalData.fishAddCountPerFive = tempNumber;//每五秒产生的猫咪数据
-        return tempNumber;
+        fishSpeed = fishSpeed < 1 ? 1 : fishSpeed;
+        fishSpeed = fishSpeed > GlobalData.fishAddCountPerFive ? fishSpeed : GlobalData.fishAddCountPerFive;
+        GlobalData.fishAddCountPerFive = fishSpeed;//每五秒产生的猫咪数据
+        return fishSpeed;
     }
     #endregion
     #region 抬起按钮
@@ -167,28 +167,28 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
         int returnCatNumber = 0;
         while (isCan)
         {
-            int catId = GetLowUpgradeId();
+            int catIndex = GetLowUpgradeId();
             // 300 is the level cap.
-            if (catId == int.MaxValue || catMessageDataList[catId].catlevel >= 300)
+            if (catIndex == int.MaxValue || catMessageDataList[catIndex].catlevel >= 300)
             {
                 return returnCatNumber;
             }
-            upgradeNeedFishText.text = Tools.UnitConversion(GetUpgradeCatNeedFish(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel), 2);
+            upgradeNeedFishText.text = Tools.UnitConversion(GetUpgradeCatNeedFish(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].catlevel), 2);
             // Spending needs the cost to be strictly below the current total; an equal amount ends
             // the loop.
-            if (GetUpgradeCatNeedFish(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel) < GlobalData.fishCountTotal)
+            if (GetUpgradeCatNeedFish(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].catlevel) < GlobalData.fishCountTotal)
             {
-                GlobalData.fishCountTotal -= GetUpgradeCatNeedFish(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel);
-                catMessageDataList[catId].catlevel++;
-                CatModelManager.Instance.UpgradeCatItem(catMessageDataList[catId].catid, catMessageDataList[catId].guaji, true);
+                GlobalData.fishCountTotal -= GetUpgradeCatNeedFish(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].catlevel);
+                catMessageDataList[catIndex].catlevel++;
+                CatModelManager.Instance.UpgradeCatItem(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].guaji, true);
 
-                if (!needUpgradeCatDic.ContainsKey(catMessageDataList[catId].catid))
+                if (!needUpgradeCatDic.ContainsKey(catMessageDataList[catIndex].catid))
                 {
-                    needUpgradeCatDic.Add(catMessageDataList[catId].catid, catMessageDataList[catId].catlevel);
+                    needUpgradeCatDic.Add(catMessageDataList[catIndex].catid, catMessageDataList[catIndex].catlevel);
                 }
                 else
                 {
-                    needUpgradeCatDic[catMessageDataList[catId].catid] = catMessageDataList[catId].catlevel;
+                    needUpgradeCatDic[catMessageDataList[catIndex].catid] = catMessageDataList[catIndex].catlevel;
                 }
                 returnCatNumber++;
 
@@ -255,16 +255,16 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
         }
         // Returns a list index, not a cat id: the active cat below level 300 with the cheapest
         // next upgrade.
-        int catId = -1;
-        double catLevel = double.MaxValue;
+        int catIndex = -1;
+        double lowestNeedFish = double.MaxValue;
         bool isFull = true;
         for (int i = 0; i < catMessageDataList.Count; i++)
         {
             // Because the comparison is >=, a tie goes to the later entry.
-            if (catMessageDataList[i].catlevel != 300 && catMessageDataList[i].state == 1 && catLevel >= GetUpgradeCatNeedFish(catMessageDataList[i].catid, catMessageDataList[i].catlevel))
+            if (catMessageDataList[i].catlevel != 300 && catMessageDataList[i].state == 1 && lowestNeedFish >= GetUpgradeCatNeedFish(catMessageDataList[i].catid, catMessageDataList[i].catlevel))
             {
-                catLevel = GetUpgradeCatNeedFish(catMessageDataList[i].catid, catMessageDataList[i].catlevel);
-                catId = i;
+                lowestNeedFish = GetUpgradeCatNeedFish(catMessageDataList[i].catid, catMessageDataList[i].catlevel);
+                catIndex = i;
                 isFull = false;
             }
         }
@@ -273,7 +273,7 @@ public class AccButtonState :MonoBehaviour, IPointerUpHandler, IPointerDownHandl
         {
             return int.MaxValue;
         }
-        return catId;
+        return catIndex;
     }
     #endregion
 
