@@ -72,8 +72,7 @@ public class ArrangementFurnitureItem : MonoBehaviour
             // Type 1 is a theme: no count changes here, the view asks for confirmation first.
             if (furnitureMessage.type == 1)
             {
-                string str = "MEDI_ARRANGEMENTFURNITUREVIEW_THEMETIP";
-                ApplicationFacade.Instance.SendNotification(str, furnitureMessage.furnitureid);
+                ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_ARRANGEMENTFURNITUREVIEW_THEMETIP, furnitureMessage.furnitureid);
             }
             else
             {

@@ -160,7 +160,7 @@ public class ArrangementFurnitureView : UIView
         UiScrollControl = viewRoot.transform.Find("background/UIScrollControl").GetComponent<UIScrollControl>();
         FurnitureItemPrefab = viewRoot.transform.Find("background/ArrangementFurnitureItem").gameObject;
 
-        Transform temp = viewRoot.transform.Find("background/chooseBtns");
+        Transform chooseBtns = viewRoot.transform.Find("background/chooseBtns");
 
         sortBtn = viewRoot.transform.Find("background/sortBtn").GetComponent<Button>();
         cleanBtn = viewRoot.transform.Find("background/Layout/Item2/cleanBtn").GetComponent<Button>();
@@ -199,7 +199,7 @@ public class ArrangementFurnitureView : UIView
 
         // Type buttons follow the child order under chooseBtns, so index i in both lists refers to
         // the same button; each child needs an "Image" child.
-        foreach (Transform child in temp)
+        foreach (Transform child in chooseBtns)
         {
             furnitureTypeBtnList.Add(child.GetComponent<Button>());
             furnitureTypeBtnImageList.Add(child.Find("Image").GetComponent<Image>());

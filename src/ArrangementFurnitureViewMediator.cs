@@ -73,13 +73,13 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         {
             // Copy of the loop index so each listener keeps its own button; capturing i directly
             // would give every button the final value.
-            int temp = i;
+            int buttonIndex = i;
             View.ButtonAddListening(View.FurnitureTypeBtnList[i], delegate () {
                 // Buttons are zero-based but categories start at 1, so button 0 opens category 1.
-                ShowCurrentScollView(temp + 1);
+                ShowCurrentScollView(buttonIndex + 1);
                 for (int j = 0; j < View.FurnitureTypeBtnImageList.Count; j++)
                 {
-                    if (j == temp)
+                    if (j == buttonIndex)
                     {
                         View.FurnitureTypeBtnImageList[j].color = new Color(1,1,1,1);
                     }
@@ -107,14 +107,14 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         toggleList = new List<Toggle>(View.ChooseFurnitureDataToggleGroup.GetComponentsInChildren<Toggle>());
         for (int i = 0; i < toggleList.Count; i++)
         {
-            int temp = i;
+            int toggleIndex = i;
             toggleList[i].onValueChanged.AddListener((bool isOn)=> {
                 // Ignores the off event of the previous toggle and re-selecting the current one,
                 // so each change sorts once.
-                if (isOn && oldToggleIsOnId != temp)
+                if (isOn && oldToggleIsOnId != toggleIndex)
                 {
-                    SortFurnitureData(temp);
-                    oldToggleIsOnId = temp;
+                    SortFurnitureData(toggleIndex);
+                    oldToggleIsOnId = toggleIndex;
                 }
             });
         }

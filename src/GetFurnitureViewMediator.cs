@@ -42,19 +42,19 @@ public class GetFurnitureViewMediator : Mediator, IMediator
 
         hallProxy = ApplicationFacade.Instance.RetrieveProxy("HALL_PROXY") as HallProxy;
         View.ButtonAddListening(View.BackButton, OnBackBtnClick);
-        // temp holds its own copy of i so each listener keeps its own index rather than the last
+        // buttonIndex holds its own copy of i so each listener keeps its own index rather than the last
         // one.
         for (int i = 0; i < View.BottomButtonList.Count; i++)
         {
-            int temp = i;
+            int buttonIndex = i;
             View.ButtonAddListening(View.BottomButtonList[i], () =>
             {
 
                 // Tabs are 1-based categories: button 0 opens category 1.
-                ShowCurrentScollView(temp + 1);
+                ShowCurrentScollView(buttonIndex + 1);
                 for (int j = 0; j < View.BottomBtnImageList.Count; j++)
                 {
-                    if (j == temp)
+                    if (j == buttonIndex)
                     {
                         // Only the chosen tab's image is opaque; the others get alpha 0.
                         View.BottomBtnImageList[j].color = new Color(1, 1, 1, 1);
