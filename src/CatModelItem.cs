@@ -327,9 +327,9 @@ public class CatModelItem : MonoBehaviour
 
             // Points the arrow from its clamped spot toward the real tip position; the child icons
             // get the opposite rotation so they stay upright.
-            Vector2 v1 = (Vector2)(catTip.position - tipScreenPos);
-            float angle = Vector2.Angle(new Vector2(1, 0), v1);
-            if (v1.y > 0)
+            Vector2 tipDirection = (Vector2)(catTip.position - tipScreenPos);
+            float angle = Vector2.Angle(new Vector2(1, 0), tipDirection);
+            if (tipDirection.y > 0)
             {
                 angle = -angle;
             }

@@ -95,8 +95,8 @@ public class CatModelManager : MonoBehaviour
             // With no cats nothing is picked, but the countdown is already reset, so it tries
             // again next cycle.
             if (_catlist.Count < 1) return;
-            int ran = UnityEngine.Random.Range(0, _catlist.Count);//暂时的随机方法
-            _catlist[ran].IsStrokig = true;
+            int randomIndex = UnityEngine.Random.Range(0, _catlist.Count);//暂时的随机方法
+            _catlist[randomIndex].IsStrokig = true;
         }
     }
 
@@ -186,8 +186,8 @@ public class CatModelManager : MonoBehaviour
         }
         else
         {
-            GameObject temp = Instantiate(catItemPrefab, transform, false);
-            CatModelItem cat = temp.GetComponent<CatModelItem>();
+            GameObject catObj = Instantiate(catItemPrefab, transform, false);
+            CatModelItem cat = catObj.GetComponent<CatModelItem>();
             cat.InitCatModel(catid);
             // Registered so later calls for this id return the same item.
             catModelDic.Add(catid, cat);
@@ -280,9 +280,9 @@ public class CatModelManager : MonoBehaviour
 
     public void SetItemsPopText(bool isDouble)
     {
-        foreach (var item2 in catModelDic.Values)
+        foreach (var cat in catModelDic.Values)
         {
-            item2.SetDoubleReward(isDouble);
+            cat.SetDoubleReward(isDouble);
         }
     }
 

@@ -58,7 +58,7 @@ public class CatViewMediator : Mediator, IMediator
     {
         // The red dot clears when no cat has state 2, or when active cats already fill the houses.
         // For example, 3 active cats with 3 houses clears it even if a state-2 cat exists.
-        bool state1 = true;
+        bool noRedPoint = true;
         int openedCatCout = 0;
         for (int i = 0; i < catMessageList.Count; i++)
         {
@@ -66,11 +66,11 @@ public class CatViewMediator : Mediator, IMediator
             {
                 openedCatCout +=1;
             }
-            state1 &= (catMessageList[i].state != 2);
+            noRedPoint &= (catMessageList[i].state != 2);
         }
-        state1 |=(openedCatCout>=GlobalData.catHouseCount);
+        noRedPoint |=(openedCatCout>=GlobalData.catHouseCount);
 
-        if (state1)
+        if (noRedPoint)
         {
             ApplicationFacade.Instance.SendNotification("MEDI_FUNCTION_RED_POINT", new RedPointInfo
             {
