@@ -156,33 +156,33 @@ public class CoinAnimatView : UIView {
     /// rewards each get their own clone. The pool grows to the peak number of overlapping rewards.
     /// </summary>
     public CoinAnimatorController GetCoin() {
-        CoinAnimatorController obj = null;
+        CoinAnimatorController controller = null;
         if (coinPool.Count > 0) {
-            obj = coinPool[0];
-            coinPool.Remove(obj);
+            controller = coinPool[0];
+            coinPool.Remove(controller);
         } else {
-            obj = new CoinAnimatorController(coinObject, coinPool, coinPash);
+            controller = new CoinAnimatorController(coinObject, coinPool, coinPash);
         }
-        return obj;
+        return controller;
     }
     public CoinAnimatorController GetFish() {
-        CoinAnimatorController obj = null;
+        CoinAnimatorController controller = null;
         if (fishPool.Count > 0) {
-            obj = fishPool[0];
-            fishPool.Remove(obj);
+            controller = fishPool[0];
+            fishPool.Remove(controller);
         } else {
-            obj = new CoinAnimatorController(fishObject, fishPool, fishPash);
+            controller = new CoinAnimatorController(fishObject, fishPool, fishPash);
         }
-        return obj;
+        return controller;
     }
     public CoinAnimatorController GetExp() {
-        CoinAnimatorController obj = null;
+        CoinAnimatorController controller = null;
         if (expPool.Count > 0) {
-            obj = expPool[0];
-            expPool.Remove(obj);
+            controller = expPool[0];
+            expPool.Remove(controller);
         } else {
-            obj = new CoinAnimatorController(expObject, expPool, expPash);
+            controller = new CoinAnimatorController(expObject, expPool, expPash);
         }
-        return obj;
+        return controller;
     }
 }

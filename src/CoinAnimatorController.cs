@@ -9,7 +9,7 @@ using DG.Tweening;
 /// COMMON_ADDCOIN when its image lands.
 /// </summary>
 public class CoinAnimatorController {
-    GameObject obj;
+    GameObject clone;
     GameObject image1;
     GameObject image2;
     GameObject image3;
@@ -31,16 +31,16 @@ public class CoinAnimatorController {
     double value1, value2, value3;
 
     public CoinAnimatorController(GameObject item, List<CoinAnimatorController> pool, Vector3[] path) {
-        obj = GameObject.Instantiate(item, item.transform.parent);
+        clone = GameObject.Instantiate(item, item.transform.parent);
         this.pool = pool;
         this.path = path;
 
-        image1 = obj.transform.Find("coin1").gameObject;
-        image2 = obj.transform.Find("coin2").gameObject;
-        image3 = obj.transform.Find("coin3").gameObject;
-        animator = obj.GetComponent<Animator>();
-        StartPoint = obj.transform.position;
-        value = obj.transform.Find("Text").GetComponent<Text>();
+        image1 = clone.transform.Find("coin1").gameObject;
+        image2 = clone.transform.Find("coin2").gameObject;
+        image3 = clone.transform.Find("coin3").gameObject;
+        animator = clone.GetComponent<Animator>();
+        StartPoint = clone.transform.position;
+        value = clone.transform.Find("Text").GetComponent<Text>();
         switch (item.name) {
             case "fishAnim":
                 type = 1;
@@ -75,28 +75,28 @@ public class CoinAnimatorController {
 
 
     private void Show() {
-        Vector3[] tempValue;
+        Vector3[] flightPath;
         if (NowPoint != new Vector3(-10, -10, -10)) {
-            obj.transform.position = NowPoint;
-            tempValue = new Vector3[] { path[path.Length - 1] };
+            clone.transform.position = NowPoint;
+            flightPath = new Vector3[] { path[path.Length - 1] };
         } else {
-            obj.transform.position = StartPoint;
-            tempValue = path;
+            clone.transform.position = StartPoint;
+            flightPath = path;
         }
-        obj.SetActive(true);
-        obj.transform.DOMoveZ(0, 1).OnComplete(() => {
+        clone.SetActive(true);
+        clone.transform.DOMoveZ(0, 1).OnComplete(() => {
             animator.enabled = false;
         });
 
         // Each path lasts 1 s, and delays are staggered, so the images land at 1.95 s, 2.05 s and
         // 2.15 s; the last one triggers Reset.
-        SetDOTween(image1.transform, tempValue, 0.95f).OnComplete(() => {
+        SetDOTween(image1.transform, flightPath, 0.95f).OnComplete(() => {
             callBack(value1);
         });
-        SetDOTween(image2.transform, tempValue, 1.05f).OnComplete(() => {
+        SetDOTween(image2.transform, flightPath, 1.05f).OnComplete(() => {
             callBack(value2);
         });
-        SetDOTween(image3.transform, tempValue, 1.15f).OnComplete(Reset);
+        SetDOTween(image3.transform, flightPath, 1.15f).OnComplete(Reset);
     }
 
     //设置DoTween动画
@@ -122,7 +122,7 @@ public class CoinAnimatorController {
         // The last third is credited here, before the controller returns to its pool.
         callBack(value3);
 
-        obj.SetActive(false);
+        clone.SetActive(false);
         image1.SetActive(true);
         image2.SetActive(true);
         image3.SetActive(true);
