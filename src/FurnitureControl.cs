@@ -532,42 +532,42 @@ public class FurnitureControl : MonoBehaviour {
         // Offsets of the other cells from cell 0, used to test every free cell as cell 0's anchor.
         for (int i = 1; i < gridArry.Count; i++)
         {
-            Vector3 tag = gridArry[i].position - gridArry[0].position;
-            GridVectorArry.Add(tag);
+            Vector3 cellOffset = gridArry[i].position - gridArry[0].position;
+            GridVectorArry.Add(cellOffset);
         }
         // Up to 10 overlapping colliders are read per probe; any extra hits are ignored.
         Collider2D[] arry = new Collider2D[10];
         int count;
-        FloorItem tagitem = null;
-        bool tag1 = true;
+        FloorItem floorItem = null;
+        bool cellFree = true;
         FloorItem model = null;
-        bool tag2 = true;
+        bool anchorFits = true;
         for (int i = 0, c= gridSpaceArry.Count; i < c; i++)//实例1
         {
-            tag2 = true;
+            anchorFits = true;
             for (int m = 0,n= GridVectorArry.Count; m < n; m++) {//其他实例
                 count = Physics2D.OverlapBoxNonAlloc(gridSpaceArry[i].itemParent.position + GridVectorArry[m], new Vector2(0.2f, 0.2f), 0, arry, 1 << LayerMask.NameToLayer("Grid"));
-                tagitem = null;
-                tag1 = false;
+                floorItem = null;
+                cellFree = false;
                 for (int j = 0; j < count; j++)
                 {
                     if (arry[j].CompareTag(gridName))
                     {
-                        tag1 = true;
+                        cellFree = true;
 
                         // Two cells with the matching tag under one probe count as a failed spot.
-                        if (tagitem != null)
+                        if (floorItem != null)
                         {
-                            tag1 = false;
+                            cellFree = false;
                             Debug.Log("格子重叠");
                             break;
                         }
-                        tagitem = arry[j].GetComponent<FloorItem>();
+                        floorItem = arry[j].GetComponent<FloorItem>();
 
                         // This uses the status cached by the GetStatus pass above.
-                        if (tagitem.status == 1)
+                        if (floorItem.status == 1)
                         {
-                            tag1 = false;
+                            cellFree = false;
                             break;
                         }
 
@@ -575,12 +575,12 @@ public class FurnitureControl : MonoBehaviour {
                 }
                 // If any cell of the footprint has no free matching grid under it, this anchor
                 // fails.
-                if (!tag1) {
-                    tag2 = false;
+                if (!cellFree) {
+                    anchorFits = false;
                 }
             }
             
-            if (tag2)
+            if (anchorFits)
             {
                 model = gridSpaceArry[i];
                 Debug.Log("找到空位");

@@ -124,7 +124,6 @@ public class FurnitureItem : MonoBehaviour
         // text that does not match gives an empty string.
         string pattern = @"\[\[(.+),(.+)\]\]";
         System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(pattern);
-        string s = reg.Match(str).Groups[2].Value;
-        return s;
+        return reg.Match(str).Groups[2].Value;
     }
 }

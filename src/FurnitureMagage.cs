@@ -682,18 +682,18 @@ public class FurnitureMagage : MonoBehaviour
 		{
 			if (poolList[name].Count > 0)
 			{
-				GameObject temp = poolList[name][0];
-				poolList[name].Remove(temp);
-				temp.transform.SetParent(FurnitureScene);
-				temp.GetComponent<FurnitureControl>().furnitureMessage.id = id;
+				GameObject pooledModel = poolList[name][0];
+				poolList[name].Remove(pooledModel);
+				pooledModel.transform.SetParent(FurnitureScene);
+				pooledModel.GetComponent<FurnitureControl>().furnitureMessage.id = id;
 
-				if (temp == null)
+				if (pooledModel == null)
 				{
 					Debug.Log("家具没有：" + name);
 				}
-				AddFurnitureModel(furnitureid, temp.GetComponent<FurnitureControl>());
+				AddFurnitureModel(furnitureid, pooledModel.GetComponent<FurnitureControl>());
 
-				return temp;
+				return pooledModel;
 			}
 		}
 		GameObject model = null;
@@ -932,30 +932,30 @@ public class FurnitureMagage : MonoBehaviour
 					furnitureData.furnitureMessage.place = itemData.place;
 					furnitureData.furnitureMessage.direction = itemData.direction;
 					furnitureData.Init();
-					string[] Arry = itemData.place.Split(',');
+					string[] placeParts = itemData.place.Split(',');
 					furnitureData.IsMove = false;
 					// A four-part place reads "furnitureid,id,x,y" and attaches this item to
 					// another placed furniture. That parent must already be built, which relies on
 					// types 4, 5 and 6 being listed before the items placed on them.
-					if (Arry.Length == 4)
+					if (placeParts.Length == 4)
 					{
-						int _furnitureid = int.Parse(Arry[0]);
-						int _id = int.Parse(Arry[1]);
-						FurnitureControl Control = !UsedFurnitureDic.ContainsKey(_furnitureid) ? null : UsedFurnitureDic[_furnitureid].Find(p =>
+						int parentFurnitureId = int.Parse(placeParts[0]);
+						int parentId = int.Parse(placeParts[1]);
+						FurnitureControl parentControl = !UsedFurnitureDic.ContainsKey(parentFurnitureId) ? null : UsedFurnitureDic[parentFurnitureId].Find(p =>
 						{
-							return p.furnitureMessage.id == _id;
+							return p.furnitureMessage.id == parentId;
 						});
-						if (Control == null)
+						if (parentControl == null)
 						{
-							Debug.Log("没有家具：" + _furnitureid + "  id:" + _id);
+							Debug.Log("没有家具：" + parentFurnitureId + "  id:" + parentId);
 							// Without its parent the item is left out of the room, as an item with no model is.
 							RecyclingFurnitureModel(hitModel);
 							RemoveFurnitureModel(itemData.furnitureid, furnitureData);
 							continue;
 						}
-						furnitureData.view.furnitureMove.currentPartsControl = Control.view.partsControl;
-						Control.view.partsControl.AddModel(furnitureData);
-						hitModel.transform.localPosition = new Vector2(float.Parse(Arry[2]), float.Parse(Arry[3]));
+						furnitureData.view.furnitureMove.currentPartsControl = parentControl.view.partsControl;
+						parentControl.view.partsControl.AddModel(furnitureData);
+						hitModel.transform.localPosition = new Vector2(float.Parse(placeParts[2]), float.Parse(placeParts[3]));
 						furnitureData.gridType = "furnitureGrid";
 						furnitureData.PutDown();
 						hitModel.transform.localScale = new Vector3(1, 1, 1);
@@ -963,7 +963,7 @@ public class FurnitureMagage : MonoBehaviour
 					else
 					{
 						// A two-part place is a local x,y position in the scene.
-						hitModel.transform.localPosition = new Vector3(float.Parse(Arry[0]), float.Parse(Arry[1]));
+						hitModel.transform.localPosition = new Vector3(float.Parse(placeParts[0]), float.Parse(placeParts[1]));
 					}
 
 					if (itemData.direction == 0)

@@ -161,12 +161,12 @@ public class FurnitureMsgView : MonoBehaviour
         softText.text = string.Format("舒适度：{0}", message.comfortnum);
         // Throws if haveFurnitureNumDic is null or has no entry for this id, so the owned counts
         // must already be loaded.
-        var temp = hallProxy.haveFurnitureNumDic[message.furnitureid];
-        typeNumText.text = string.Format("数量：{0}/{1}", temp.havenumber, temp.totalnumber);
+        var ownedCounts = hallProxy.haveFurnitureNumDic[message.furnitureid];
+        typeNumText.text = string.Format("数量：{0}/{1}", ownedCounts.havenumber, ownedCounts.totalnumber);
 
         iconImage.overrideSprite = ResourcesMgr.Instance.GetFurnitureSprite(furnitureMessage.furnitureid.ToString());
-        MaxGetNumer = temp.totalnumber;
-        hasNumber = temp.havenumber;
+        MaxGetNumer = ownedCounts.totalnumber;
+        hasNumber = ownedCounts.havenumber;
 
         valueText.text = (getnumber * perValue).ToString();
         numberInputField.text = getnumber.ToString();

@@ -202,7 +202,6 @@ public class ThemeMsgView : MonoBehaviour
     private string GetNeedFurniture(string str)
     {
         System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"\[\[(.+),(.+)\]\]");
-        var result = regex.Match(str).Groups[2].Value;
-        return result;
+        return regex.Match(str).Groups[2].Value;
     }
 }
