@@ -108,9 +108,9 @@ public class DoubleRewardView : UIView
             // Rewards of zero or less get no cell and cannot turn on the coin tip.
             if (data.rewardList[i].num > 0)
             {
-                var gameObejct = GameObject.Instantiate(gridItem.gameObject, gridRoot);
-                gameObejct.gameObject.SetActive(true);
-                InitScollViewItemData(gameObejct, data.rewardList[i]);
+                var rewardCell = GameObject.Instantiate(gridItem.gameObject, gridRoot);
+                rewardCell.gameObject.SetActive(true);
+                InitScollViewItemData(rewardCell, data.rewardList[i]);
                 if (data.rewardList[i].iconID == 20002)
                 {
                     showCoinTip = true;
@@ -149,9 +149,9 @@ public class DoubleRewardView : UIView
     {
         // Example: 12345 gives "1.23". Any count under 50 rounds to "0.00" and is shown as "0.01",
         // including 0.
-        string s = (GlobalData.catCoinCount / 10000f).ToString("f2");
-        s = (float.Parse(s) > 0) ? s : "0.01";
-        tipsNum.text = GlobalData.catCoinCount + "≈<color=#FF7F00>" + s + word.text + "</color>";
+        string coinAmount = (GlobalData.catCoinCount / 10000f).ToString("f2");
+        coinAmount = (float.Parse(coinAmount) > 0) ? coinAmount : "0.01";
+        tipsNum.text = GlobalData.catCoinCount + "≈<color=#FF7F00>" + coinAmount + word.text + "</color>";
 
     }
     void ConfirmCallBack()
