@@ -439,10 +439,10 @@ public class HallProxy : Proxy, IProxy
                 return;            
             // Takes the oldest position, so positions must be queued in the same order as the
             // requests were sent.
-            var item = catPointArry[0];
+            var catPoint = catPointArry[0];
             catPointArry.RemoveAt(0);
-            var obj = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
-            obj.SetView(item, BonusType.YUGAN, msg.data.fondleawd);
+            var coinView = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
+            coinView.SetView(catPoint, BonusType.YUGAN, msg.data.fondleawd);
         }
         else
         {

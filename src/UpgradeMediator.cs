@@ -66,8 +66,8 @@ public class UpgradeMediator : Mediator, IMediator
                     {
                         // Keeps the template text up to and including "(" and appends the pet name
                         // and a closing bracket.
-                        int i = _upgradeView.TextCatTips.text.IndexOf("(");
-                        _upgradeView.TextCatTips.text = _upgradeView.TextCatTips.text.Substring(0, i + 1) + catData.catname + ")";
+                        int bracketIndex = _upgradeView.TextCatTips.text.IndexOf("(");
+                        _upgradeView.TextCatTips.text = _upgradeView.TextCatTips.text.Substring(0, bracketIndex + 1) + catData.catname + ")";
                         _upgradeView.TextCatTips.gameObject.SetActive(true);
                         _upgradeView.ImageIcon.sprite = ResourcesMgr.Instance.GetCatPicture(catData.catid.ToString());
                         _upgradeView.ImageIcon.SetNativeSize();
@@ -90,31 +90,31 @@ public class UpgradeMediator : Mediator, IMediator
                         _upgradeView.ImageShareGetIcon.transform.parent.gameObject.SetActive(true);
                         // Only the first positive currency, in pet coin, yugan, plerice order, is
                         // shown as the share reward.
-                        int index = 0;
-                        double num = 0;
+                        int rewardId = 0;
+                        double rewardNum = 0;
                         if (currentUpgradeData.wages.catbinum > 0)
                         {
-                            index = currentUpgradeData.wages.catbi;
-                            num = currentUpgradeData.wages.catbinum;
+                            rewardId = currentUpgradeData.wages.catbi;
+                            rewardNum = currentUpgradeData.wages.catbinum;
                         }
                         else if (currentUpgradeData.wages.yugannum > 0)
                         {
-                            index = currentUpgradeData.wages.yugan;
-                            num = currentUpgradeData.wages.yugannum;
+                            rewardId = currentUpgradeData.wages.yugan;
+                            rewardNum = currentUpgradeData.wages.yugannum;
                         }
                         else if (currentUpgradeData.wages.plericenum > 0)
                         {
-                            index = currentUpgradeData.wages.plerice;
-                            num = currentUpgradeData.wages.plericenum;
+                            rewardId = currentUpgradeData.wages.plerice;
+                            rewardNum = currentUpgradeData.wages.plericenum;
                         }
                         else
                         {
-                            // The icon is still loaded with index 0 after hiding, but the row is
+                            // The icon is still loaded with id 0 after hiding, but the row is
                             // no longer visible.
                             _upgradeView.ImageShareGetIcon.transform.parent.gameObject.SetActive(false);
                         }
-                        _upgradeView.ImageShareGetIcon.sprite = Resources.Load<Sprite>("Icon/RewardIcon/" + index);
-                        _upgradeView.TextShareGetNum.text = Utils.Tools.UnitConversion(num);
+                        _upgradeView.ImageShareGetIcon.sprite = Resources.Load<Sprite>("Icon/RewardIcon/" + rewardId);
+                        _upgradeView.TextShareGetNum.text = Utils.Tools.UnitConversion(rewardNum);
                     }
                     else
                     {
