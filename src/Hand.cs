@@ -16,14 +16,14 @@ public class Hand : MonoBehaviour {
         // adding a duplicate.
         if (AreaList.Contains(collision.gameObject))
         {
-            AreaItem temp = areaList.Find(p => p.target.Equals(collision.gameObject));
-            if (temp == null)//list里没有
+            AreaItem areaItem = areaList.Find(p => p.target.Equals(collision.gameObject));
+            if (areaItem == null)//list里没有
             {
                 areaList.Add(new AreaItem(areaList, collision.gameObject));
             }
             else
             {
-                temp.ResetTime();
+                areaItem.ResetTime();
             }
         }
     }

@@ -22,7 +22,7 @@ public class HandButton : MonoBehaviour
     public bool isStroking = false;//决定状态改变时是否需要抛出事件
 
     private Vector2 startPosition;
-    private int update;
+    private int updateTimerId;
     public Transform target;
     public Transform areaParent;
 
@@ -53,7 +53,7 @@ public class HandButton : MonoBehaviour
 
         // Every 0.1 s each entry loses 0.1 s, so an untouched area drops out after about ten
         // ticks.
-        update = Timer.Instance.AddTimer(0.1f, 0, 0.1f, () =>
+        updateTimerId = Timer.Instance.AddTimer(0.1f, 0, 0.1f, () =>
         {
             isStroking = IsStroking;
             if (areaList.Count > 0)
@@ -65,7 +65,7 @@ public class HandButton : MonoBehaviour
                 }
             }
             // The timer pauses itself once this object is inactive. beganDrag resumes it.
-            if (!gameObject.activeSelf) { Timer.Instance.PauseTimer(update); }
+            if (!gameObject.activeSelf) { Timer.Instance.PauseTimer(updateTimerId); }
         });
     }
 
@@ -81,13 +81,13 @@ public class HandButton : MonoBehaviour
 
     private void OnDestroy()
     {
-        Timer.Instance.CancelTimer(update);
+        Timer.Instance.CancelTimer(updateTimerId);
     }
 
 
     private void beganDrag(BaseEventData data)
     {
-        Timer.Instance.RecoverTimer(update);
+        Timer.Instance.RecoverTimer(updateTimerId);
         target.position = Input.mousePosition;
         target.gameObject.SetActive(true);
     }
@@ -105,7 +105,7 @@ public class HandButton : MonoBehaviour
     {
         ResetStroking();
         target.localPosition = startPosition;
-        Timer.Instance.PauseTimer(update);
+        Timer.Instance.PauseTimer(updateTimerId);
     }
     #endregion
 

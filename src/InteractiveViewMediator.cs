@@ -241,12 +241,12 @@ public class InteractiveViewMediator : Mediator
         hallProxy.StrokingRequest(currentCat.id, currentCat.catid);
         Utils.Timer.Instance.AddTimer(0, 1, 1f, OnCloseClick);
 
-        int time = 0;
-        time = Utils.Timer.Instance.AddTimer(0.1f, 15, 0.1f, delegate
+        int timerId = 0;
+        timerId = Utils.Timer.Instance.AddTimer(0.1f, 15, 0.1f, delegate
         {
             if (!View.viewRoot.activeSelf)
             {
-                Utils.Timer.Instance.CancelTimer(time);
+                Utils.Timer.Instance.CancelTimer(timerId);
                 StrokingReward();
             }
         });

@@ -7,7 +7,7 @@ public class MapManager : MonoBehaviour
     /// <summary>
     /// Theme ids start at 21001 and map to MapList index id - 21001.
     /// </summary>
-    int oldThemeIndex = 21001;      //以键值分别记录主题任务ID，默认务房ID
+    int currentThemeId = 21001;      //以键值分别记录主题任务ID，默认务房ID
     public static MapManager Instance;
 
     void Awake()
@@ -25,11 +25,11 @@ public class MapManager : MonoBehaviour
             || themeId == 21003    //牧场
             )
         {
-            if (themeId != oldThemeIndex)
+            if (themeId != currentThemeId)
             {
-                MapList[oldThemeIndex - 21001].SetActive(false);
-                oldThemeIndex = themeId;
-                MapList[oldThemeIndex - 21001].SetActive(true);
+                MapList[currentThemeId - 21001].SetActive(false);
+                currentThemeId = themeId;
+                MapList[currentThemeId - 21001].SetActive(true);
                 // Called only after a real switch, so cats move onto the new map.
                 CatModelManager.Instance.ChangeMapSetCatPos();
             }
@@ -38,6 +38,6 @@ public class MapManager : MonoBehaviour
 
     public int GetCurrentThmeID()
     {
-        return oldThemeIndex;
+        return currentThemeId;
     }
 }
