@@ -187,8 +187,8 @@ public class CameraMove : MonoBehaviour
         // distance 1 it is about [-13.8, 13.8]; at 40 it narrows to about [-4.7, 4.7]. z takes no
         // zoom margin.
         m_CameraOffset = new Vector3(Mathf.Clamp(m_CameraOffset.x, xMin - GetXtoZparam(), xMax + GetXtoZparam()), Mathf.Clamp(m_CameraOffset.y, yMin - GetYtoZparam(), yMax + GetYtoZparam()), Mathf.Clamp(m_CameraOffset.z, zMin, zMax));
-        Vector3 dir = m_CameraOffset + m_Camera.transform.forward * -distance;
-        m_Camera.transform.position = Vector3.Lerp(m_Camera.transform.position, dir, Time.deltaTime * 10);
+        Vector3 targetPos = m_CameraOffset + m_Camera.transform.forward * -distance;
+        m_Camera.transform.position = Vector3.Lerp(m_Camera.transform.position, targetPos, Time.deltaTime * 10);
     }
 
     private float GetXtoZparam()
@@ -207,9 +207,9 @@ public class CameraMove : MonoBehaviour
         // Both points are unprojected at the same depth, so only their difference matters; it is
         // scaled by moveSpeed.
         Vector3 lastWorldPos = m_Camera.ScreenToWorldPoint(new Vector3(lastSingleTouchPosition.x, lastSingleTouchPosition.y, -1));
-        Vector3 currentWorldPos = m_Camera.ScreenToWorldPoint(new Vector3(scenePos.x, scenePos.y, -1)) - lastWorldPos;
+        Vector3 worldDelta = m_Camera.ScreenToWorldPoint(new Vector3(scenePos.x, scenePos.y, -1)) - lastWorldPos;
         // z is dropped so panning never changes the pivot's depth.
-        m_CameraOffset += new Vector3(currentWorldPos.x, currentWorldPos.y, 0) * moveSpeed;
+        m_CameraOffset += new Vector3(worldDelta.x, worldDelta.y, 0) * moveSpeed;
         lastSingleTouchPosition = scenePos;
     }
 

@@ -674,7 +674,7 @@ public class CatModelItem : MonoBehaviour
     /// <param name="pos"></param>
     public void ActivationCat(Vector2 pos)
     {
-        transform.position = (Vector3)pos;
+        transform.position = pos;
         if (!gameObject.activeSelf)
         {
             gameObject.SetActive(true);

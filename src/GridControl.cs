@@ -154,15 +154,15 @@ public class GridControl : MonoBehaviour
     /// </summary>
     public Vector3 GetSpaceLocal(Vector2 size)
     {
-        List<int> tempArry = new List<int>();
+        List<int> untriedIndexes = new List<int>();
         for (int i = 0,length= gridItemsArry.Count; i < length; i++)
         {
-            tempArry.Add(i);
+            untriedIndexes.Add(i);
         }
         Vector3 target = new Vector3(0, 0, 1);
-        for (int i = tempArry.Count; i > 0;)
+        for (int i = untriedIndexes.Count; i > 0;)
         {
-            int index = tempArry[UnityEngine.Random.Range(0, i)];
+            int index = untriedIndexes[UnityEngine.Random.Range(0, i)];
             var item = gridItemsArry[index];
             if (item.IsWalking(size))
             {
@@ -170,7 +170,7 @@ public class GridControl : MonoBehaviour
                 break;
             }
             // Removing by value works because each index is in the list once.
-            tempArry.Remove(index);
+            untriedIndexes.Remove(index);
             i--;
             if (i <= 0)
             {
