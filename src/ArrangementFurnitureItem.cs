@@ -55,7 +55,7 @@ public class ArrangementFurnitureItem : MonoBehaviour
             { 
                 // When every copy is placed, types other than 1, 2 and 3 step through the placed
                 // copies instead of adding one; types 1 to 3 do nothing.
-                if (furnitureMessage.type != 1 && furnitureMessage.type != 2 && furnitureMessage.type != 3)
+                if (furnitureMessage.type != FurnitureType.bottom_theme && furnitureMessage.type != FurnitureType.bottom_wallpaper && furnitureMessage.type != FurnitureType.bottom_floor)
                 {
                     index++;
                     // Assumes maxNumber > 0 here; a maxNumber of 0 would mean division by zero.
@@ -70,7 +70,7 @@ public class ArrangementFurnitureItem : MonoBehaviour
                 FurnitureMagage.Instance.CurrentFurnitureModel.IsMove = false;
             }
             // Type 1 is a theme: no count changes here, the view asks for confirmation first.
-            if (furnitureMessage.type == 1)
+            if (furnitureMessage.type == FurnitureType.bottom_theme)
             {
                 ApplicationFacade.Instance.SendNotification(NotificationConstant.MEDI_ARRANGEMENTFURNITUREVIEW_THEMETIP, furnitureMessage.furnitureid);
             }
@@ -146,7 +146,7 @@ public class ArrangementFurnitureItem : MonoBehaviour
             nametext.text = furnitureMessage.name;
             softText.text = string.Format("舒适度：{0}", furnitureMessage.comfortnum);
         }
-        if (furnitureMessage != null && furnitureMessage.type == 1)
+        if (furnitureMessage != null && furnitureMessage.type == FurnitureType.bottom_theme)
         {
             // Themes have no count, so the counter is hidden.
             numberText.gameObject.SetActive(false);

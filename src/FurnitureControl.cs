@@ -102,7 +102,7 @@ public class FurnitureControl : MonoBehaviour {
    {
        // Type 4 is a wall item, type 5 a floor item, and type 6 an item that may sit on the floor
        // or on other furniture.
-       if (furnitureMessage.type == 4)
+       if (furnitureMessage.type == FurnitureType.bottom_walldecorate)
        {
            view.rotatingBtn.gameObject.SetActive(false);
        }
@@ -112,7 +112,7 @@ public class FurnitureControl : MonoBehaviour {
        }
        switch (furnitureMessage.type)
        {
-           case 4:
+           case FurnitureType.bottom_walldecorate:
                if (_IsForward)
                {
                    gridType = "rightWallGrid";
@@ -124,11 +124,11 @@ public class FurnitureControl : MonoBehaviour {
                    tagArry = new string[] { "leftWallGrid" };
                }
                break;
-           case 5:
+           case FurnitureType.bottom_floordecorate:
                gridType = "floorGrid";
                tagArry = new string[] { "floorGrid" };
                break;
-           case 6:
+           case FurnitureType.bottom_decorate:
                // A place string with four comma-separated parts means the item sits on furniture,
                // which matches the format written in PutDown.
                if (furnitureMessage.place.Split(',').Length == 4)
@@ -162,7 +162,7 @@ public class FurnitureControl : MonoBehaviour {
    }
    public void RotatingSet()
    {
-       if (furnitureMessage.type == 4)
+       if (furnitureMessage.type == FurnitureType.bottom_walldecorate)
        {
           // Wall items right of the room center face forward (right wall); others face the left
           // wall.
@@ -189,7 +189,7 @@ public class FurnitureControl : MonoBehaviour {
    {
        // Only type 6 items change obstacle tags: on furniture they become "obstacle_furniture",
        // otherwise "obstacle".
-       if (furnitureMessage.type == 6)
+       if (furnitureMessage.type == FurnitureType.bottom_decorate)
        {
            string _tag ="";
            if (gridType=="furnitureGrid")
@@ -328,7 +328,7 @@ public class FurnitureControl : MonoBehaviour {
            // forced to 0.01.
            view.UI.localScale = new Vector3(-view.UI.localScale.x, 0.01f, 1);
        }
-       if (furnitureMessage.type == 6 && view.furnitureMove.currentPartsControl!=null)
+       if (furnitureMessage.type == FurnitureType.bottom_decorate && view.furnitureMove.currentPartsControl!=null)
        {
            // Picking a type 6 item up takes it off the parts that held it.
            view.furnitureMove.currentPartsControl.RemoveModel(this);
@@ -339,7 +339,7 @@ public class FurnitureControl : MonoBehaviour {
     /// </summary>
     private void ForwardSet()
     {
-        if (furnitureMessage.type == 4)
+        if (furnitureMessage.type == FurnitureType.bottom_walldecorate)
         {
             ForwardSet_wall();
         }
@@ -489,7 +489,7 @@ public class FurnitureControl : MonoBehaviour {
     public void PositionMatching()
     {
         string gridName = "";
-        if (furnitureMessage.type != 4)
+        if (furnitureMessage.type != FurnitureType.bottom_walldecorate)
         {
             GridLayoutArry = FurnitureMagage.Instance.FloorItemsArry;
             gridName = "floorGrid";
@@ -518,7 +518,7 @@ public class FurnitureControl : MonoBehaviour {
                 gridSpaceArry.Add(GridLayoutArry[i]);
             }
         }
-        if (furnitureMessage.type == 5 || furnitureMessage.type == 6) {
+        if (furnitureMessage.type == FurnitureType.bottom_floordecorate || furnitureMessage.type == FurnitureType.bottom_decorate) {
             // Floor items give up when fewer than 30% of cells are free, for example 29 of 100;
             // the wall search has no such check.
             if (((float)gridSpaceArry.Count / GridLayoutArry.Count)<0.3f)
@@ -596,14 +596,14 @@ public class FurnitureControl : MonoBehaviour {
 
         }
         //当前装饰物放置失败
-        if (furnitureMessage.type == 4 && IsLeft)
+        if (furnitureMessage.type == FurnitureType.bottom_walldecorate && IsLeft)
         {
             IsLeft = false;
             // The second pass searches the right wall.
             PositionMatching();
             return;
         }
-        if (furnitureMessage.type != 4||(furnitureMessage.type == 4 && !IsLeft))
+        if (furnitureMessage.type != FurnitureType.bottom_walldecorate||(furnitureMessage.type == FurnitureType.bottom_walldecorate && !IsLeft))
         {
             (UIManager.Instance.ShowUI(UIViewID.TIP_VIEW) as TipView).TipStr = "没有空位！";
             // When no spot is found on either wall, or on the floor, the item is cancelled and

@@ -427,7 +427,7 @@ public class FurnitureMagage : MonoBehaviour
 		FurnitureMessage message = ResourcesMgr.Instance.GetFurnitureMessage(furnitureid);
 		ArrangementFurnitureItemData itemData = null;
 		// Placeable types take a free owned item before the switch. Types 1 to 3 need none.
-		if (message.type == 4 || message.type == 5 || message.type == 6)
+		if (message.type == FurnitureType.bottom_walldecorate || message.type == FurnitureType.bottom_floordecorate || message.type == FurnitureType.bottom_decorate)
 		{
 			itemData = GetFreeFurniture(furnitureid);
 			// Every owned item of this id is in use, so there is none to place.
@@ -435,10 +435,10 @@ public class FurnitureMagage : MonoBehaviour
 		}
 		switch (message.type)
 		{
-			case 1://套餐
+			case FurnitureType.bottom_theme://套餐
 				ThemeSet(furnitureid);
 				break;
-			case 2://墙纸
+			case FurnitureType.bottom_wallpaper://墙纸
 				{
 					Sprite wallSprite = ResourcesMgr.Instance.GetFurnitureSprite(furnitureid.ToString());
 					rightWall_wallpaper.sprite = wallSprite;
@@ -447,7 +447,7 @@ public class FurnitureMagage : MonoBehaviour
 					ApplicationFacade.Instance.SendNotification("MEDI_FURNITUREINFO");
 				}
 				break;
-			case 3://地板
+			case FurnitureType.bottom_floor://地板
 				{
 					Sprite floorSprite = ResourcesMgr.Instance.GetFurnitureSprite(furnitureid.ToString());
 					floor_wallpaper.sprite = floorSprite;
@@ -455,9 +455,9 @@ public class FurnitureMagage : MonoBehaviour
 					ApplicationFacade.Instance.SendNotification("MEDI_FURNITUREINFO");
 				}
 				break;
-			case 4:
-			case 5:
-			case 6:
+			case FurnitureType.bottom_walldecorate:
+			case FurnitureType.bottom_floordecorate:
+			case FurnitureType.bottom_decorate:
 				CreateFurniture(furnitureid, itemData.id);
 				break;
 			default:
