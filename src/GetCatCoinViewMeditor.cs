@@ -81,7 +81,7 @@ public class GetCatCoinViewMeditor : Mediator, IMediator
             confirmCallBack = () =>
             {
                 ///  抛出奖励动画
-                (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(rewardFishNumber, 1);
+                (UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView).SetView(rewardFishNumber, BonusType.YUGAN);
             }
         };
         (UIManager.Instance.ShowUI(UIViewID.DOUBLEREWARD_VIEW) as DoubleRewardView).data = msgVO;

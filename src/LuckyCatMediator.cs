@@ -139,7 +139,7 @@ public class LuckyCatMediator : Mediator
 
     private void OnGetRewardBtnClick()
     {
-        AndroidSdkInterface.watchAds(AdsUseId.LuckyCat, 4);
+        AndroidSdkInterface.watchAds(AdsUseId.LuckyCat, GameAdsType.AD_ASSIST);
         UIManager.Instance.HideUI(UIViewID.LUCKYCAT_VIEW);
     }
 
