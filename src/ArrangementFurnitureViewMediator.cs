@@ -292,7 +292,7 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         }
         // Ascending by maxNumber; ids with equal values keep dictionary enumeration order.
         var sortDic = from objDic in dic orderby objDic.Value select objDic;
-        var tempList = new List<ArrangementFurnitureItemData>();
+        var sortedList = new List<ArrangementFurnitureItemData>();
         foreach (KeyValuePair<int, int> kvp in sortDic)
         {
             for (int i = 0; i < currentArrangementFurnitureDataList.Count; i++)
@@ -301,14 +301,14 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
                 {
                     // Entries sharing a furniture id stay grouped together, in their existing
                     // relative order.
-                    tempList.Add(currentArrangementFurnitureDataList[i]);
+                    sortedList.Add(currentArrangementFurnitureDataList[i]);
                 }
             }
         }
         // Clear runs on the old list before the field is replaced, so any other holder of that
         // list sees it emptied.
         currentArrangementFurnitureDataList.Clear();
-        currentArrangementFurnitureDataList = tempList;
+        currentArrangementFurnitureDataList = sortedList;
     }
     /// <summary>
     /// 排序按钮被点击时

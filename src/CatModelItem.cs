@@ -206,11 +206,11 @@ public class CatModelItem : MonoBehaviour
         exclamationmarkBtn.gameObject.SetActive(false);
         btnsObj.SetActive(false);
         StartCoroutine(AudioSystem.Instance.PlayEffectAudio("MusicRes/reward", 0f, false));
-        GameObject obj  = ObjectPoolingManage.instance.GetObj("clickEffect", transform);
-        obj.transform.localPosition = new Vector3(0, 0.8f, 0);
-        obj.gameObject.SetActive(true);
+        GameObject clickEffect  = ObjectPoolingManage.instance.GetObj("clickEffect", transform);
+        clickEffect.transform.localPosition = new Vector3(0, 0.8f, 0);
+        clickEffect.gameObject.SetActive(true);
         // The click effect goes back to the pool after 2 seconds.
-        ObjectPoolingManage.instance.RecyclingGameObject(obj, 2);
+        ObjectPoolingManage.instance.RecyclingGameObject(clickEffect, 2);
         Vector3 targetScreenPos = camera.WorldToScreenPoint(transform.localPosition);
         // Records this cat's screen position in the hall list, as projected from its local
         // position.

@@ -226,12 +226,12 @@ public class GetFurnitureView : UIView
         BottomBtnImageList = new List<Image>();
         // Child order under BottomBtnList sets the tab order; the mediator maps child i to
         // category i + 1 and pairs it with image i.
-        foreach (Transform temp in viewRoot.transform.Find("background/UiScrollControl/BottomBtnList").transform)
+        foreach (Transform bottomButton in viewRoot.transform.Find("background/UiScrollControl/BottomBtnList").transform)
         {
-            bottomButtonList.Add(temp.GetComponent<Button>());
+            bottomButtonList.Add(bottomButton.GetComponent<Button>());
             // Each bottom button needs an "Image" child, or Find returns null and GetComponent
             // throws.
-            BottomBtnImageList.Add(temp.Find("Image").GetComponent<Image>());
+            BottomBtnImageList.Add(bottomButton.Find("Image").GetComponent<Image>());
         }
 
         FurnitureMsgView = viewRoot.transform.Find("furnitureMsgView").GetComponent<FurnitureMsgView>();

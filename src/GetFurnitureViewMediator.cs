@@ -102,7 +102,7 @@ public class GetFurnitureViewMediator : Mediator, IMediator
     /// </summary>
     private Dictionary<int, List<FurnitureMessage>> GetThemeHasFurnitureDic()
     {
-        var tempDic = new Dictionary<int, List<FurnitureMessage>>();
+        var themeFurnitureDic = new Dictionary<int, List<FurnitureMessage>>();
         var FurnitureMsgList = ResourcesMgr.Instance.GetFurnitureMessages();
 
         for (int i = 0; i < FurnitureMsgList.Count; i++)
@@ -112,19 +112,19 @@ public class GetFurnitureViewMediator : Mediator, IMediator
             {
                 continue;
             }
-            if (!tempDic.ContainsKey(furnitureMessage.topicid))
+            if (!themeFurnitureDic.ContainsKey(furnitureMessage.topicid))
             {
                 List<FurnitureMessage> messageList = new List<FurnitureMessage>();
                 messageList.Add(furnitureMessage);
-                tempDic.Add(furnitureMessage.topicid, messageList);
+                themeFurnitureDic.Add(furnitureMessage.topicid, messageList);
             }
             else
             {
-                tempDic[furnitureMessage.topicid].Add(furnitureMessage);
+                themeFurnitureDic[furnitureMessage.topicid].Add(furnitureMessage);
             }
         }
 
-        return tempDic;
+        return themeFurnitureDic;
 
     }
     /// <summary>
