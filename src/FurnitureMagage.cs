@@ -895,9 +895,9 @@ public class FurnitureMagage : MonoBehaviour
 			ArrangementFurnitureItemData itemData = ItemList[i];
 			if (itemData.status == 1)
 			{
-				if (itemData.type == 1 || itemData.type == 2 || itemData.type == 3)
+				if (itemData.type == FurnitureType.bottom_theme || itemData.type == FurnitureType.bottom_wallpaper || itemData.type == FurnitureType.bottom_floor)
 				{
-					if (itemData.type == 2)
+					if (itemData.type == FurnitureType.bottom_wallpaper)
 					{
 						Sprite sprite = ResourcesMgr.Instance.GetFurnitureSprite(itemData.furnitureid.ToString());
 						if (sprite != null)
@@ -906,7 +906,7 @@ public class FurnitureMagage : MonoBehaviour
 							leftWall_wallpaper.sprite = sprite;
 						}
 					}
-					else if (itemData.type == 3)
+					else if (itemData.type == FurnitureType.bottom_floor)
 					{
 						Sprite sprite = ResourcesMgr.Instance.GetFurnitureSprite(itemData.furnitureid.ToString());
 						if (sprite != null)
