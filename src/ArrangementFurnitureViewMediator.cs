@@ -73,13 +73,13 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         {
             // Copy of the loop index so each listener keeps its own button; capturing i directly
             // would give every button the final value.
-            int temp = i;
+            int buttonIndex = i;
             View.ButtonAddListening(View.FurnitureTypeBtnList[i], delegate () {
                 // Buttons are zero-based but categories start at 1, so button 0 opens category 1.
-                ShowCurrentScollView(temp + 1);
+                ShowCurrentScollView(buttonIndex + 1);
                 for (int j = 0; j < View.FurnitureTypeBtnImageList.Count; j++)
                 {
-                    if (j == temp)
+                    if (j == buttonIndex)
                     {
                         View.FurnitureTypeBtnImageList[j].color = new Color(1,1,1,1);
                     }
@@ -107,14 +107,14 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         toggleList = new List<Toggle>(View.ChooseFurnitureDataToggleGroup.GetComponentsInChildren<Toggle>());
         for (int i = 0; i < toggleList.Count; i++)
         {
-            int temp = i;
+            int toggleIndex = i;
             toggleList[i].onValueChanged.AddListener((bool isOn)=> {
                 // Ignores the off event of the previous toggle and re-selecting the current one,
                 // so each change sorts once.
-                if (isOn && oldToggleIsOnId != temp)
+                if (isOn && oldToggleIsOnId != toggleIndex)
                 {
-                    SortFurnitureData(temp);
-                    oldToggleIsOnId = temp;
+                    SortFurnitureData(toggleIndex);
+                    oldToggleIsOnId = toggleIndex;
                 }
             });
         }
@@ -292,7 +292,7 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
         }
         // Ascending by maxNumber; ids with equal values keep dictionary enumeration order.
         var sortDic = from objDic in dic orderby objDic.Value select objDic;
-        var tempList = new List<ArrangementFurnitureItemData>();
+        var sortedList = new List<ArrangementFurnitureItemData>();
         foreach (KeyValuePair<int, int> kvp in sortDic)
         {
             for (int i = 0; i < currentArrangementFurnitureDataList.Count; i++)
@@ -301,14 +301,14 @@ public class ArrangementFurnitureViewMediator : Mediator, IMediator
                 {
                     // Entries sharing a furniture id stay grouped together, in their existing
                     // relative order.
-                    tempList.Add(currentArrangementFurnitureDataList[i]);
+                    sortedList.Add(currentArrangementFurnitureDataList[i]);
                 }
             }
         }
         // Clear runs on the old list before the field is replaced, so any other holder of that
         // list sees it emptied.
         currentArrangementFurnitureDataList.Clear();
-        currentArrangementFurnitureDataList = tempList;
+        currentArrangementFurnitureDataList = sortedList;
     }
     /// <summary>
     /// 排序按钮被点击时

@@ -206,11 +206,11 @@ public class CatModelItem : MonoBehaviour
         exclamationmarkBtn.gameObject.SetActive(false);
         btnsObj.SetActive(false);
         StartCoroutine(AudioSystem.Instance.PlayEffectAudio("MusicRes/reward", 0f, false));
-        GameObject obj  = ObjectPoolingManage.instance.GetObj("clickEffect", transform);
-        obj.transform.localPosition = new Vector3(0, 0.8f, 0);
-        obj.gameObject.SetActive(true);
+        GameObject clickEffect  = ObjectPoolingManage.instance.GetObj("clickEffect", transform);
+        clickEffect.transform.localPosition = new Vector3(0, 0.8f, 0);
+        clickEffect.gameObject.SetActive(true);
         // The click effect goes back to the pool after 2 seconds.
-        ObjectPoolingManage.instance.RecyclingGameObject(obj, 2);
+        ObjectPoolingManage.instance.RecyclingGameObject(clickEffect, 2);
         Vector3 targetScreenPos = camera.WorldToScreenPoint(transform.localPosition);
         // Records this cat's screen position in the hall list, as projected from its local
         // position.
@@ -327,9 +327,9 @@ public class CatModelItem : MonoBehaviour
 
             // Points the arrow from its clamped spot toward the real tip position; the child icons
             // get the opposite rotation so they stay upright.
-            Vector2 v1 = (Vector2)(catTip.position - tipScreenPos);
-            float angle = Vector2.Angle(new Vector2(1, 0), v1);
-            if (v1.y > 0)
+            Vector2 tipDirection = (Vector2)(catTip.position - tipScreenPos);
+            float angle = Vector2.Angle(new Vector2(1, 0), tipDirection);
+            if (tipDirection.y > 0)
             {
                 angle = -angle;
             }
@@ -674,7 +674,7 @@ public class CatModelItem : MonoBehaviour
     /// <param name="pos"></param>
     public void ActivationCat(Vector2 pos)
     {
-        transform.position = (Vector3)pos;
+        transform.position = pos;
         if (!gameObject.activeSelf)
         {
             gameObject.SetActive(true);

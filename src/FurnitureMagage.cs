@@ -427,7 +427,7 @@ public class FurnitureMagage : MonoBehaviour
 		FurnitureMessage message = ResourcesMgr.Instance.GetFurnitureMessage(furnitureid);
 		ArrangementFurnitureItemData itemData = null;
 		// Placeable types take a free owned item before the switch. Types 1 to 3 need none.
-		if (message.type == 4 || message.type == 5 || message.type == 6)
+		if (message.type == FurnitureType.bottom_walldecorate || message.type == FurnitureType.bottom_floordecorate || message.type == FurnitureType.bottom_decorate)
 		{
 			itemData = GetFreeFurniture(furnitureid);
 			// Every owned item of this id is in use, so there is none to place.
@@ -435,10 +435,10 @@ public class FurnitureMagage : MonoBehaviour
 		}
 		switch (message.type)
 		{
-			case 1://套餐
+			case FurnitureType.bottom_theme://套餐
 				ThemeSet(furnitureid);
 				break;
-			case 2://墙纸
+			case FurnitureType.bottom_wallpaper://墙纸
 				{
 					Sprite wallSprite = ResourcesMgr.Instance.GetFurnitureSprite(furnitureid.ToString());
 					rightWall_wallpaper.sprite = wallSprite;
@@ -447,7 +447,7 @@ public class FurnitureMagage : MonoBehaviour
 					ApplicationFacade.Instance.SendNotification("MEDI_FURNITUREINFO");
 				}
 				break;
-			case 3://地板
+			case FurnitureType.bottom_floor://地板
 				{
 					Sprite floorSprite = ResourcesMgr.Instance.GetFurnitureSprite(furnitureid.ToString());
 					floor_wallpaper.sprite = floorSprite;
@@ -455,9 +455,9 @@ public class FurnitureMagage : MonoBehaviour
 					ApplicationFacade.Instance.SendNotification("MEDI_FURNITUREINFO");
 				}
 				break;
-			case 4:
-			case 5:
-			case 6:
+			case FurnitureType.bottom_walldecorate:
+			case FurnitureType.bottom_floordecorate:
+			case FurnitureType.bottom_decorate:
 				CreateFurniture(furnitureid, itemData.id);
 				break;
 			default:
@@ -682,18 +682,18 @@ public class FurnitureMagage : MonoBehaviour
 		{
 			if (poolList[name].Count > 0)
 			{
-				GameObject temp = poolList[name][0];
-				poolList[name].Remove(temp);
-				temp.transform.SetParent(FurnitureScene);
-				temp.GetComponent<FurnitureControl>().furnitureMessage.id = id;
+				GameObject pooledModel = poolList[name][0];
+				poolList[name].Remove(pooledModel);
+				pooledModel.transform.SetParent(FurnitureScene);
+				pooledModel.GetComponent<FurnitureControl>().furnitureMessage.id = id;
 
-				if (temp == null)
+				if (pooledModel == null)
 				{
 					Debug.Log("家具没有：" + name);
 				}
-				AddFurnitureModel(furnitureid, temp.GetComponent<FurnitureControl>());
+				AddFurnitureModel(furnitureid, pooledModel.GetComponent<FurnitureControl>());
 
-				return temp;
+				return pooledModel;
 			}
 		}
 		GameObject model = null;
@@ -895,9 +895,9 @@ public class FurnitureMagage : MonoBehaviour
 			ArrangementFurnitureItemData itemData = ItemList[i];
 			if (itemData.status == 1)
 			{
-				if (itemData.type == 1 || itemData.type == 2 || itemData.type == 3)
+				if (itemData.type == FurnitureType.bottom_theme || itemData.type == FurnitureType.bottom_wallpaper || itemData.type == FurnitureType.bottom_floor)
 				{
-					if (itemData.type == 2)
+					if (itemData.type == FurnitureType.bottom_wallpaper)
 					{
 						Sprite sprite = ResourcesMgr.Instance.GetFurnitureSprite(itemData.furnitureid.ToString());
 						if (sprite != null)
@@ -906,7 +906,7 @@ public class FurnitureMagage : MonoBehaviour
 							leftWall_wallpaper.sprite = sprite;
 						}
 					}
-					else if (itemData.type == 3)
+					else if (itemData.type == FurnitureType.bottom_floor)
 					{
 						Sprite sprite = ResourcesMgr.Instance.GetFurnitureSprite(itemData.furnitureid.ToString());
 						if (sprite != null)
@@ -932,30 +932,30 @@ public class FurnitureMagage : MonoBehaviour
 					furnitureData.furnitureMessage.place = itemData.place;
 					furnitureData.furnitureMessage.direction = itemData.direction;
 					furnitureData.Init();
-					string[] Arry = itemData.place.Split(',');
+					string[] placeParts = itemData.place.Split(',');
 					furnitureData.IsMove = false;
 					// A four-part place reads "furnitureid,id,x,y" and attaches this item to
 					// another placed furniture. That parent must already be built, which relies on
 					// types 4, 5 and 6 being listed before the items placed on them.
-					if (Arry.Length == 4)
+					if (placeParts.Length == 4)
 					{
-						int _furnitureid = int.Parse(Arry[0]);
-						int _id = int.Parse(Arry[1]);
-						FurnitureControl Control = !UsedFurnitureDic.ContainsKey(_furnitureid) ? null : UsedFurnitureDic[_furnitureid].Find(p =>
+						int parentFurnitureId = int.Parse(placeParts[0]);
+						int parentId = int.Parse(placeParts[1]);
+						FurnitureControl parentControl = !UsedFurnitureDic.ContainsKey(parentFurnitureId) ? null : UsedFurnitureDic[parentFurnitureId].Find(p =>
 						{
-							return p.furnitureMessage.id == _id;
+							return p.furnitureMessage.id == parentId;
 						});
-						if (Control == null)
+						if (parentControl == null)
 						{
-							Debug.Log("没有家具：" + _furnitureid + "  id:" + _id);
+							Debug.Log("没有家具：" + parentFurnitureId + "  id:" + parentId);
 							// Without its parent the item is left out of the room, as an item with no model is.
 							RecyclingFurnitureModel(hitModel);
 							RemoveFurnitureModel(itemData.furnitureid, furnitureData);
 							continue;
 						}
-						furnitureData.view.furnitureMove.currentPartsControl = Control.view.partsControl;
-						Control.view.partsControl.AddModel(furnitureData);
-						hitModel.transform.localPosition = new Vector2(float.Parse(Arry[2]), float.Parse(Arry[3]));
+						furnitureData.view.furnitureMove.currentPartsControl = parentControl.view.partsControl;
+						parentControl.view.partsControl.AddModel(furnitureData);
+						hitModel.transform.localPosition = new Vector2(float.Parse(placeParts[2]), float.Parse(placeParts[3]));
 						furnitureData.gridType = "furnitureGrid";
 						furnitureData.PutDown();
 						hitModel.transform.localScale = new Vector3(1, 1, 1);
@@ -963,7 +963,7 @@ public class FurnitureMagage : MonoBehaviour
 					else
 					{
 						// A two-part place is a local x,y position in the scene.
-						hitModel.transform.localPosition = new Vector3(float.Parse(Arry[0]), float.Parse(Arry[1]));
+						hitModel.transform.localPosition = new Vector3(float.Parse(placeParts[0]), float.Parse(placeParts[1]));
 					}
 
 					if (itemData.direction == 0)

@@ -42,19 +42,19 @@ public class GetFurnitureViewMediator : Mediator, IMediator
 
         hallProxy = ApplicationFacade.Instance.RetrieveProxy("HALL_PROXY") as HallProxy;
         View.ButtonAddListening(View.BackButton, OnBackBtnClick);
-        // temp holds its own copy of i so each listener keeps its own index rather than the last
+        // buttonIndex holds its own copy of i so each listener keeps its own index rather than the last
         // one.
         for (int i = 0; i < View.BottomButtonList.Count; i++)
         {
-            int temp = i;
+            int buttonIndex = i;
             View.ButtonAddListening(View.BottomButtonList[i], () =>
             {
 
                 // Tabs are 1-based categories: button 0 opens category 1.
-                ShowCurrentScollView(temp + 1);
+                ShowCurrentScollView(buttonIndex + 1);
                 for (int j = 0; j < View.BottomBtnImageList.Count; j++)
                 {
-                    if (j == temp)
+                    if (j == buttonIndex)
                     {
                         // Only the chosen tab's image is opaque; the others get alpha 0.
                         View.BottomBtnImageList[j].color = new Color(1, 1, 1, 1);
@@ -102,7 +102,7 @@ public class GetFurnitureViewMediator : Mediator, IMediator
     /// </summary>
     private Dictionary<int, List<FurnitureMessage>> GetThemeHasFurnitureDic()
     {
-        var tempDic = new Dictionary<int, List<FurnitureMessage>>();
+        var themeFurnitureDic = new Dictionary<int, List<FurnitureMessage>>();
         var FurnitureMsgList = ResourcesMgr.Instance.GetFurnitureMessages();
 
         for (int i = 0; i < FurnitureMsgList.Count; i++)
@@ -112,19 +112,19 @@ public class GetFurnitureViewMediator : Mediator, IMediator
             {
                 continue;
             }
-            if (!tempDic.ContainsKey(furnitureMessage.topicid))
+            if (!themeFurnitureDic.ContainsKey(furnitureMessage.topicid))
             {
                 List<FurnitureMessage> messageList = new List<FurnitureMessage>();
                 messageList.Add(furnitureMessage);
-                tempDic.Add(furnitureMessage.topicid, messageList);
+                themeFurnitureDic.Add(furnitureMessage.topicid, messageList);
             }
             else
             {
-                tempDic[furnitureMessage.topicid].Add(furnitureMessage);
+                themeFurnitureDic[furnitureMessage.topicid].Add(furnitureMessage);
             }
         }
 
-        return tempDic;
+        return themeFurnitureDic;
 
     }
     /// <summary>
