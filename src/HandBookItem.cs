@@ -22,34 +22,34 @@ public class HandBookItem : MonoBehaviour
             GameMgr.Instance.StartCoroutine(AudioSystem.Instance.PlayEffectAudio("MusicRes/click", 0, false));
             switch (functionalModuleMessage.functionid)
             {
-                case 60001:
+                case FuntionModuleId.dailyTask:
                     UIManager.Instance.ShowUI(UIViewID.TASK_VIEW);
                     break;
-                case 60002:
+                case FuntionModuleId.dailySign:
                     UIManager.Instance.ShowUI(UIViewID.SIGN_VIEW);
                     break;
-                case 60003:
+                case FuntionModuleId.lottery:
                     UIManager.Instance.ShowUI(UIViewID.LOTTERY_VIEW);
                     break;
-                case 60004:
+                case FuntionModuleId.catView:
                     UIManager.Instance.ShowUI(UIViewID.CAT_VIEW);
                     break;
-                case 60007:
+                case FuntionModuleId.work:
                     UIManager.Instance.ShowUI(UIViewID.PARTTIME_VIEW);
                     break;
-                case 60008:
+                case FuntionModuleId.getRes:
                     UIManager.Instance.ShowUI(UIViewID.GETFURNITURE_VIEW);
                     break;
-                case 60009:
+                case FuntionModuleId.arrangementFurniture:
                     UIManager.Instance.ShowUI(UIViewID.ARRAGEMENTFURNITURE_VIEW);
                     break;
-                case 60015:
+                case FuntionModuleId.invitation:
                     UIManager.Instance.ShowUI(UIViewID.SHARE_VIEW);
                     break;
-                case 60016:
+                case FuntionModuleId.friend:
                     UIManager.Instance.ShowUI(UIViewID.FRIEND_VIEW);
                     break;
-                case 60012:
+                case FuntionModuleId.achievement:
                     UIManager.Instance.ShowUI(UIViewID.TASK_VIEW);
                     break;
             }
@@ -61,8 +61,8 @@ public class HandBookItem : MonoBehaviour
     {
         functionalModuleMessage = msg;
         desText.text = msg.content.Replace("\\n","\n");
-        int tempIndex = msg.moduleid == 60012 ? 60001 : msg.moduleid;
-        iconImage.overrideSprite = Platform.Utils.ResourcesMgr.Instance.GetFunctionSprite(tempIndex.ToString());
+        int iconModuleId = msg.moduleid == FuntionModuleId.achievement ? FuntionModuleId.dailyTask : msg.moduleid;
+        iconImage.overrideSprite = Platform.Utils.ResourcesMgr.Instance.GetFunctionSprite(iconModuleId.ToString());
         if (msg.functionid == 0)
         {
             goOnBtn.gameObject.SetActive(false);
