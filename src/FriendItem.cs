@@ -47,11 +47,11 @@ public class FriendItem : MonoBehaviour
         if (stampTime != "0")
         {
             maskObj.SetActive(true);
-            var timeDown = TimeHandle.Instance.GetTimeStamp();
+            var now = TimeHandle.Instance.GetTimeStamp();
             
-            Debug.LogError(timeDown);
+            Debug.LogError(now);
             // Elapsed seconds since logout, for example 7200 gives two hours.
-            double deltaTime = timeDown - double.Parse(stampTime);
+            double deltaTime = now - double.Parse(stampTime);
             Debug.LogError(deltaTime);
             /// 1小时之内
             if (deltaTime < 60*60)

@@ -27,15 +27,15 @@ public class HandBookViewMediator : Mediator
         base.OnRegister();
         for (int i = 0; i < _view.TopBtns.Count; i++)
         {
-            var temp = i;
+            var tabIndex = i;
             _view.ButtonAddListening(_view.TopBtns[i], delegate () 
             {
-                if (currentInex != temp)
+                if (currentInex != tabIndex)
                 {
                     _view.BtnImages[currentInex].color = Color.clear;
-                    currentInex = temp;
+                    currentInex = tabIndex;
                     _view.BtnImages[currentInex].color = new Color(1, 1, 1, 1);
-                    InitCurrentItemView((temp + 1).ToString());
+                    InitCurrentItemView((tabIndex + 1).ToString());
                 }
             });
         }
@@ -51,10 +51,10 @@ public class HandBookViewMediator : Mediator
     private void SetHandBookData()
     {
         Debug.LogError("1132");
-        List<FunctionalModuleMessage> FunctionModuleMessage = Platform.Utils.ResourcesMgr.Instance.GetFunctionalModuleMessages();
-        for (int i = 0; i < FunctionModuleMessage.Count; i++)
+        List<FunctionalModuleMessage> moduleMessages = Platform.Utils.ResourcesMgr.Instance.GetFunctionalModuleMessages();
+        for (int i = 0; i < moduleMessages.Count; i++)
         {
-            string[] typeIdArray = GetTypeArray(FunctionModuleMessage[i].type);
+            string[] typeIdArray = GetTypeArray(moduleMessages[i].type);
             if (typeIdArray == null)
             {
                 continue;
@@ -67,12 +67,12 @@ public class HandBookViewMediator : Mediator
                 }
                 if (!FunctionModuleDic.ContainsKey(typeIdArray[j]))
                 {
-                    List<FunctionalModuleMessage> msgList = new List<FunctionalModuleMessage>() { FunctionModuleMessage[i] };
+                    List<FunctionalModuleMessage> msgList = new List<FunctionalModuleMessage>() { moduleMessages[i] };
                     FunctionModuleDic.Add(typeIdArray[j], msgList);
                 }
                 else
                 {
-                    FunctionModuleDic[typeIdArray[j]].Add(FunctionModuleMessage[i]);
+                    FunctionModuleDic[typeIdArray[j]].Add(moduleMessages[i]);
                 }
             }
         }

@@ -78,10 +78,10 @@ public class PersonApplyViewMediator : Mediator, IMediator
     /// </summary>
     void InitItem(int index, GameObject obj)
     {
-        PersonApplyRecordMsg temp = recordData[index];
+        PersonApplyRecordMsg record = recordData[index];
         // Status 2 counts as success, and every other status shows as waiting. Both times come
         // from timestamps and are formatted below.
-        obj.GetComponent<PersonApplyItem>().RefreshItem(temp.resource.ToString()+" "+View.word.text, "申请时间："+ TransDateTime(TimeHandle.Instance.GetDateTimeByTimestamp(temp.applytime)), "完成时间："+ TransDateTime(TimeHandle.Instance.GetDateTimeByTimestamp(temp.shiptime)), temp.status == 2);
+        obj.GetComponent<PersonApplyItem>().RefreshItem(record.resource.ToString()+" "+View.word.text, "申请时间："+ TransDateTime(TimeHandle.Instance.GetDateTimeByTimestamp(record.applytime)), "完成时间："+ TransDateTime(TimeHandle.Instance.GetDateTimeByTimestamp(record.shiptime)), record.status == 2);
     }
 
     string TransDateTime(DateTime _time)

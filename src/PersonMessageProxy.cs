@@ -98,12 +98,12 @@ public class PersonMessageProxy : PureMVC.Patterns.Proxy
 	public void GetPersonApplyItemRequest(PersonApplyListMsg data)
 	{
 		this.lastClickOperateRecord = Time.time;
-		PersonApplyRequestC2S data2 = new PersonApplyRequestC2S
+		PersonApplyRequestC2S request = new PersonApplyRequestC2S
 		{
 			userid = GlobalData.UserName,
 			needs = data.needs,
 			resource = data.resource
 		};
-		NetMgr.Instance.SendBuff<PersonApplyRequestC2S>(MsgNoC2S.C2S_PERSONAPPLYREQUESTMSG.GetHashCode(), data2, 0, false);
+		NetMgr.Instance.SendBuff<PersonApplyRequestC2S>(MsgNoC2S.C2S_PERSONAPPLYREQUESTMSG.GetHashCode(), request, 0, false);
 	}
 }
