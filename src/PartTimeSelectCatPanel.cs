@@ -93,16 +93,16 @@ public class PartTimeSelectCatPanel : MonoBehaviour
                 CatMessage goalData = catMessageDataList[i];
                 Transform newItem = UnityEngine.Object.Instantiate<GameObject>(this.scrollViewItem, Vector3.zero, Quaternion.identity, this.spawnRoot).transform;
                 newItem.gameObject.SetActive(true);
-                bool flag = exceptMsg != null && exceptMsg.id == goalData.id;
+                bool pickedInOtherSlot = exceptMsg != null && exceptMsg.id == goalData.id;
                 // Cats already working (ptjobstate 1) or picked in the other slot get a mask with
                 // the matching label, but their icon button still accepts clicks.
-                newItem.Find("mask").gameObject.SetActive(goalData.ptjobstate == 1 || flag);
-                newItem.Find("mask/Text").GetComponent<Text>().text = ((!flag) ? "打工中" : "已选择");
+                newItem.Find("mask").gameObject.SetActive(goalData.ptjobstate == 1 || pickedInOtherSlot);
+                newItem.Find("mask/Text").GetComponent<Text>().text = ((!pickedInOtherSlot) ? "打工中" : "已选择");
                 newItem.Find("select").gameObject.SetActive(false);
                 newItem.Find("specialty").GetComponent<Image>().sprite = ResourcesMgr.Instance.GetCatFeatureIcon(goalData.feature.ToString());
-                Button component = newItem.Find("icon").GetComponent<Button>();
-                component.image.sprite = ResourcesMgr.Instance.GetCatHeadIcon(goalData.catid.ToString());
-                component.onClick.AddListener(delegate ()
+                Button iconBtn = newItem.Find("icon").GetComponent<Button>();
+                iconBtn.image.sprite = ResourcesMgr.Instance.GetCatHeadIcon(goalData.catid.ToString());
+                iconBtn.onClick.AddListener(delegate ()
                 {
                     this.PlayClickAudio();
                     if (this.lastSelectCatIcon != null)
@@ -123,12 +123,12 @@ public class PartTimeSelectCatPanel : MonoBehaviour
     {
         for (int i = 0; i < this.spawnRoot.childCount; i++)
         {
-            GameObject gameObject = this.spawnRoot.GetChild(i).gameObject;
+            GameObject child = this.spawnRoot.GetChild(i).gameObject;
             // Every child except the template, matched by name, is destroyed; clones carry the
             // "(Clone)" suffix, so names differ.
-            if (gameObject.name != this.scrollViewItem.name)
+            if (child.name != this.scrollViewItem.name)
             {
-                UnityEngine.Object.Destroy(gameObject.gameObject);
+                UnityEngine.Object.Destroy(child.gameObject);
             }
         }
         this.lastSelectCatIcon = null;
