@@ -172,7 +172,7 @@ public class MailView : UIView
         // Scroll control that builds the mail rows from the mailItem template.
         scroll_rect = viewRoot.transform.Find("background/Scroll View").GetComponent<Utils.UIScrollControl>();
         // An inactive row inside the view that serves as the template for mail rows.
-        MailItemPrefab = viewRoot.transform.Find("mailItem").transform as Transform;
+        MailItemPrefab = viewRoot.transform.Find("mailItem").transform;
         NoMailItemTipObj = viewRoot.transform.Find("background/NoMailItemTips").gameObject;
         // Registered last so the mediator's OnRegister finds every button already assigned.
         ApplicationFacade.Instance.RegisterMediator(new MailViewMediator("MAIL_MEDIATOR", this));

@@ -501,7 +501,7 @@ public class PersonMessageViewMediator
         for (int k = 0; k < S2C_Data_PersonApplyCache.data.Length; k++)
         {
             // Each row is a clone of the template, parented under the same content.
-            GameObject goal = GameObject.Instantiate(_personView.TransScrollViewItem.gameObject, tansParent) as GameObject;
+            GameObject goal = GameObject.Instantiate(_personView.TransScrollViewItem.gameObject, tansParent);
             InitScollViewItemData(goal, S2C_Data_PersonApplyCache.data[k], differentArray);
         }
     }
