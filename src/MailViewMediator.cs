@@ -18,7 +18,7 @@ public class MailViewMediator : Mediator, IMediator
     /// <summary>
     /// This is set from a mail id, not a list index, and it is sent to the server as mailid.
     /// </summary>
-    private int getRewardItemIndex;
+    private int openMailId;
     private List<MailMsgItemData> mailData;
     private MailMsgItemData curOpenMailMsgData;
     HallProxy hallProxy;
@@ -50,7 +50,7 @@ public class MailViewMediator : Mediator, IMediator
         {
             GetMailRewardC2S msg = new GetMailRewardC2S();
             msg.userid = GlobalData.UserName;
-            msg.mailid = getRewardItemIndex;
+            msg.mailid = openMailId;
             msg.type = 1;
             NetMgr.Instance.SendBuff<GetMailRewardC2S>((int)MsgNoC2S.C2S_GETMAILREWARD, msg);
 
@@ -61,7 +61,7 @@ public class MailViewMediator : Mediator, IMediator
 
                 GetMailRewardC2S msg = new GetMailRewardC2S();
                 msg.userid = GlobalData.UserName;
-                msg.mailid = getRewardItemIndex;
+                msg.mailid = openMailId;
                 msg.type = 2;
                 NetMgr.Instance.SendBuff<GetMailRewardC2S>((int)MsgNoC2S.C2S_GETMAILREWARD, msg);
 
@@ -124,9 +124,9 @@ public class MailViewMediator : Mediator, IMediator
             {
                 if (mailData[i].state == 1 && mailData[j].state == 0)
                 {
-                    MailMsgItemData trans = mailData[i];
+                    MailMsgItemData readMail = mailData[i];
                     mailData[i] = mailData[j];
-                    mailData[j] = trans;
+                    mailData[j] = readMail;
                     break;
                 }
             }
@@ -145,15 +145,15 @@ public class MailViewMediator : Mediator, IMediator
         mailData = hallProxy.mailMsgItemDatas;
         //获得哪条未领取的邮件，领取对应的物资
 
-        getRewardItemIndex = mailId;
+        openMailId = mailId;
         View.ItemDetailMsgObj.gameObject.SetActive(true);
         // If no mail has this id, the first mail is shown.
-        int mailCurData = 0;
+        int mailIndex = 0;
         for (int i = 0; i < mailData.Count; i++)
         {
             if (mailData[i].id == mailId)
             {
-                mailCurData = i;
+                mailIndex = i;
                 break;
             }
         }
@@ -170,7 +170,7 @@ public class MailViewMediator : Mediator, IMediator
             rewardObjList.Add(showRewardItemObjList[j]);
         }
         showRewardItemObjList.Clear();
-        curOpenMailMsgData = mailData[mailCurData];
+        curOpenMailMsgData = mailData[mailIndex];
         View.TitleText.text = curOpenMailMsgData.title;
         // An escaped "\n" in the mail text is a line break.
         View.ContentText.text = curOpenMailMsgData.detail.Replace("\\n", "\n");
