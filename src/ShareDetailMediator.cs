@@ -182,13 +182,13 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
 
     static Color32[] Encode(string codeStr, int _width, int _height)
     {
-        var write = new BarcodeWriter();
-        write.Format = BarcodeFormat.QR_CODE;
-        write.Options = new QrCodeEncodingOptions
+        var writer = new BarcodeWriter();
+        writer.Format = BarcodeFormat.QR_CODE;
+        writer.Options = new QrCodeEncodingOptions
         {
             Height = _height,
             Width = _width
         };
-        return write.Write(codeStr);
+        return writer.Write(codeStr);
     }
 }

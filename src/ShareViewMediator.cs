@@ -42,20 +42,20 @@ public class ShareViewMediator : Mediator, IMediator
         switch (_dataGet.Name)
         {
             case "MEDI_REFRESHSHAREVIEW":
-                ShareS2C _giftbagBackData = (ShareS2C)_dataGet.Body;
+                ShareS2C shareData = (ShareS2C)_dataGet.Body;
 
-                ReplaceStringValue(View.text_lastDayReward, _giftbagBackData.data.yday);
-                ReplaceStringValue(View.text_totalReward,   _giftbagBackData.data.allwages);
-                ReplaceStringValue(View.text_inviteReward,   _giftbagBackData.data.invitewages);
-                ReplaceStringValue(View.text_inviteNum, _giftbagBackData.data.invitecount);
-                ReplaceStringValue(View.text_activityReward, _giftbagBackData.data.activewages);
+                ReplaceStringValue(View.text_lastDayReward, shareData.data.yday);
+                ReplaceStringValue(View.text_totalReward,   shareData.data.allwages);
+                ReplaceStringValue(View.text_inviteReward,   shareData.data.invitewages);
+                ReplaceStringValue(View.text_inviteNum, shareData.data.invitecount);
+                ReplaceStringValue(View.text_activityReward, shareData.data.activewages);
 
                 // The invite count arrives as a double and is truncated for the progress bar.
-                View.progressComp.Init((int)_giftbagBackData.data.invitecount);
+                View.progressComp.Init((int)shareData.data.invitecount);
 
                 // The running ticker reads this list on its next pass, so new notices show without
                 // a restart.
-                notifyContentList = _giftbagBackData.data.marqueelist;
+                notifyContentList = shareData.data.marqueelist;
                
                 break;
         }
@@ -70,8 +70,8 @@ public class ShareViewMediator : Mediator, IMediator
     {
         string content = comp.text;
 
-        Regex _r = new Regex("(?<=> ).*?(?= </size>)");
-        comp.text = _r.Replace(content, num.ToString());
+        Regex valueRegex = new Regex("(?<=> ).*?(?= </size>)");
+        comp.text = valueRegex.Replace(content, num.ToString());
     }
 
     public override void OnRegister()
@@ -186,14 +186,14 @@ public class ShareViewMediator : Mediator, IMediator
                 // 公告条数大于1条
                 if (notifyContentList.Count > 1)
                 {
-                    int cacheMax = cacheIndex;
+                    int nextIndex = cacheIndex;
                     // 取一个不一样人的
-                    while (cacheIndex == cacheMax)
+                    while (cacheIndex == nextIndex)
                     {
                         // Range's upper bound is exclusive for ints, so indices run 0 to Count-1.
-                        cacheMax = Random.Range(0, notifyContentList.Count);    // 取一个不一样人的
+                        nextIndex = Random.Range(0, notifyContentList.Count);    // 取一个不一样人的
                     }
-                    cacheIndex = cacheMax;
+                    cacheIndex = nextIndex;
                 }
                 // 下一个公告
                 else
