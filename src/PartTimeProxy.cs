@@ -117,35 +117,35 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 		list.Sort((PartTimeData a, PartTimeData b) => a.ptjobid.CompareTo(b.ptjobid));
 		list.Sort(delegate(PartTimeData a, PartTimeData b)
 		{
-			int num = 0;
-			int num2 = 0;
+			int rankA = 0;
+			int rankB = 0;
 			// Any state other than 0 to 3 keeps rank 0 and sorts after state 1.
 			if (a.state == 0 || a.state == 3)
 			{
-				num = 11;
+				rankA = 11;
 			}
 			else if (a.state == 1)
 			{
-				num = 10;
+				rankA = 10;
 			}
 			else if (a.state == 2)
 			{
-				num = 12;
+				rankA = 12;
 			}
 			if (b.state == 0 || b.state == 3)
 			{
-				num2 = 11;
+				rankB = 11;
 			}
 			else if (b.state == 1)
 			{
-				num2 = 10;
+				rankB = 10;
 			}
 			else if (b.state == 2)
 			{
-				num2 = 12;
+				rankB = 12;
 			}
 			// A higher rank comes first; equal ranks keep ascending ptjobid, as List.Sort is not stable.
-			return (num <= num2) ? ((num != num2) ? 1 : a.ptjobid.CompareTo(b.ptjobid)) : -1;
+			return (rankA <= rankB) ? ((rankA != rankB) ? 1 : a.ptjobid.CompareTo(b.ptjobid)) : -1;
 		});
 		data.data = list.ToArray();
 		return data;
