@@ -13,7 +13,7 @@ using Utils;
 /// </summary>
 public class ActivitiesPlayViewMediator : Mediator
 {
-    private int refreshInfo;
+    private int refreshTimerId;
     private ActivitiesPlayView View => (ActivitiesPlayView)ViewComponent;
 
     private ActivitiesPlayProxy activitiesPlayProxy;
@@ -44,17 +44,17 @@ public class ActivitiesPlayViewMediator : Mediator
 
         // Ticks every second to redraw the countdown; pauses itself while the view is hidden
         // (ShowUI resumes it) and cancels itself once the text object has been destroyed.
-        refreshInfo = Timer.Instance.AddTimer(1, 0, 1, () =>
+        refreshTimerId = Timer.Instance.AddTimer(1, 0, 1, () =>
             {
                 if (!View.viewRoot.activeSelf)
                 {
-                    Timer.Instance.PauseTimer(refreshInfo);
+                    Timer.Instance.PauseTimer(refreshTimerId);
                     return;
                 }
 
                 if (View.RefreshTimeText == null)
                 {
-                    Timer.Instance.CancelTimer(refreshInfo);
+                    Timer.Instance.CancelTimer(refreshTimerId);
                     return;
                 }
 
@@ -67,7 +67,7 @@ public class ActivitiesPlayViewMediator : Mediator
         base.OnRemove();
         // The timer closure captures View, so it has to be cancelled here or it keeps running
         // after the mediator is removed.
-        Timer.Instance.CancelTimer(refreshInfo);
+        Timer.Instance.CancelTimer(refreshTimerId);
     }
 
     public override IList<string> ListNotificationInterests()
@@ -167,7 +167,7 @@ public class ActivitiesPlayViewMediator : Mediator
         }
         else//广告免费公开
         {
-            AndroidSdkInterface.watchAds(AdsUseId.FreeLottery, 4);
+            AndroidSdkInterface.watchAds(AdsUseId.FreeLottery, GameAdsType.AD_ASSIST);
         }
     }
 
@@ -227,7 +227,7 @@ public class ActivitiesPlayViewMediator : Mediator
     /// </summary>
     private void OnWatchBtnClick()
     {
-        AndroidSdkInterface.watchAds(AdsUseId.LotteryReward_double, 4);
+        AndroidSdkInterface.watchAds(AdsUseId.LotteryReward_double, GameAdsType.AD_ASSIST);
 
         View.Mask.SetActive(false);
         View.Black_mask.SetActive(false);
@@ -295,9 +295,9 @@ public class ActivitiesPlayViewMediator : Mediator
         for (int i = 0; i < items.Count; i++)
         {
             var obj = GameObject.Instantiate(View.RewardItem, View.RewardList);
-            var spite = Platform.Utils.ResourcesMgr.Instance.GetIcon("UI" + items[i].ID, 2);
+            var prizeSprite = Platform.Utils.ResourcesMgr.Instance.GetIcon("UI" + items[i].ID, 2);
             var coinSprite = Platform.Utils.ResourcesMgr.Instance.GetIcon("" + items[i].ID, 1);
-            obj.transform.Find("prizeIcon").GetComponent<Image>().sprite = spite;
+            obj.transform.Find("prizeIcon").GetComponent<Image>().sprite = prizeSprite;
             obj.transform.Find("coinIcon").GetComponent<Image>().sprite = coinSprite;
             obj.transform.Find("coinNumber").GetComponent<Text>().text = Tools.UnitConversion(items[i].Value, 2);
             obj.SetActive(true);
@@ -310,8 +310,7 @@ public class ActivitiesPlayViewMediator : Mediator
     /// </summary>
     void SuccussWatchback()
     {
-        AdsUseId id = GlobalData.currentAdsID;
-        switch(id)
+        switch(GlobalData.currentAdsID)
         {
             case AdsUseId.LotteryReward_double:
                 GetReward_double();
@@ -360,7 +359,7 @@ public class ActivitiesPlayViewMediator : Mediator
             userid = GlobalData.UserName
         };
         NetMgr.Instance.SendBuff(MsgNoC2S.C2S_LOTTERDATE.GetHashCode(), msg, 0, false);
-        Timer.Instance.RecoverTimer(refreshInfo);
+        Timer.Instance.RecoverTimer(refreshTimerId);
         View.tipText.gameObject.SetActive(false);
     }
 
