@@ -138,20 +138,19 @@ public class PartTimeMediator : Mediator, IMediator
                 // data, so they are skipped by name.
                 if (!(child.name == this._view.goScrollViewContentItem.gameObject.name) && !(child.name == this._view.goScrollViewContentItemSelect.gameObject.name))
                 {
-                    PartTimeViewItem component = child.GetComponent<PartTimeViewItem>();
-                    if (component.currentPartTimeData.state == 1)
+                    PartTimeViewItem row = child.GetComponent<PartTimeViewItem>();
+                    if (row.currentPartTimeData.state == 1)
                     {
-                        PartTimeData currentPartTimeData = component.currentPartTimeData;
                         // Subtracts a whole minute per tick, so a job with 90 seconds left reads
                         // 30 after one tick and hits 0 on the next, moving it to state 2 (ready to
                         // collect).
-                        currentPartTimeData.resttime -= 60;
-                        if (component.currentPartTimeData.resttime <= 0)
+                        row.currentPartTimeData.resttime -= 60;
+                        if (row.currentPartTimeData.resttime <= 0)
                         {
-                            component.currentPartTimeData.resttime = 0;
-                            component.currentPartTimeData.state = 2;
+                            row.currentPartTimeData.resttime = 0;
+                            row.currentPartTimeData.state = 2;
                         }
-                        component.RefreshData();
+                        row.RefreshData();
                     }
                 }
             }
@@ -208,17 +207,17 @@ public class PartTimeMediator : Mediator, IMediator
         }
         GameMgr.Instance.ShowMsgDialogView(DialogType.ALERT, "提示", "是否观看广告\\n\\n来刷新未进行的打工任务", delegate
         {
-            AndroidSdkInterface.watchAds(AdsUseId.PartTime, 4);
+            AndroidSdkInterface.watchAds(AdsUseId.PartTime, GameAdsType.AD_ASSIST);
         }, null, "", true);
     }
 
     private bool GetRefreshBtnState()
     {
         // No job list yet (currentPartTimeData is null before the first GETLISTMSG) counts as none.
-        int num = (this.currentPartTimeData == null) ? 0 : this.currentPartTimeData.Length;
-        if (num > 0)
+        int jobCount = (this.currentPartTimeData == null) ? 0 : this.currentPartTimeData.Length;
+        if (jobCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < jobCount; i++)
             {
                 if (this.currentPartTimeData[i].state == 0 || this.currentPartTimeData[i].state == 3)
                 {
@@ -238,11 +237,11 @@ public class PartTimeMediator : Mediator, IMediator
         // Old rows are destroyed before new ones are made; Destroy is deferred to frame end, so
         // old rows still count in childCount while rebuilding.
         this.ResetPartTimeScrollView();
-        int num = this.currentPartTimeData.Length;
-        this._view.completeTips.gameObject.SetActive(num <= 0);
-        if (num > 0)
+        int jobCount = this.currentPartTimeData.Length;
+        this._view.completeTips.gameObject.SetActive(jobCount <= 0);
+        if (jobCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < jobCount; i++)
             {
                 // goalData is a per-iteration local so each row's click handlers capture their own
                 // job rather than the last one.
@@ -301,10 +300,10 @@ public class PartTimeMediator : Mediator, IMediator
         PartTimeData goalData = null;
         for (int i = 0; i < this._view.scrollRect.content.childCount; i++)
         {
-            GameObject gameObject = this._view.scrollRect.content.GetChild(i).gameObject;
-            if (gameObject.activeSelf)
+            GameObject child = this._view.scrollRect.content.GetChild(i).gameObject;
+            if (child.activeSelf)
             {
-                newItem = gameObject.transform.GetComponent<PartTimeViewItem>();
+                newItem = child.transform.GetComponent<PartTimeViewItem>();
                 goalData = newItem.currentPartTimeData;
                 this.ShowSelectPanel(newItem, goalData);
                 break;
@@ -319,19 +318,19 @@ public class PartTimeMediator : Mediator, IMediator
     private void ShowSelectPanel(PartTimeViewItem newItem, PartTimeData goalData)
     {
         PartTimeSelectItem goScrollViewContentItemSelect = this._view.goScrollViewContentItemSelect;
-        int siblingIndex = goScrollViewContentItemSelect.transform.GetSiblingIndex();
+        int panelIndex = goScrollViewContentItemSelect.transform.GetSiblingIndex();
         goScrollViewContentItemSelect.Reset();
-        int siblingIndex2 = newItem.transform.GetSiblingIndex();
+        int rowIndex = newItem.transform.GetSiblingIndex();
         // Moving the panel out of a slot above the row shifts the row up by one, so the row's old
         // index is already the slot right after it.
-        if (siblingIndex2 > siblingIndex)
+        if (rowIndex > panelIndex)
         {
-            goScrollViewContentItemSelect.transform.SetSiblingIndex(siblingIndex2);
+            goScrollViewContentItemSelect.transform.SetSiblingIndex(rowIndex);
             goScrollViewContentItemSelect.gameObject.SetActive(true);
         }
         else
         {
-            goScrollViewContentItemSelect.transform.SetSiblingIndex(siblingIndex2 + 1);
+            goScrollViewContentItemSelect.transform.SetSiblingIndex(rowIndex + 1);
             goScrollViewContentItemSelect.gameObject.SetActive(true);
         }
         this.proxy.GetCatList(goalData.ptjobid);
@@ -437,8 +436,8 @@ public class PartTimeMediator : Mediator, IMediator
         // skip children.
         for (int i = 0; i < content.childCount; i++)
         {
-            GameObject gameObject = content.GetChild(i).gameObject;
-            if (!(gameObject.name == this._view.goScrollViewContentItem.gameObject.name) && !(gameObject.name == this._view.goScrollViewContentItemSelect.gameObject.name))
+            GameObject child = content.GetChild(i).gameObject;
+            if (!(child.name == this._view.goScrollViewContentItem.gameObject.name) && !(child.name == this._view.goScrollViewContentItemSelect.gameObject.name))
             {
                 UnityEngine.Object.Destroy(content.GetChild(i).gameObject);
             }
