@@ -188,7 +188,7 @@ public class TaskMediator : Mediator, IMediator
         {
             // Confirm launches the ad; the reward is only sent once MEDI_SUCCESS_WATCHADS comes
             // back through SuccussWatchAds.
-            AndroidSdkInterface.watchAds(AdsUseId.TaskReward_double, 4);
+            AndroidSdkInterface.watchAds(AdsUseId.TaskReward_double, GameAdsType.AD_ASSIST);
         };
         _doubleRewardVO.rewardList.Add(new DoubleRewardItemData(currentOperateData.yugan, currentOperateData.yugannum));
         _doubleRewardVO.rewardList.Add(new DoubleRewardItemData(currentOperateData.catbi, currentOperateData.catbinum));
@@ -203,20 +203,20 @@ public class TaskMediator : Mediator, IMediator
     /// <param name="needExp">是否产生经验动效</param>
     private void PlayRewardTween(bool needExp = true)
     {
-        CoinAnimatView cvp = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
+        CoinAnimatView coinAnimatView = UIManager.Instance.ShowUI(UIViewID.COINANIMAT_VIEW) as CoinAnimatView;
         if (currentOperateData.yugannum > 0)
         {
             // The second argument picks the currency animation: 1 for yugan, 2 for catbi, 3 for
             // plerice.
-            cvp.SetView(currentOperateData.yugannum, 1);
+            coinAnimatView.SetView(currentOperateData.yugannum, 1);
         }
         if (currentOperateData.catbinum > 0)
         {
-            cvp.SetView(currentOperateData.catbinum, 2);
+            coinAnimatView.SetView(currentOperateData.catbinum, 2);
         }
         if (currentOperateData.plericenum > 0 && needExp)
         {
-            cvp.SetView(currentOperateData.plericenum, 3);
+            coinAnimatView.SetView(currentOperateData.plericenum, 3);
         }
     }
     #endregion
@@ -289,7 +289,7 @@ public class TaskMediator : Mediator, IMediator
                 RefreshRedPoint(taskListData.data[i]);
             }
         }
-        cacheList = SortTaskList02(cacheList);
+        cacheList = SortTaskList(cacheList);
         _view.UIScrollControlComp.OpenControl(_view.GoScrollViewItem, cacheList.Count, 150, (index, go) =>
         {
             TaskMsgData itemData = cacheList[index];
@@ -309,7 +309,7 @@ public class TaskMediator : Mediator, IMediator
     /// </summary>
     /// <param name="cacheList"></param>
     /// <returns></returns>
-    private List<TaskMsgData> SortTaskList02(List<TaskMsgData> cacheList)
+    private List<TaskMsgData> SortTaskList(List<TaskMsgData> cacheList)
     {
         int count = cacheList.Count;
 
@@ -410,8 +410,7 @@ public class TaskMediator : Mediator, IMediator
     /// </summary>
     private void RefreshRedPoint(TaskMsgData goalTaskData)
     {
-        int tempType = goalTaskData.tasktype;
-        switch (tempType)
+        switch (goalTaskData.tasktype)
         {
             case (int)TaskType.TASK:
                 _view.taskBtnBarRedPoint.SetActive(true);
@@ -431,25 +430,25 @@ public class TaskMediator : Mediator, IMediator
     {
         // The flag starts as "nothing to claim" and is cleared when any entry, on any tab, has
         // status 1.
-        bool _tempHasCompleteTask = true;
+        bool noCompleteTask = true;
         for (int i = 0; i < taskListData.data.Length; i++)
         {
             if (taskListData.data[i].taskstatus == 1)
             {
-                _tempHasCompleteTask = false;
+                noCompleteTask = false;
             }
         }
-        Facade.SendNotification("MEDI_FUNCTION_RED_POINT", new RedPointInfo { task = _tempHasCompleteTask ? 0 : 1 });
+        Facade.SendNotification("MEDI_FUNCTION_RED_POINT", new RedPointInfo { task = noCompleteTask ? 0 : 1 });
     }
     /// <summary>
     /// 检查 显示在 预知猫币 栏还是 猫币成就栏
     /// </summary>
-    /// <param name="cacheID"></param>
+    /// <param name="conditionType"></param>
     /// <returns></returns>
-    private bool CheckSelectView(int cacheID)
+    private bool CheckSelectView(int conditionType)
     {
         // Types 1, 11, 12 and 13 are the ones the sort orders by task id instead of by progress.
-        switch (cacheID)
+        switch (conditionType)
         {
             case 1:
             case 11:
