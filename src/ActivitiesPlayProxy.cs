@@ -84,8 +84,7 @@ public class ActivitiesPlayProxy : Proxy, IProxy
         TimeZone currentTimeZone = TimeZone.CurrentTimeZone;
         // Adds LastTime as milliseconds to the epoch converted to local time, so the result can be
         // compared directly with DateTime.Now.
-        DateTime dt =currentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(time);
-        return dt;
+        return currentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(time);
     }
 
     
