@@ -139,7 +139,7 @@ public class PartTimeMediator : Mediator, IMediator
                 if (!(child.name == this._view.goScrollViewContentItem.gameObject.name) && !(child.name == this._view.goScrollViewContentItemSelect.gameObject.name))
                 {
                     PartTimeViewItem row = child.GetComponent<PartTimeViewItem>();
-                    if (row.currentPartTimeData.state == 1)
+                    if (row.currentPartTimeData.state == (int)PartTimeActiveState.Doing)
                     {
                         // Subtracts a whole minute per tick, so a job with 90 seconds left reads
                         // 30 after one tick and hits 0 on the next, moving it to state 2 (ready to
@@ -148,7 +148,7 @@ public class PartTimeMediator : Mediator, IMediator
                         if (row.currentPartTimeData.resttime <= 0)
                         {
                             row.currentPartTimeData.resttime = 0;
-                            row.currentPartTimeData.state = 2;
+                            row.currentPartTimeData.state = (int)PartTimeActiveState.Complete;
                         }
                         row.RefreshData();
                     }
@@ -219,7 +219,7 @@ public class PartTimeMediator : Mediator, IMediator
         {
             for (int i = 0; i < jobCount; i++)
             {
-                if (this.currentPartTimeData[i].state == 0 || this.currentPartTimeData[i].state == 3)
+                if (this.currentPartTimeData[i].state == (int)PartTimeActiveState.NotStart || this.currentPartTimeData[i].state == (int)PartTimeActiveState.Failed)
                 {
                     return true;
                 }
@@ -262,7 +262,7 @@ public class PartTimeMediator : Mediator, IMediator
                     this.PlayClickAudio();
                     // State 2 means finished: clicking collects wages; any other state toggles the
                     // cat picker under this row.
-                    if (goalData.state != 2)
+                    if (goalData.state != (int)PartTimeActiveState.Complete)
                     {
                         PartTimeSelectItem goScrollViewContentItemSelect = this._view.goScrollViewContentItemSelect;
                         int siblingIndex = goScrollViewContentItemSelect.transform.GetSiblingIndex();

@@ -79,7 +79,7 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 		{
 			this.RefreshPartListDataByID(partTimeOperateResultS2C.data);
 		}
-		this.RefreshPartListDataState(partTimeOperateResultS2C.code, 0);
+		this.RefreshPartListDataState(partTimeOperateResultS2C.code, (int)PartTimeActiveState.NotStart);
 	}
 
 	private void GetUserSelectResponse(byte[] bytes)
@@ -94,7 +94,7 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 		TipView tipView = UIManager.Instance.ShowUI(UIViewID.TIP_VIEW) as TipView;
 		tipView.TipStr = ((partTimeOperateResultS2C.code != 1) ? "不满足打工要求，无法进行打工" : "派遣成功");
 		// On success the operated job's state becomes 1, which SortData places last.
-		this.RefreshPartListDataState(partTimeOperateResultS2C.code, 1);
+		this.RefreshPartListDataState(partTimeOperateResultS2C.code, (int)PartTimeActiveState.Doing);
 	}
 
 	private void OnGetPartTimeListResponse(byte[] bytes)
@@ -120,27 +120,27 @@ public class PartTimeProxy : PureMVC.Patterns.Proxy
 			int rankA = 0;
 			int rankB = 0;
 			// Any state other than 0 to 3 keeps rank 0 and sorts after state 1.
-			if (a.state == 0 || a.state == 3)
+			if (a.state == (int)PartTimeActiveState.NotStart || a.state == (int)PartTimeActiveState.Failed)
 			{
 				rankA = 11;
 			}
-			else if (a.state == 1)
+			else if (a.state == (int)PartTimeActiveState.Doing)
 			{
 				rankA = 10;
 			}
-			else if (a.state == 2)
+			else if (a.state == (int)PartTimeActiveState.Complete)
 			{
 				rankA = 12;
 			}
-			if (b.state == 0 || b.state == 3)
+			if (b.state == (int)PartTimeActiveState.NotStart || b.state == (int)PartTimeActiveState.Failed)
 			{
 				rankB = 11;
 			}
-			else if (b.state == 1)
+			else if (b.state == (int)PartTimeActiveState.Doing)
 			{
 				rankB = 10;
 			}
-			else if (b.state == 2)
+			else if (b.state == (int)PartTimeActiveState.Complete)
 			{
 				rankB = 12;
 			}

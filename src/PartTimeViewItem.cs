@@ -181,7 +181,7 @@ public class PartTimeViewItem : MonoBehaviour
         state.text = GetPartTimeItemStateText(goalData.state);
 
         // State 2 uses the completed background and shows the complete marker.
-        if (goalData.state == 2)
+        if (goalData.state == (int)PartTimeActiveState.Complete)
         {
             bgBtn.image.sprite = bgComplete.sprite;
             completeBtn.gameObject.SetActive(true);
