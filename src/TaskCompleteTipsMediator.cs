@@ -114,7 +114,7 @@ public class TaskCompleteTipsMediator : Mediator, IMediator
     {
         // Task type 0 shows the small daily tip, which closes itself after three seconds; any
         // other type shows the achievement panel and waits for a button.
-        if (_msgData.data.tasktype == 0)
+        if (_msgData.data.tasktype == (int)TaskType.TASK)
         {
             _view.transTaskPanel.gameObject.SetActive(true);
             _view.textCompTaskContent.text = _msgData.data.taskdesc;
