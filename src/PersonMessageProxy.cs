@@ -7,7 +7,7 @@ using UnityEngine;
 public class PersonMessageProxy : PureMVC.Patterns.Proxy
 {
 	/// <summary>
-	/// Written on every apply request but never read in the code shown.
+	/// Written on every apply request but never read.
 	/// </summary>
 	private float lastClickOperateRecord;
 
