@@ -45,7 +45,7 @@ public static class AndroidSdkInterface
         CallSdk("drawResources", resource.ToString(), orderid, time.ToString(), sid.ToString(), uid.ToString());
     }
 
-    public static void shareToWe(Texture2D tex) { CallSdk("shareToWechat", Convert.ToBase64String(tex.EncodeToPNG())); }
+    public static void shareToWechat(Texture2D tex) { CallSdk("shareToWechat", Convert.ToBase64String(tex.EncodeToPNG())); }
 
-    public static void shareToQ(Texture2D tex) { CallSdk("shareToQQ", Convert.ToBase64String(tex.EncodeToPNG())); }
+    public static void shareToQQ(Texture2D tex) { CallSdk("shareToQQ", Convert.ToBase64String(tex.EncodeToPNG())); }
 }

@@ -84,7 +84,7 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
 
     private void ShareToW()
     {
-        AndroidSdkInterface.shareToWe(tex_share_result);
+        AndroidSdkInterface.shareToWechat(tex_share_result);
     }
 
     private void OnQBtnClick()
@@ -106,7 +106,7 @@ public class ShareDetailMediator : PureMVC.Patterns.Mediator, PureMVC.Interfaces
 
     private void ShareToQ()
     {
-        AndroidSdkInterface.shareToQ(tex_share_result);
+        AndroidSdkInterface.shareToQQ(tex_share_result);
     }
 
     private void Reset()
